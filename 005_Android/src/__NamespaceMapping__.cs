@@ -1,0 +1,14 @@
+internal delegate nint _JniMarshal_PPLD_L (nint p0, nint p1, nint p2, double p3);
+internal delegate void _JniMarshal_PPLD_V (nint p0, nint p1, nint p2, double p3);
+internal delegate nint _JniMarshal_PPLJ_L (nint p0, nint p1, nint p2, long p3);
+internal delegate void _JniMarshal_PPLJ_V (nint p0, nint p1, nint p2, long p3);
+internal delegate void _JniMarshal_PPLLI_V (nint p0, nint p1, nint p2, nint p3, int p4);
+internal delegate nint _JniMarshal_PPLL_L (nint p0, nint p1, nint p2, nint p3);
+internal delegate void _JniMarshal_PPLL_V (nint p0, nint p1, nint p2, nint p3);
+internal delegate nint _JniMarshal_PPLZ_L (nint p0, nint p1, nint p2, bool p3);
+internal delegate void _JniMarshal_PPLZ_V (nint p0, nint p1, nint p2, bool p3);
+internal delegate nint _JniMarshal_PPL_L (nint p0, nint p1, nint p2);
+internal delegate void _JniMarshal_PPL_V (nint p0, nint p1, nint p2);
+internal delegate nint _JniMarshal_PPZ_L (nint p0, nint p1, bool p2);
+internal delegate nint _JniMarshal_PP_L (nint p0, nint p1);
+internal delegate void _JniMarshal_PP_V (nint p0, nint p1);
