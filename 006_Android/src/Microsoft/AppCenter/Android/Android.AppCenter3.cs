@@ -60,7 +60,7 @@ namespace Microsoft.AppCenter.Android
         static nint Validate(nint q)
         {
             if (!global::Android.Runtime.JNIEnv.IsInstanceOf(q, java_class_ref))
-                throw new global::System.InvalidCastException($"Unable to convert instance of type '{global::Android.Runtime.JNIEnv.GetClassNameFromInstance(q)}' to type 'com.microsoft.appcenter.AppCenterHandler'.");
+                throw new global::System.InvalidCastException($"Unable to convert instance of type '{(global::Android.Runtime.JNIEnv.GetClassNameFromInstance(q))}' to type 'com.microsoft.appcenter.AppCenterHandler'.");
             return q;
         }
 

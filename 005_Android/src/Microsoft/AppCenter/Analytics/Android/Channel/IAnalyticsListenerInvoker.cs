@@ -134,7 +134,7 @@ internal class IAnalyticsListenerInvoker : global::Java.Lang.Object, IAnalyticsL
 		JValue* __args = stackalloc JValue [2];
 		__args [0] = new JValue (log == null ? IntPtr.Zero : ((global::Java.Lang.Object) log).Handle);
 		// A null exception is passed to Java as a null reference.
-		__args [1] = new JValue (((object) exception) == null ? IntPtr.Zero : ((global::Java.Lang.Object) exception).Handle);
+		__args [1] = new JValue (((object) exception) == null ? IntPtr.Zero : ((global::Java.Lang.Throwable) exception).Handle);
 		JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_onSendingFailed_Lcom_microsoft_appcenter_ingestion_models_Log_Ljava_lang_Exception_, __args);
 	}
 

@@ -1,0 +1,4 @@
+using System;
+using Android.Runtime;
+
+internal delegate IntPtr _JniMarshal_PP_L (IntPtr jnienv, IntPtr klass);

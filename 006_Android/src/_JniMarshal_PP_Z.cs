@@ -1,0 +1,4 @@
+using System;
+using Android.Runtime;
+
+internal delegate Boolean _JniMarshal_PP_Z (IntPtr jnienv, IntPtr klass);
