@@ -11,7 +11,7 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using Google.Android.Material.Dialog;
 using Google.Android.Material.TextField;
-using Google.Flexbox;
+using Google.Android.Flexbox;
 using MeltaRo;
 using static Android.Views.View;
 using StringComparison = System.StringComparison;
@@ -46,8 +46,8 @@ namespace Diarium
 			autoComplete.TextChanged += AutoComplete_TextChanged;
 			autoComplete.ItemClick += (se, ev) => AddContact();
 
-			addPeopleList.SetAdapter(new TagListAdapter(suggestions, Select_ItemClick, false));
-			selectedPeopleList.SetAdapter(new TagListAdapter(contactChosen, Selected_ItemClick, false));
+			addPeopleList.SetAdapter(new TagListAdapter(suggestions, new RecyclerClickActionListener(this, Select_ItemClick)));
+			selectedPeopleList.SetAdapter(new TagListAdapter(contactChosen, new RecyclerClickActionListener(this, Selected_ItemClick)));
 			
 			// Handlers are attached before the suggestions are filled, so the initial items reach
 			// the adapter.
@@ -58,7 +58,7 @@ namespace Diarium
 
 			view.FindViewById<TextInputLayout>(Resource.Id.outlined_text_field).SetStartIconOnClickListener(this);
 			// Seeded with every suggestion; TextChanged later swaps in a filtered adapter.
-			autoComplete.Adapter = new NoFilterArrayAdapter<string>(Activity, Resource.Layout.AutoCompleteRow,
+			autoComplete.Adapter = new NoFilterArrayAdapter(Activity, Resource.Layout.AutoCompleteRow, Android.Resource.Id.Text1,
 				suggestions.Select(x => x.Value).ToList());
 
 			Tools.FocusTextView(autoComplete);
@@ -128,7 +128,7 @@ namespace Diarium
 			// Case-insensitive substring match; null values never match. Empty text yields an
 			// empty filtered list.
 			var filtered = autoComplete.Text.Length > 0 ? suggestions.Select(x => x.Value).Where(x => x?.Contains(autoComplete.Text, StringComparison.OrdinalIgnoreCase) ?? false).ToList() : new System.Collections.Generic.List<string>();
-			autoComplete.Adapter = new NoFilterArrayAdapter<string>(Activity, Resource.Layout.AutoCompleteRow,
+			autoComplete.Adapter = new NoFilterArrayAdapter(Activity, Resource.Layout.AutoCompleteRow, Android.Resource.Id.Text1,
 				filtered.Count > 0 || autoComplete.Text.Length > 0 ? filtered : suggestions.Select(x => x.Value).ToList());
 		}
 

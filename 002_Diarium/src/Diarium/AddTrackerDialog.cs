@@ -78,7 +78,7 @@ internal sealed class AddTrackerDialog : AndroidX.Fragment.App.DialogFragment, R
 					positiveBtn.CallOnClick();
 				}
 			};
-			valueField.TextChanged += (_, _) => positiveBtn.Enabled = tag.IsValidCustomValue(valueField.Text);
+			valueField.TextChanged += (_, _) => positiveBtn.Enabled = tag.IsValidCustomValue(valueField.Text, false);
 		};
 
 		return dialog;

@@ -41,7 +41,7 @@ internal sealed class AttachmentsFragment : Fragment, RecyclerViewClickListener
         resultList.SetLayoutManager(new GridLayoutManager(Activity, spanCount));
         // Stable ids let the grid keep item views across the full refreshes done by UpdateData.
         resultList.SetAdapter(new AttachmentsGridAdapter(Glide.With(this), this) { HasStableIds = true });
-        (resultList.LayoutParameters as RelativeLayout.LayoutParams).SetMargins(DpToPxRounded(-2));
+        SetMargins(resultList.LayoutParameters as RelativeLayout.LayoutParams, DpToPxRounded(-2));
 
 
         chipGroup = v.FindViewById<ChipGroup>(Resource.Id.chip_group);
@@ -49,10 +49,10 @@ internal sealed class AttachmentsFragment : Fragment, RecyclerViewClickListener
             chipGroup.AddView(new Chip(chipGroup.Context)
             {
                 Id = (int)c,
-                Text = Localized.L(DiaryMedia.NameForType(c))
+                Text = DiaryMedia.NameForType(c)
             });
-        // Starts on the Template filter, so the first load in OnResume queries that type.
-        chipGroup.Check((int)MediaType.Template);
+        // Starts on the All filter, so the first load in OnResume queries every type.
+        chipGroup.Check((int)MediaType.All);
         // Every chip change reloads from the database; the checked chip id is cast back to
         // MediaType in SetItems.
         chipGroup.CheckedChange += delegate { SetItems(); };

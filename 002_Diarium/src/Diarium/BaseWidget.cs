@@ -95,7 +95,7 @@ abstract class BaseWidget : AppWidgetProvider
 										 DatabaseHelper.GetRandomEntries(1);
 
 		// ---------- No entries, or not logged in
-		if (entries.Count == 0 || Settings.LoginMethod != LoginMethod.none)
+		if (entries.Count == 0 || Settings.LoginMethod != LoginMethod.None)
 		{
 			RemoteViews rv = new(ctx.PackageName, Resource.Layout.WidgetBase);
 			rv.SetTextViewText(Android.Resource.Id.Text1, L(isOnThisDay ? Resource.String.NoEntriesOnThisDay : Resource.String.NoEntries));

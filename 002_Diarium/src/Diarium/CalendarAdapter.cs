@@ -295,7 +295,7 @@ internal sealed class CalendarAdapter : RecyclerView.Adapter, ICalendarListAdapt
 		{
 			var ctx = view.Context;
 			Intent intent;
-			switch ((CalendarOptions)-(e.Item.ItemId + 1))
+			switch ((CalendarOptions)(-(e.Item.ItemId + 1)))
 			{
 				case CalendarOptions.AddNote:
 					intent = DetailsActivity.GetIntent(date, true);

@@ -49,7 +49,7 @@ internal sealed class CalendarDayHolder : ViewHolder
 			var disabled = day < inclStart || day >= exclEnd;
 			days[i].BindDay(day, disabled ? null : entriesOfWeek.Where(x => x.DiaryEntryId.Date == day).ToList());
 		}
-		if (Settings.EntryPreviewMode == PreviewMode.Image)
+		if (Settings.EntryPreviewMode == (int)EntryPreviewMode.Image)
 		{
 			// Entries with HasPreviewPic null are still tried; only false ones are skipped.
 			var entries = entriesOfWeek.Where(x => x.DiaryEntryId >= inclStart && x.DiaryEntryId < exclEnd && x.HasPreviewPic != false).ToList();

@@ -37,7 +37,7 @@ internal sealed class CalendarFragment : Fragment, ICalendarHost
         var dm = Android.Content.Res.Resources.System!.DisplayMetrics;
         // In portrait the list aims at the last day of this month, so the current month sits lower
         // on the screen; in landscape it aims at today.
-        var cd = dm.WidthPixels <= dm.HeightPixels ? StartOfMonth(DateTime.Today).AddMonths(1).AddDays(-1) : DateTime.Today;
+        var cd = dm.WidthPixels <= dm.HeightPixels ? DateTime.Today.StartOfMonth().AddMonths(1).AddDays(-1) : DateTime.Today;
         SetDay(cd);
 
         recyclerView.SetWindowInsetsListener(delegate (View v, AndroidX.Core.Graphics.Insets insets)

@@ -41,7 +41,7 @@ internal sealed class ChangeDateTimeDialog : AndroidX.Fragment.App.DialogFragmen
 			MaterialDatePicker picker = MaterialDatePicker.Builder.DatePicker()
 				.SetSelection(pickedDate.ToAndroidMillis())
 				.SetCalendarConstraints(new CalendarConstraints.Builder()
-				.SetFirstDayOfWeek(Settings.FirstDayOfWeek)
+				.SetFirstDayOfWeek((int)Settings.FirstDayOfWeek + 1)
 				.SetStart(minDate.ToAndroidMillis())
 				.SetEnd(maxDate.ToAndroidMillis())
 				.Build())

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 namespace Diarium;
 
-sealed class CloudSyncStatus
+class CloudSyncStatus
 {
 	public CloudSyncStatus(SyncStatus status = SyncStatus.Synced)
 	{

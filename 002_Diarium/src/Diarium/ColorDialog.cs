@@ -99,7 +99,7 @@ sealed class ColorDialog : AndroidX.Fragment.App.DialogFragment
 		{
 			// The wheel starts from the colour this dialog opened with and reports to the same
 			// listener.
-			b.SetPositiveButton(Resource.String.pick_color, (_, _) => { var d = ColorWheelDialog.NewInstance(mode, selectedColor); d.SetOnColorSelectedListener(listener); d.ShowAllowStateLoss((Context as FragmentActivity).SupportFragmentManager, "colorWheelPicker"); });
+			b.SetPositiveButton(Resource.String.pick_color, (_, _) => { var d = MeltaRo.ColorWheelDialog.NewInstance(mode, selectedColor); d.SetOnColorSelectedListener(listener); d.ShowAllowStateLoss((Context as FragmentActivity).SupportFragmentManager, "colorWheelPicker"); });
 		}
 
 		return b.Create();

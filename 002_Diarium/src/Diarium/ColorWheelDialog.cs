@@ -1,8 +1,8 @@
 using Android.Graphics;
 using Android.OS;
 using Android.Views;
-using APAndroid.ColorWheelLib;
-using APAndroid.ColorWheelLib.GradientSeekBars;
+using ColorWheel = APAndroid.ColorWheelLib.ColorWheel;
+using GradientSeekBar = APAndroid.ColorWheelLib.GradientSeekBars.GradientSeekBar;
 using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
 using Google.Android.Material.Dialog;
@@ -17,7 +17,7 @@ namespace Diarium
     /// </summary>
     public class ColorWheelDialog : DialogFragment
     {
-        ColorDialog.IOnColorSelectedListener listener;
+        IOnColorSelectedListener listener;
         const string TITLE_RESOURCE_ID = "title_id";
         const string SELECTED_COLOR_KEY = "selected_color";
 
@@ -94,12 +94,12 @@ namespace Diarium
                 {
                     // The slider's colour is returned, not the wheel's, so the chosen brightness
                     // is included.
-                    listener?.OnColorSelected(new Color(gradientSeekBar.Argb).ToSystemColor().ToHex(true), false);
+                    listener?.OnColorSelected(new Color(gradientSeekBar.Argb).ToSystemColor().ToHex(true), amoledChanged: false);
                 })
                 .Create();
         }
 
-        public void SetOnColorSelectedListener(ColorDialog.IOnColorSelectedListener l)
+        public void SetOnColorSelectedListener(IOnColorSelectedListener l)
         {
             listener = l;
         }

@@ -10,7 +10,6 @@ using Android.Net;
 using static Android.Preferences.Preference;
 using Android.Content.Res;
 using static AndroidX.Activity.Result.Contract.ActivityResultContracts;
-using ZenvafenAndroid;
 using Android.Widget;
 using AndroidX.Activity.Result;
 

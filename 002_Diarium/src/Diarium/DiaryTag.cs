@@ -1,3 +1,4 @@
+using MeltaRo;
 using System.Globalization;
 using SQLite;
 

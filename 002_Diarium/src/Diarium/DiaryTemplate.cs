@@ -1,3 +1,4 @@
+using MeltaRo;
 using SQLite;
 
 namespace Diarium

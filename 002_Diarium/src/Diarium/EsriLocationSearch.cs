@@ -19,7 +19,7 @@ sealed class EsriLocationSearch : ILocationSearchSession
 		// Esri takes location as x,y, that is longitude first.
 		var url = new StringBuilder("https://geocode-api.arcgis.com/arcgis/rest/services/World/GeocodeServer/suggest")
 			.Append($"?token={AccessToken}")
-			.Append($"&text={Uri.EscapeDataString(context.query!)}")
+			.Append($"&text={System.Uri.EscapeDataString(context.query!)}")
 			.Append("&f=json")
 			.Append("&maxSuggestions=10")
 			.Append("&returnCollections=false")
@@ -38,7 +38,7 @@ sealed class EsriLocationSearch : ILocationSearchSession
 		var url = new StringBuilder("https://geocode-api.arcgis.com/arcgis/rest/services/World/GeocodeServer/findAddressCandidates")
 			.Append($"?token={AccessToken}")
 			.Append("&f=json")
-			.Append($"&SingleLine={Uri.EscapeDataString(esriResponse!.suggestions[position].text)}")
+			.Append($"&SingleLine={System.Uri.EscapeDataString(esriResponse!.suggestions[position].text)}")
 			.Append($"&magicKey={esriResponse.suggestions[position].magicKey}")
 			.ToString();
 		var candidates = await Tools.HttpClient.GetFromJsonAsync(url, LocationSearchJsonContext.Default.EsriFindResult).ConfigureAwait(false);

@@ -57,7 +57,7 @@ sealed class ExportDialog : BottomSheetDialogFragment, RecyclerViewClickListener
 		{
 			options ??= new();
 			options.Start = new DateTime(savedInstanceState.GetLong("start", DatabaseHelper.MinEntryDate.Ticks));
-			options.End = new DateTime(savedInstanceState.GetLong("end", DatabaseHelper.MinEntryDate.Ticks));
+			options.End = new DateTime(savedInstanceState.GetLong("end", DatabaseHelper.MaxEntryDate.Ticks));
 		}
 		else
 		{
@@ -109,7 +109,7 @@ sealed class ExportDialog : BottomSheetDialogFragment, RecyclerViewClickListener
 					.DateRangePicker()
 					.SetSelection(new AndroidX.Core.Util.Pair(options.Start.ToAndroidMillis(), options.End.ToAndroidMillis()))
 					.SetCalendarConstraints(new CalendarConstraints.Builder()
-						.SetFirstDayOfWeek(Settings.FirstDayOfWeek)
+						.SetFirstDayOfWeek((int)Settings.FirstDayOfWeek + 1)
 						.SetStart(DatabaseHelper.MinEntryDate.ToAndroidMillis())
 						.SetEnd(DatabaseHelper.MaxEntryDate.ToAndroidMillis())
 						.Build())

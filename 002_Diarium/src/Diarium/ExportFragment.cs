@@ -14,6 +14,7 @@ using Google.Android.Material.DatePicker;
 using Google.Android.Material.Dialog;
 using Google.Android.Material.TextField;
 using MeltaRo;
+using static MeltaRo.Localized;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 
 internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener, RecyclerViewClickListener {
@@ -57,7 +58,7 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
         dateRangePicker.Click += (_, _) => {
             var picker = MaterialDatePicker.Builder.DateRangePicker()
                 .SetSelection(new Pair(options.Start.ToAndroidMillis(), options.End.ToAndroidMillis()))
-                .SetCalendarConstraints(new CalendarConstraints.Builder().SetFirstDayOfWeek(Settings.FirstDayOfWeek)
+                .SetCalendarConstraints(new CalendarConstraints.Builder().SetFirstDayOfWeek((int)Settings.FirstDayOfWeek + 1)
                     .SetStart(minDate.ToAndroidMillis()).SetEnd(maxDate.ToAndroidMillis()).Build())
                 .Build();
 

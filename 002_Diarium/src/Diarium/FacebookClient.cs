@@ -111,7 +111,7 @@ namespace Diarium
 			if (!CanConnect())
 				return;
 
-			string url = $"https://www.facebook.com/v23.0/dialog/oauth?client_id={clientID}&redirect_uri={Uri.EscapeDataString(ServerCallbackUri)}&scope=user_posts";
+			string url = $"https://www.facebook.com/v23.0/dialog/oauth?client_id={clientID}&redirect_uri={System.Uri.EscapeDataString(ServerCallbackUri)}&scope=user_posts";
 			try
 			{
 				var response = await UnifiedAuth.AuthenticateAsync(url, CallbackUrl).ConfigureAwait(false);
@@ -128,7 +128,7 @@ namespace Diarium
 
 		private async Task GetLongLivedToken(string exchangeToken, bool refresh = false)
 		{
-			string url = $"https://graph.facebook.com/v23.0/oauth/access_token?client_id={clientID}&redirect_uri={Uri.EscapeDataString(ServerCallbackUri)}&client_secret={clientSecret}";
+			string url = $"https://graph.facebook.com/v23.0/oauth/access_token?client_id={clientID}&redirect_uri={System.Uri.EscapeDataString(ServerCallbackUri)}&client_secret={clientSecret}";
 			if (refresh)
 				url += $"&grant_type=fb_exchange_token&fb_exchange_token={exchangeToken}";
 			else

@@ -20,7 +20,7 @@ namespace Diarium
             var selectSystemCalendarPref = FindPreference("pref_selectSystemCalendars");
             selectSystemCalendarPref.PreferenceClick += (_, _) =>
             {
-                new SelectCalendarsDialog().ShowAllowStateLoss(ChildFragmentManager, "cals");
+                Tools.ShowAllowStateLoss(new SelectCalendarsDialog(), ChildFragmentManager, "cals");
             };
             // The switch shows on only when the setting is stored and the calendar permission is
             // still held, so a permission revoked outside the app turns it off here.

@@ -3,7 +3,7 @@ namespace Diarium;
 /// <summary>
 /// Map search area given by two corner points.
 /// </summary>
-public class GooglePlacesRectangle
+class GooglePlacesRectangle
 {
     public GooglePlacesLocation? low { get; set; }
     public GooglePlacesLocation? high { get; set; }

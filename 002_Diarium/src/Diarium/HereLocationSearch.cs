@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Net.Http.Json;
 using System.Text;
+using MeltaRo;
 
 namespace Diarium;
 
@@ -18,7 +19,7 @@ sealed class HereLocationSearch : ILocationSearchSession
         var isoCode = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
         var suggestUrl = new StringBuilder("https://autosuggest.search.hereapi.com/v1/autosuggest")
             .Append($"?apiKey={AccessToken}")
-            .Append($"&q={Uri.EscapeDataString(context.query)}")
+            .Append($"&q={System.Uri.EscapeDataString(context.query)}")
             .Append($"&lang={isoCode}")
             .Append($"&termsLimit=0")
             .Append(string.Format(CultureInfo.InvariantCulture, "&at={0},{1}", context.lat, context.lon)).ToString();

@@ -5,7 +5,7 @@ namespace Diarium
     /// <summary>
     /// Adds download locations, a local modified time and a remote size to the shared sync status.
     /// </summary>
-    public class ICloudSyncStatus : CloudSyncStatus
+    class ICloudSyncStatus : CloudSyncStatus
     {
         public string DownloadUrl { get; set; }
         public string MediaIndexDownloadUrl { get; set; }

@@ -105,13 +105,13 @@ namespace Diarium
 
             var notification = new NotificationCompat.Builder(Application.Context, Helper.SyncNotificationChannelId)
                 .SetAutoCancel(true)
-                .SetSubText(GetString(Resource.String.SyncProfile))
-                .SetContentText(GetString(syncStatus == SyncStatus.DownloadPending ? Resource.String.SyncPending : Resource.String.SyncUnavailable))
+                .SetSubText(Application.Context.GetString(Resource.String.SyncProfile))
+                .SetContentText(Application.Context.GetString(syncStatus == SyncStatus.DownloadPending ? Resource.String.SyncPending : Resource.String.SyncUnavailable))
                 .SetContentIntent(pendingIntent)
                 .SetStyle(
                     new NotificationCompat.BigTextStyle()
-                        .BigText(GetString(syncStatus == SyncStatus.DownloadPending ? Resource.String.SyncPending : Resource.String.SyncUnavailable))
-                        .SetSummaryText(GetString(Resource.String.SyncProfile)))
+                        .BigText(Application.Context.GetString(syncStatus == SyncStatus.DownloadPending ? Resource.String.SyncPending : Resource.String.SyncUnavailable))
+                        .SetSummaryText(Application.Context.GetString(Resource.String.SyncProfile)))
                 .SetLargeIcon(Tools.GetBitmap(Resource.Drawable.icon))
                 .SetSmallIcon(Resource.Drawable.ic_notification_baseline)
                 .SetGroup(NotificationGroup)
@@ -175,7 +175,7 @@ namespace Diarium
 
             // Never turns reminders off. OnceADate skips when a reminder was already shown today,
             // unless the caller asks to show it anyway.
-            if (toastFrequency == ToastFrequency.Never ||
+            if (toastFrequency == ToastFrequency.Off ||
                 toastFrequency == ToastFrequency.OnceADate &&
                 Settings.LastToastDate == today &&
                 !showOnlyOnceNotification)
@@ -236,12 +236,12 @@ namespace Diarium
             {
                 // This runs at most once per day unless forced. The day is marked before any early
                 // return, so a day with no entry is not checked again.
-                if (!force && Settings.LastOnThisDay == DateTime.Today)
+                if (!force && Settings.LastOnThisDay == DateTime.Today.ToString("yyyy'-'MM'-'dd"))
                 {
                     return;
                 }
 
-                Settings.LastOnThisDay = DateTime.Today;
+                Settings.LastOnThisDay = DateTime.Today.ToString("yyyy'-'MM'-'dd");
 
                 // Clears any on-this-day alarm keyed to today's id (kind digit 2) before deciding
                 // again.
@@ -280,17 +280,17 @@ namespace Diarium
 
                     if (diaryEntry.HeaderVisible)
                     {
-                        builder.SetSubText(GetString(Resource.String.OnThisDay) + ": " + diaryEntry.DiaryEntryId.ToShortDateString())
+                        builder.SetSubText(Application.Context.GetString(Resource.String.OnThisDay) + ": " + diaryEntry.DiaryEntryId.ToShortDateString())
                                .SetContentTitle(diaryEntry.Heading);
                     }
                     else
                     {
-                        builder.SetContentTitle(GetString(Resource.String.OnThisDay) + ": " + diaryEntry.DiaryEntryId.ToShortDateString());
+                        builder.SetContentTitle(Application.Context.GetString(Resource.String.OnThisDay) + ": " + diaryEntry.DiaryEntryId.ToShortDateString());
                     }
 
                     // The first image attachment, if there is one, is shown as a big picture;
                     // otherwise the entry text is expanded.
-                    var bitmapMedia = diaryEntry.Media.Find(x => x.Type == MediaType.Image);
+                    var bitmapMedia = diaryEntry.Media.Find(x => (MediaType)x.Type == MediaType.Image);
 
                     if (bitmapMedia != null)
                     {

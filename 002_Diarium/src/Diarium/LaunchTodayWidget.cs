@@ -21,7 +21,7 @@ namespace Diarium
 
       // The "today" action tells the splash screen to open today's entry; UpdateCurrent keeps one
       // reused pending intent.
-      var pendingIntentLaunchToday = PendingIntent.GetActivity(context, 1, new Intent(Android.App.Application.Context, typeof(SplashActivity)).SetAction("today"), PendingIntentFlags.UpdateCurrent);
+      var pendingIntentLaunchToday = PendingIntent.GetActivity(context, 1, new Intent(Android.App.Application.Context, typeof(SplashActivity)).SetAction("today"), PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
       launchtodayView.SetOnClickPendingIntent(Resource.Id.launchtodaywidget, pendingIntentLaunchToday);
       appWidgetManager.UpdateAppWidget(me, launchtodayView);
     }

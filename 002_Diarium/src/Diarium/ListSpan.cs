@@ -2,7 +2,6 @@ using Android.Graphics;
 using Android.Text;
 using Android.Text.Style;
 using Android.Util;
-using Diarium.Interfaces;
 using Java.Lang;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,7 +39,7 @@ namespace Diarium
         /// the width of the gap between the lead and the text
         /// </summary>
         int leadWidth = (int)(2.2 *
-            TypedValue.ApplyDimension(ComplexUnitType.Sp, Settings.FontSize,
+            TypedValue.ApplyDimension(ComplexUnitType.Sp, (float)Settings.FontSize,
                 Android.Content.Res.Resources.System.DisplayMetrics));
 
         /// <summary>

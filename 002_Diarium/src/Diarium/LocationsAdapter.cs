@@ -9,6 +9,13 @@ namespace Diarium
 	{
 		private System.Collections.Generic.IList<AutocompleteSuggestion> suggestions;
 
+		// Rows are the framework's two-line item: main text in text1, secondary text in text2.
+		public LocationsAdapter (View textView, System.Collections.Generic.IList<AutocompleteSuggestion> suggestions)
+			: base (textView, Android.Resource.Layout.SimpleListItem2, Android.Resource.Id.Text1, suggestions.Select (x => x.mainText).ToList ())
+		{
+			this.suggestions = suggestions;
+		}
+
 		public override View GetView (int position, View convertView, ViewGroup parent)
 		{
 			View view = base.GetView (position, convertView, parent);

@@ -12,7 +12,7 @@ using Java.Lang;
 
 namespace Diarium;
 
-internal sealed class MapEntryWrapper(List<DiaryEntry> entries, LatLng pos) : Object, Android.Gms.Maps.Utils.Clustering.IClusterItem
+internal sealed class MapEntryWrapper(List<DiaryEntry> entries, LatLng pos) : Java.Lang.Object, Android.Gms.Maps.Utils.Clustering.IClusterItem
 {
     /// <summary>
     /// XOR of entry ticks identifies the entry set regardless of order; Aggregate throws on an

@@ -21,7 +21,7 @@ sealed class MapboxLocationSearch : ILocationSearchSession
 		var url = new StringBuilder("https://api.mapbox.com/search/searchbox/v1/suggest")
 			.Append($"?access_token={AccessToken}")
 			.Append($"&session_token={sessionToken}")
-			.Append($"&q={Uri.EscapeDataString(context.query!)}")
+			.Append($"&q={System.Uri.EscapeDataString(context.query!)}")
 			.Append($"&language={System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName}")
 			.Append("&limit=10")
             .Append("&types=country,region,district,place,city,locality,neighborhood,street,address,poi")

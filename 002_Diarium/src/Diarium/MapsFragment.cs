@@ -16,7 +16,7 @@ namespace Diarium
     /// <summary>
     /// One page of the pin pager, showing the first image of the wrapped entry.
     /// </summary>
-    public class PinPagerFragment : Fragment
+    internal class PinPagerFragment : Fragment
     {
 	    public MapEntryWrapper MapEntryWrapper
 	    {
@@ -29,8 +29,8 @@ namespace Diarium
 			// An empty ImageView is returned when there is no entry or no preview picture, so the
 			// pager still has a page to show.
 			ImageView image = new ImageView(Activity);
-			DiaryEntry entry = MapEntryWrapper?.Entry;
-			if (entry != null && entry.HasPreviewPic)
+			DiaryEntry entry = MapEntryWrapper?.Entries.FirstOrDefault();
+			if (entry?.HasPreviewPic == true)
 			{
 				image.SetScaleType(ImageView.ScaleType.CenterCrop);
 				Glide.With(this).AsBitmapOrGif(entry.FirstImageMedia).Into(image);

@@ -2,7 +2,6 @@ using Android.Graphics;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Bumptech.Glide;
-using Diarium.Models.Media;
 using Google.Android.Material.Color;
 using Google.Android.Material.ImageView;
 using MeltaRo;
@@ -80,7 +79,7 @@ namespace Diarium
 				if (item.IsSocialMedia)
 					image.Text.Text = item.Name;
 
-				item.WithGlide(glide, image.Image);
+				item.WithGlide(glide, image.Image, true);
 				SetSourceBackground(image.SourceIcon, item);
 
 				// Visibility is set on every bind because rows are reused, and a flag left over

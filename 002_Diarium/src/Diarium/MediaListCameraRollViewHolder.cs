@@ -8,11 +8,11 @@ namespace Diarium
   /// <summary>
   /// Holds the image view of a camera-roll item.
   /// </summary>
-  public class MediaListCameraRollViewHolder : MediaListViewHolder
+  internal class MediaListCameraRollViewHolder : MediaListViewHolder
   {
     public ImageView Image { get; set; }
 
-    public MediaListCameraRollViewHolder(View itemView, Action<RecyclerClickEventArgs> clickListener, Action<RecyclerClickEventArgs> longClickListener) : base(itemView, clickListener, longClickListener)
+    public MediaListCameraRollViewHolder(View itemView, Action<RecyclerClickEventArgs> clickListener, Action<RecyclerClickEventArgs> longClickListener) : base(itemView, new RecyclerClickActionListener(clickListener, longClickListener))
     {
       Image = itemView.FindViewById<ImageView>(Resource.Id.image);
     }

@@ -8,11 +8,11 @@ namespace Diarium
   /// <summary>
   /// Holds the preview image of a video item.
   /// </summary>
-  public class MediaListVideoViewHolder : MediaListViewHolder
+  internal class MediaListVideoViewHolder : MediaListViewHolder
   {
     public ImageView Image { get; set; }
 
-    public MediaListVideoViewHolder(View itemView, Action<RecyclerClickEventArgs> clickListener, Action<RecyclerClickEventArgs> longClickListener) : base(itemView, clickListener, longClickListener)
+    public MediaListVideoViewHolder(View itemView, Action<RecyclerClickEventArgs> clickListener, Action<RecyclerClickEventArgs> longClickListener) : base(itemView, new RecyclerClickActionListener(clickListener, longClickListener))
     {
       Image = itemView.FindViewById<ImageView>(Resource.Id.image);
     }

@@ -93,9 +93,10 @@ namespace Diarium
 				{
 					if (e.Message == "UserCancel" || e.Message == "no ui for auth")
 					{
-						// A cancelled or impossible sign-in turns the motion-data feature off; any
-						// other failure just returns false.
-						Settings.ShowMotionData = false;
+						// A cancelled or impossible sign-in turns the motion-data feature off (the
+						// Google Fit feed, kept under the same "GoogleFit" key); any other failure
+						// just returns false.
+						GoogleFitClient.Current.Disconnect();
 					}
 				}
 

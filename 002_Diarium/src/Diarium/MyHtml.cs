@@ -1,7 +1,6 @@
 using Android.Graphics;
 using Android.Text;
 using Android.Text.Style;
-using Diarium.Sql;
 using HtmlAgilityPack;
 using MeltaRo;
 using System;

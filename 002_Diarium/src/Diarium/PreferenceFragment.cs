@@ -288,7 +288,7 @@ namespace Diarium
 
             if (ids.Count == 0) return;
 
-            var diff = Helper.NotificationManager.GetActiveNotifications().ExceptBy(ids, x => x.Id, x => x).ToArray();
+            var diff = Helper.NotificationManager.GetActiveNotifications().ExceptBy(ids, x => x.Id).ToArray();
             foreach (var item in diff)
             {
                 if (item.Id == NotificationGroupId && !diff.Any(x => item.Id != x.Id && item.GroupKey == x.GroupKey))
@@ -331,7 +331,7 @@ namespace Diarium
     [BroadcastReceiver()]
     sealed class NotificationPublisher : BroadcastReceiver
     {
-        const string NOTIFICATION_ID = "notification-id";
+        internal const string NOTIFICATION_ID = "notification-id";
 
         public override void OnReceive(Context context, Intent intent)
         {
@@ -488,7 +488,7 @@ namespace Diarium
             {
                 var tags = entry.ListViewTags;
                 tagList.Visibility = (tags.Count > 0).SetVisible();
-                tagList.SwapAdapter(tags.Count > 0 ? new TagListAdapter(tags) : null, true);
+                tagList.SwapAdapter(tags.Count > 0 ? new TagListAdapter(tags, null) : null, true);
                 if (tags.Count > 0)
                 {
                     tagList.SuppressLayout(true);

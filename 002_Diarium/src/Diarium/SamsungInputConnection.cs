@@ -16,6 +16,12 @@ namespace Diarium
 		private RichTextView _view;
 		private IInputConnection _inputConnection;
 
+		public SamsungInputConnection(RichTextView view, IInputConnection inputConnection) : base(view, true)
+		{
+			_view = view;
+			_inputConnection = inputConnection;
+		}
+
 		/// <summary>
 		/// Edits read through this property act on the view's live text.
 		/// </summary>

@@ -12,7 +12,7 @@ namespace Diarium
     /// <summary>
     /// Flattens date groups into one list: a month header followed by that group's event rows.
     /// </summary>
-    public class SearchResultListAdapter : BaseRecycleViewAdapter
+    internal class SearchResultListAdapter : BaseRecycleViewAdapter
     {
 		private readonly RequestManager glide;
 		private List<ListItemModel> items;
@@ -27,7 +27,7 @@ namespace Diarium
 	        {
 		        // Headers and events share the list, so positions already include the header rows.
 		        this.items.Add(new ListItemModel(item.GroupingDate, ListItemType.Month));
-		        this.items.AddRange(item.Dates.Select(x => new ListItemModel(x.DiaryEntryId, ListItemType.Event)));
+		        this.items.AddRange(item.Dates.Select(x => new ListItemModel(x)));
 	        }
         }
 
@@ -37,16 +37,16 @@ namespace Diarium
 			if (viewType == (int)ListItemType.Event)
 			{
 				View eventView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.EventRow, parent, false);
-				return new EventHolder(eventView, glide, onDayClickListener);
+				return new EventHolder(eventView, new RecyclerView.RecycledViewPool(), glide);
 			}
 
 			View monthView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.CalendarMonthRow, parent, false);
-			return new MonthHolder(glide, monthView);
+			return new MonthHolder(monthView);
 		}
 
 		public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
 		{
-			(holder as ListHolder).BindView(items[position].Date);
+			(holder as ListHolder).BindView(items[position]);
 		}
 
 		public override int GetItemViewType(int position)

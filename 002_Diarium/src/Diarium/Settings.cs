@@ -72,6 +72,7 @@ static class Settings
     const string CloudUserKey = "cloudUser";
     public const string OnThisDayKey = "onthisday";
     const string LastOnThisDayKey = "lastOnThisDayDate";
+    const string LastToastDateKey = "lastToastDate";
     const string ShowDaysOfTheYearKey = "showDaysOfTheYear";
     public const string FontFamilyKey = "fontFamily";
     public const string FontSizeKey = "fontSize";
@@ -438,6 +439,11 @@ static class Settings
     {
         get => GetSetting<string>(LastOnThisDayKey);
         set => SetSetting(LastOnThisDayKey, value);
+    }
+    public static DateTime LastToastDate
+    {
+        get => GetSetting<DateTime>(LastToastDateKey);
+        set => SetSetting(LastToastDateKey, value);
     }
     public static bool ShowDaysOfTheYear
     {

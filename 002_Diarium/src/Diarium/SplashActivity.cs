@@ -38,7 +38,7 @@ namespace Diarium
 				bool showLogin = MainApplication.ShowLogin(this);
 				// A launch from a fresh task goes through login whenever any login method is set,
 				// even if ShowLogin says otherwise.
-				bool flowOrigin = IsTaskRoot && Settings.LoginMethod != LoginMethodEnum.None;
+				bool flowOrigin = IsTaskRoot && Settings.LoginMethod != LoginMethod.None;
 				Intent i = new Intent(Application.Context, showLogin || flowOrigin ? typeof(LoginActivity) : typeof(MainActivity));
 				// Forwards the launch action and extras, such as a shortcut, to the target; no
 				// animation keeps the switch seamless.

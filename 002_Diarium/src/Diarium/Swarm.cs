@@ -61,7 +61,7 @@ namespace Diarium
 
         private OAuth2Authenticator GetAuthenticator()
         {
-            return new OAuth2Authenticator(consumerKey, consumerSecret, string.Empty, new Uri("https://foursquare.com/oauth2/authenticate"), new Uri("http://www.facebook.com/connect/login_success.html"), new Uri("https://foursquare.com/oauth2/access_token"), null, false) { ShowErrors = false };
+            return new OAuth2Authenticator(consumerKey, consumerSecret, string.Empty, new System.Uri("https://foursquare.com/oauth2/authenticate"), new System.Uri("http://www.facebook.com/connect/login_success.html"), new System.Uri("https://foursquare.com/oauth2/access_token"), null, false) { ShowErrors = false };
         }
 
         public async Task Connect()

@@ -22,11 +22,11 @@ namespace Diarium
             // StartForeground is called before any early exit, because a service launched through
             // StartForegroundService must enter the foreground promptly or the system stops the
             // app.
-            StartForeground(JobSchedulerService.NotificationSyncId, GetNotification(SyncFeedbackHost?.Message ?? string.Empty));
+            StartForeground(Diarium.JobSchedulerService.NotificationSyncId, GetNotification(SyncManager.SyncFeedbackHost?.Message ?? string.Empty));
 
             // With no sync in progress there is nothing to show, so the service leaves the
             // foreground and stops itself right away.
-            if (SyncFeedbackHost == null)
+            if (SyncManager.SyncFeedbackHost == null)
             {
                 StopForeground(true);
                 StopSelf();

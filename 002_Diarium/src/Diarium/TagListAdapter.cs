@@ -54,7 +54,7 @@ namespace Diarium
 			};
 			view.SetGravity(GravityFlags.CenterVertical);
 			view.SetMinimumHeight(minHeight);
-			SetPadding(view, padding, 0);
+			view.SetPadding(padding, 0);
 			view.SetBackgroundResource(Resource.Drawable.cat_chip_bg);
 
 			// With no listener the chip is disabled, so it doesn't look tappable.
@@ -79,7 +79,7 @@ namespace Diarium
 		}
 	}
 
-	internal sealed class TagListAdapter(IList<Models.DiaryTag> tags, RecyclerViewClickListener? listener)
+	internal sealed class TagListAdapter(IList<DiaryTag> tags, RecyclerViewClickListener? listener)
 		: TagListBaseAdapter(listener, true)
 	{
 		public override void OnBindViewHolder(RecyclerView.ViewHolder h, int position)
@@ -90,7 +90,7 @@ namespace Diarium
 		public override int ItemCount => tags.Count;
 	}
 
-	internal sealed class EventListAdapter(IList<Models.DiaryEvent> items, RecyclerViewClickListener? listener)
+	internal sealed class EventListAdapter(IList<DiaryEvent> items, RecyclerViewClickListener? listener)
 		: TagListBaseAdapter(listener, false)
 	{
 		public override void OnBindViewHolder(RecyclerView.ViewHolder h, int position)

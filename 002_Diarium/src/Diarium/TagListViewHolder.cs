@@ -46,8 +46,8 @@ namespace Diarium
 			// Tags without a colour fall back to the app accent colour with the on-primary tint.
 			if (tag.Color != null)
 			{
-				ItemView.BackgroundTintList = ColorStateList.ValueOf(tag.ColorStruct);
-				Android.Graphics.Color color = tag.DarkColor ? Android.Graphics.Color.White : new((int)MaterialColors.GetColorRoles(tag.ColorStruct, false).AccentContainer);
+				ItemView.BackgroundTintList = ColorStateList.ValueOf(tag.PlatformColor);
+				Android.Graphics.Color color = tag.DarkColor ? Android.Graphics.Color.White : new((int)MaterialColors.GetColorRoles(tag.PlatformColor, false).AccentContainer);
 				icon.ImageTintList = ColorStateList.ValueOf(color);
 			}
 			else

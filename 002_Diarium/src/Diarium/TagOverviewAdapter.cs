@@ -1,7 +1,6 @@
 using Android.Graphics;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using Diarium.Models;
 using Google.Android.Material.Color;
 using MeltaRo;
 using System.Collections.Generic;
@@ -31,7 +30,7 @@ namespace Diarium
 			viewHolder.TagCount.Text = tag.Occurrences.ToString();
 			// Setting the tint to null clears any colour left over from a reused row, so
 			// uncoloured tags show the default background.
-			viewHolder.TagCount.BackgroundTintList = tag.Color != null ? ToColorStateList(tag.PlatformColor) : null;
+			viewHolder.TagCount.BackgroundTintList = tag.Color != null ? tag.PlatformColor.ToColorStateList() : null;
 
 			// Uncoloured tags use the theme's colorOnPrimary, read from the view's own context.
 			// Coloured tags use white on dark colours, or otherwise the accent container.

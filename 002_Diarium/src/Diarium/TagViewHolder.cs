@@ -1,6 +1,5 @@
 using Android.Graphics;
 using Android.Widget;
-using Diarium.Models;
 using Google.Android.Material.Color;
 using MeltaRo;
 

@@ -1,5 +1,4 @@
 using AndroidX.Activity.Result;
-using Uri = Android.Net.Uri;
 
 namespace MeltaRo;
 

@@ -1,7 +1,7 @@
 namespace MeltaRo;
 
 /* Provides color converter methods for .Net and the Android Color class. */
-internal static class ColorConverters
+internal static partial class ColorHelper
 {
     public static System.Drawing.Color FromHex(string hex)
     {

@@ -12,6 +12,8 @@ internal static class ColorWheelUtils
 
 	public static int Radius => Tools.DpToPxRounded(13);
 
+	public static float EnsureWithinRange(float value, float min, float max) => Math.Clamp(value, min, max);
+
 	public static void DrawThumb(Canvas canvas, Color color, float x, float y)
 	{
 		paint.Color = Color.White;

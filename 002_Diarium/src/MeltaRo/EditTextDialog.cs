@@ -22,6 +22,10 @@ namespace MeltaRo
 		private int title;
 		private string text;
 		private System.Action<string> callback;
+		private string titleText;
+		private bool singleLine;
+		private int? maxLength;
+		private InputTypes inputType = InputTypes.ClassText;
 
 		/// <summary>
 		/// Title is a string resource id; callback receives the edited text on OK or Enter.
@@ -31,6 +35,18 @@ namespace MeltaRo
 			this.title = title;
 			this.text = text;
 			this.callback = callback;
+		}
+
+		/// <summary>
+		/// Title as text, and the input limited as MyEditTextPreference's attributes say.
+		/// </summary>
+		public EditTextDialog(string title, string text, bool singleLine, int? maxLength, InputTypes inputType, System.Action<string> callback) : this(0, text, callback)
+		{
+			titleText = title;
+			this.singleLine = singleLine;
+			this.maxLength = maxLength;
+			if (inputType != InputTypes.Null)
+				this.inputType = inputType;
 		}
 
 		public EditTextDialog()
@@ -55,7 +71,11 @@ namespace MeltaRo
 			if (recreated)
 				return base.OnCreateDialog(savedInstanceState);
 
-			EditText input = new EditText(Context) { Text = text, InputType = InputTypes.ClassText };
+			EditText input = new EditText(Context) { Text = text, InputType = inputType };
+			if (singleLine)
+				input.SetSingleLine(true);
+			if (maxLength is int max)
+				input.SetFilters([new InputFilterLengthFilter(max)]);
 			input.RequestFocus();
 			input.SelectAll();
 
@@ -79,7 +99,7 @@ namespace MeltaRo
 			};
 			Tools.FocusTextView(input);
 
-			return new MaterialAlertDialogBuilder(Context).SetTitle(title).SetView(container).SetNegativeButton(Android.Resource.String.Cancel, (se, ev) =>
+			return new MaterialAlertDialogBuilder(Context).SetTitle(titleText ?? Context.GetString(title)).SetView(container).SetNegativeButton(Android.Resource.String.Cancel, (se, ev) =>
 				{
 				}).SetPositiveButton(Android.Resource.String.Ok, (se, ev) =>
 				{

@@ -1,6 +1,5 @@
 using AndroidX.Core.Content;
 using Android.Net;
-using Uri = Android.Net.Uri;
 using Java.IO;
 using Android.App;
 using Android.Content;

@@ -37,6 +37,8 @@ sealed class DragItemTouchHelper : ItemTouchHelper
 {
     LongPressTouchHelperCallback callback;
 
+    public DragItemTouchHelper(LongPressTouchHelperCallback callback) : base(callback) => this.callback = callback;
+
     public void StartDrag(RecyclerView.ViewHolder viewHolder, AndroidX.AppCompat.Widget.PopupMenu popup)
     {
         StartDrag(viewHolder);

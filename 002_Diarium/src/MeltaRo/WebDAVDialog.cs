@@ -2,6 +2,7 @@ using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
 using Google.Android.Material.Dialog;
 using Google.Android.Material.TextField;
+using WebDavCredentials = Diarium.WebDavCredentials;
 
 namespace MeltaRo;
 

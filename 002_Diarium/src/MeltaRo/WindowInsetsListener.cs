@@ -53,6 +53,20 @@ sealed class KeyboardPaddingListener : Java.Lang.Object, Android.Views.View.IOnA
     AppBarLayout appBarLayout;
 
     public KeyboardPaddingListener(MaterialToolbar tb = null) => appBarLayout = tb?.Parent as AppBarLayout;
+
+    /// <summary>
+    /// Keeps the view above the keyboard and the system bars: the bottom padding follows the
+    /// keyboard, and the app bar (if any) clears the status bar.
+    /// </summary>
+    public WindowInsets OnApplyWindowInsets(View v, WindowInsets windowInsets)
+    {
+        var insets = WindowInsetsCompat.ToWindowInsetsCompat(windowInsets, v);
+        var bars = insets.GetInsets(WindowInsetsListener.TypeMask);
+        var ime = insets.GetInsets(WindowInsetsCompat.Type.Ime());
+        v.SetPadding(bars.Left, v.PaddingTop, bars.Right, Math.Max(ime.Bottom, bars.Bottom));
+        appBarLayout?.SetPadding(appBarLayout.PaddingLeft, bars.Top, appBarLayout.PaddingRight, appBarLayout.PaddingBottom);
+        return windowInsets;
+    }
 }
 
 sealed class OnClickListener : Java.Lang.Object, Android.Views.View.IOnClickListener

@@ -4,7 +4,7 @@ using Android.Runtime;
 namespace Android.Gms.Maps.Model
 {
     [Register("com/google/android/gms/maps/model/CameraPosition", DoNotGenerateAcw = true)]
-    public sealed class CameraPosition : Java.Lang.Object
+    public sealed partial class CameraPosition : Java.Lang.Object
     {
     }
 }

@@ -9,6 +9,9 @@ namespace Java.Lang
     [Register("java/lang/Object", DoNotGenerateAcw = true)]
     public partial class Object : IJavaObject, IJavaPeerable
     {
+        public Class Class => Class.FromType(GetType());
+        public Class GetClass() => Class;
+        public static implicit operator Object(string[] value) => value == null ? null : new JavaArray<string>(value);
         static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Object", typeof(Object));
 
         public Object() { SetHandle(JNIEnv.NewHandle(null), JniHandleOwnership.TransferLocalRef); }
@@ -64,12 +67,17 @@ namespace Java.Lang
     }
 
     [Register("java/lang/Class", DoNotGenerateAcw = true)]
-    public sealed class Class : Object
+    public sealed partial class Class : Object
     {
+        internal Class(System.Type type) { Type = type; }
+        internal System.Type Type { get; }
+        public string Name => Type?.FullName;
+        public string SimpleName => Type?.Name;
+        public static Class FromType(System.Type type) => new Class(type);
     }
 
     [Register("java/lang/Thread", DoNotGenerateAcw = true)]
-    public class Thread : Object
+    public partial class Thread : Object
     {
     }
 

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Android.Runtime
@@ -39,6 +40,12 @@ namespace Android.Runtime
     public static class ResourceIdManager
     {
         public static void UpdateIdValues() { }
+    }
+
+    public static class Extensions
+    {
+        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
+            => instance == null ? null : instance as TResult ?? throw new InvalidCastException($"{instance.GetType()} is not a {typeof(TResult)}");
     }
 
     public static class JNINativeWrapper
@@ -143,6 +150,33 @@ namespace Android.Runtime
     {
         public static IntPtr ToLocalJniHandle(IList<T>? items) => items == null ? IntPtr.Zero : JNIEnv.NewHandle(items);
         public static IList<T>? FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => JNIEnv.Target(handle) as IList<T>;
+    }
+
+    /// <summary>A Java array as the app hands it over (a string[] passed where a Java object is wanted).</summary>
+    public class JavaArray<T> : Java.Lang.Object, IList<T>
+    {
+        readonly List<T> items;
+        public JavaArray(IEnumerable<T> items) { this.items = items.ToList(); }
+        public T this[int index] { get => items[index]; set => items[index] = value; }
+        public int Count => items.Count;
+        public bool IsReadOnly => false;
+        public void Add(T item) => items.Add(item);
+        public void Clear() => items.Clear();
+        public bool Contains(T item) => items.Contains(item);
+        public void CopyTo(T[] array, int arrayIndex) => items.CopyTo(array, arrayIndex);
+        public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
+        public int IndexOf(T item) => items.IndexOf(item);
+        public void Insert(int index, T item) => items.Insert(index, item);
+        public bool Remove(T item) => items.Remove(item);
+        public void RemoveAt(int index) => items.RemoveAt(index);
+        IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class JavaDictionary : Java.Lang.Object
+    {
+        readonly Dictionary<object, object> map = new();
+        public ICollection Keys => map.Keys;
+        public object this[object key] { get => map.TryGetValue(key, out var v) ? v : null; set => map[key] = value; }
     }
 
     public class JavaDictionary<K, V>

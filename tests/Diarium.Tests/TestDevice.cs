@@ -1,0 +1,52 @@
+using Android.App;
+using Diarium;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Diarium.Tests;
+
+/// <summary>
+/// A fresh device for one test: an empty data folder, the app's process started on it (as the start
+/// does), and the main thread run by the test.
+/// </summary>
+sealed class TestDevice : IDisposable
+{
+    public string DataDirectory { get; } = Path.Combine(Path.GetTempPath(), "diarium-test-" + Guid.NewGuid().ToString("N"));
+
+    public TestDevice()
+    {
+        DeviceHost.Kill();
+        DatabaseHelper.Close();
+        MainApplication.Unlocked = false;
+        DeviceHost.DataDirectory = DataDirectory;
+        DeviceHost.BecomeMainThread();
+    }
+
+    /// <summary>Starts the app's process; with launch, taps its icon too.</summary>
+    public TestDevice Start(bool launch = true)
+    {
+        DeviceHost.Run(() => DeviceHost.CreateApplication(typeof(MainApplication).Assembly));
+        if (launch) DeviceHost.Run(DeviceHost.Launch);
+        return this;
+    }
+
+    /// <summary>Ends the process, as the system does; the data folder stays, so a new start finds it.</summary>
+    public void Restart(bool launch = true)
+    {
+        DeviceHost.Kill();
+        DatabaseHelper.Close();
+        MainApplication.Unlocked = false;
+        Start(launch);
+    }
+
+    public Activity Top => DeviceHost.TopActivity;
+
+    public void Run(Action action) => DeviceHost.Run(action);
+
+    public void Dispose()
+    {
+        DeviceHost.Kill();
+        DatabaseHelper.Close();
+        try { Directory.Delete(DataDirectory, true); } catch (IOException) { }
+    }
+}
