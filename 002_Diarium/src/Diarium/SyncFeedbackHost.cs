@@ -403,6 +403,9 @@ abstract class SyncFeedbackHost
 		{
 			try
 			{
+				// A screen that closed meanwhile can't ask any more.
+				if (activity.IsFinishing || activity.IsDestroyed)
+					throw new SyncUserCancelException();
 				Tools.ShowAllowStateLoss(create(tcs), activity.SupportFragmentManager, tag);
 			}
 			catch (Exception ex)

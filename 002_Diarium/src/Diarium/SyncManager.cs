@@ -50,7 +50,7 @@ static class SyncManager
 		if (CreateHost(Settings.SyncMode) is not SyncFeedbackHost host)
 			return SyncResult.NoChanges;
 
-		host.UI = background ? null : Tools.RunningActivity as FragmentActivity;
+		host.UI = background ? null : CurrentScreen;
 		SyncFeedbackHost = host;
 		host.ShowMessage(Localized.L("Sync"), "");
 		SyncBackgroundService.CheckForegroundService();
@@ -72,6 +72,15 @@ static class SyncManager
 			SyncBackgroundService.CheckForegroundService();
 		}
 	}
+
+	/// <summary>
+	/// The screen in front that dialogs can be shown on; null when there is none (a finishing
+	/// screen can't show them any more).
+	/// </summary>
+	internal static FragmentActivity CurrentScreen =>
+		new[] { Tools.RunningActivity, Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity }
+			.OfType<FragmentActivity>()
+			.FirstOrDefault(a => !a.IsFinishing && !a.IsDestroyed);
 
 	/// <summary>The provider of a sync mode; null when syncing is off.</summary>
 	static SyncFeedbackHost CreateHost(SyncMode mode)

@@ -55,10 +55,23 @@ sealed class TimelineFragment : Fragment, EntryListHost
     public override void OnResume()
     {
         base.OnResume();
-        // Days changed elsewhere (the editor, a sync) are rebuilt when the timeline shows again.
-        foreach (var day in DatabaseHelper.DaysToReload.ToList())
-            UpdateDate(day);
+        // Days changed elsewhere (the editor, a sync) are rebuilt when the timeline shows again;
+        // DateTime.MinValue asks for everything.
+        var days = DatabaseHelper.DaysToReload.ToList();
         DatabaseHelper.DaysToReload.Clear();
+        if (days.Contains(DateTime.MinValue))
+        {
+            listAdapter = new TimelineListAdapter(Glide.With(this), timeline: true);
+            list.SwapAdapter(listAdapter, true);
+            monthAdapter = new TimelineMonthAdapter(SelectedDay);
+            months.SwapAdapter(monthAdapter, true);
+            SetDay(SelectedDay, true);
+            ShowEmptyState();
+            return;
+        }
+        foreach (var day in days)
+            foreach (var entry in DatabaseHelper.LookupForDay(day).Union(listAdapter.listItems.Where(x => x.Type == ListItemType.Event && x.Date.Date == day).Select(x => x.Date)).ToList())
+                UpdateDate(entry);
     }
 
     public override void OnDestroyView()

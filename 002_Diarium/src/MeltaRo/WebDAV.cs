@@ -25,7 +25,7 @@ static class WebDAV
 
 		Tools.RunOnUiThread(() =>
 		{
-			if (Tools.RunningActivity is FragmentActivity activity)
+			if (SyncManager.CurrentScreen is FragmentActivity activity)
 				Tools.ShowAllowStateLoss(dialog, activity.SupportFragmentManager, "webdav");
 			else
 				tcs.TrySetResult(null);

@@ -170,7 +170,8 @@ namespace Android.App
                 }
                 Close(existing, false);
             }
-            top = TopActivity;
+            // The activity in front is paused first, even one that is finishing, as Android does.
+            top = stack.LastOrDefault(a => a.state != "destroyed");
             var activity = (Activity)Activator.CreateInstance(type, true);
             activity.Intent = intent;
             activity.caller = caller;
@@ -179,7 +180,7 @@ namespace Android.App
             stack.Add(activity);
             Create(activity, null);
             Resume(activity);
-            if (top != null && !top.IsFinishing)
+            if (top != null)
             {
                 Stop(top);
                 if (top.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true) Close(top, false);
