@@ -190,15 +190,28 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         Entry.AllMedia.CollectionChanged += AllMedia_CollectionChanged;
         Entry.AllEvents.CollectionChanged += AllEvents_CollectionChanged;
 
+        LoadDayData();
+    }
+
+    /// <summary>
+    /// The events and media of the day from the device and the connected services, then sunrise and
+    /// sunset at the entry's place when the settings ask for them, and the day's weather there
+    /// (WeatherHelper checks its setting and Pro).
+    /// </summary>
+    void LoadDayData()
+    {
         try
         {
-            // Events and media of the day from the device and the connected services.
             FeedClient.GetAllFeeds(Entry);
         }
         catch (Exception ex)
         {
             ex.LogException(nameof(FeedClient.GetAllFeeds));
         }
+
+        if (Settings.SunriseSunset && Entry.HasLocation && SunMoon.GetSunPhase(Entry) is { } sun)
+            Entry.AllEvents.Add(new DiaryEvent(EventType.Moon) { DiaryEntryId = Entry.DiaryEntryId, Content = sun });
+        _ = WeatherHelper.LoadWeather(Entry);
     }
 
     /// <summary>
@@ -385,14 +398,7 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         {
             Entry.AllEvents.ReplaceRange(Entry.Events);
             Entry.AllMedia.ReplaceRange(Entry.Media ?? []);
-            try
-            {
-                FeedClient.GetAllFeeds(Entry);
-            }
-            catch (Exception ex)
-            {
-                ex.LogException(nameof(FeedClient.GetAllFeeds));
-            }
+            LoadDayData();
         }
     }
 

@@ -12,7 +12,7 @@ namespace Diarium
   [Activity(Label = "GoogleAuthInterceptor", NoHistory = true, LaunchMode = LaunchMode.SingleTop)]
   [IntentFilter(new string[] { Android.Content.Intent.ActionView },
     Categories = new string[] { Android.Content.Intent.CategoryDefault, Android.Content.Intent.CategoryBrowsable },
-    DataSchemes = new string[] { "com.googleusercontent.apps.YOUR_GOOGLE_CLIENT_ID" },
+    DataSchemes = new string[] { "com.googleusercontent.apps.YOUR-GOOGLE-CLIENT-ID" },
     DataPath = "/oauth2redirect")]
   public class GoogleAuthInterceptor : FragmentActivity
   {

@@ -17,7 +17,7 @@ namespace Diarium;
 /// </summary>
 sealed class GoogleDriveHelper : CloudStorageHelper
 {
-	public const string ClientId = "YOUR_GOOGLE_CLIENT_ID";
+	public const string ClientId = "YOUR-GOOGLE-CLIENT-ID";
 	const string TokenUrl = "https://accounts.google.com/o/oauth2/token";
 	const string AuthorizationUrl = "https://accounts.google.com/o/oauth2/v2/auth";
 	const string DriveScope = "https://www.googleapis.com/auth/drive.file";

@@ -10,7 +10,14 @@ namespace Android.Net
     {
         readonly string text;
         System.Uri parsed;
-        Uri(string text) { this.text = text; System.Uri.TryCreate(text, UriKind.Absolute, out parsed); }
+        Uri(string text)
+        {
+            this.text = text;
+            // Android takes any scheme (an app's "fbAPP_ID://" or "com.googleusercontent.apps.ID:/"); .NET only
+            // RFC 3986 ones, so such an address is read with a stand-in scheme, which Scheme never reports.
+            if (!System.Uri.TryCreate(text, UriKind.Absolute, out parsed) && text.IndexOf(':') is > 0 and var i)
+                System.Uri.TryCreate("stub" + text[i..], UriKind.Absolute, out parsed);
+        }
         public static Uri Parse(string uriString) => new Uri(uriString);
         public static Uri FromFile(Java.IO.File file) => new Uri(new System.Uri(System.IO.Path.GetFullPath(file.AbsolutePath)).AbsoluteUri);
         public static Uri FromParts(string scheme, string ssp, string fragment) => new Uri(scheme + ":" + ssp + (fragment == null ? "" : "#" + fragment));

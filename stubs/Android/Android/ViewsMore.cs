@@ -142,7 +142,7 @@ namespace Android.Content
         {
             var file = Table(uri);
             var rows = File.Exists(file) ? JsonSerializer.Deserialize<List<Dictionary<string, JsonElement>>>(File.ReadAllText(file)) : new();
-            return new Android.Database.RowCursor(projection, rows);
+            return new Android.Database.RowCursor(projection, Select(uri, rows, selection, selectionArgs, sortOrder));
         }
         public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, Android.OS.Bundle queryArgs, Android.OS.CancellationSignal cancellationSignal) => Query(uri, projection, null, null, null);
 

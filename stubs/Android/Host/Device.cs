@@ -120,7 +120,7 @@ namespace Android.App
             (f.DataHost == null || intent.Data?.Host == f.DataHost));
 
         internal static IList<ResolveInfo> QueryActivities(Intent intent) =>
-            AppTypes<Activity>().Where(a => Matches(a, intent)).Select(a => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = a.FullName, PackageName = PackageName } }).ToList();
+            AppTypes<Activity>().Where(a => Matches(a, intent)).Select(a => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = a.FullName, PackageName = PackageName } }).Concat(WebBrowser(intent)).ToList();
 
         internal static void StartActivity(Context from, Intent intent, Bundle options, int requestCode) =>
             StartActivity(from, intent, requestCode, requestCode >= 0 && from is Activity a ? (r, d) => a.PerformActivityResult(requestCode, r, d) : null);
@@ -369,12 +369,13 @@ namespace Android.App
 
         /// <summary>Permissions the user grants when asked; all by default. Tests and the start may deny some.</summary>
         public static HashSet<string> DeniedPermissions { get; } = new();
-        static readonly HashSet<string> granted = new();
-        internal static bool IsGranted(string permission) => granted.Contains(permission);
+        /// <summary>The permissions granted to the app, kept in the data folder as the system keeps them across starts.</summary>
+        static string GrantedFile => Path.Combine(DataPath("system"), "granted_permissions.txt");
+        internal static bool IsGranted(string permission) => File.Exists(GrantedFile) && File.ReadLines(GrantedFile).Contains(permission);
         internal static void RequestPermissions(string[] permissions, Action<bool[]> answer)
         {
             var result = permissions.Select(p => !DeniedPermissions.Contains(p)).ToArray();
-            for (int i = 0; i < permissions.Length; i++) if (result[i]) granted.Add(permissions[i]);
+            for (int i = 0; i < permissions.Length; i++) if (result[i] && !IsGranted(permissions[i])) File.AppendAllLines(GrantedFile, new[] { permissions[i] });
             Say("Permission asked: " + string.Join(", ", permissions) + " → " + string.Join(", ", result.Select(r => r ? "granted" : "denied")));
             Post(() => answer(result));
         }
