@@ -338,9 +338,10 @@ public sealed class FeedsTests : IDisposable
     {
         OpenFeedSettings();
         Tap("Google Timeline");
-        var entry = Open(Day, _ => Events().Count > 0);
+        Open(Day, _ => Events().Count > 0);
         Assert.Equal(["Google Timeline"], Events());
-        Assert.EndsWith(Day.ToString("yyyy-MM-dd"), entry.AllEvents.Single().Link);
+        device.Run(() => DeviceHost.PickRow("event_list", 0));
+        Assert.EndsWith($"dat=https://maps.google.com/maps/timeline?pb=!1m2!1m1!1s{Day:yyyy-MM-dd} }}", DeviceHost.Log[^1]);
     }
 
     [Fact]

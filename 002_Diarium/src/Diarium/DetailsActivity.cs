@@ -261,7 +261,7 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
 
         mediaList.SetAdapter(new MediaListAdapter(Entry.AllMedia, Glide.With(this), this));
         mediaList.Visibility = (Entry.AllMedia.Count > 0).SetVisible();
-        eventList.SetAdapter(new EventListAdapter(Entry.AllEvents, null));
+        eventList.SetAdapter(new EventListAdapter(Entry.AllEvents, new RecyclerClickActionListener(e => EventClicked(e.Position))));
         eventList.Visibility = (Entry.AllEvents.Count > 0).SetVisible();
 
         toolbar.Menu.FindItem(Resource.Id.action_delete)?.SetVisible(!isNew);
@@ -506,6 +506,16 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
             editedTag = tag;
             Show(EditTagDialog.NewInstance(tag), "edit_tag");
         }
+    }
+
+    /// <summary>
+    /// A tap on an event opens where it leads: a calendar event (its id) in the calendar app, else
+    /// the web page of the post, track, activity or day.
+    /// </summary>
+    void EventClicked(int position)
+    {
+        if (position >= 0 && position < Entry.AllEvents.Count && Entry.AllEvents[position] is { Link: { } link } diaryEvent)
+            Tools.LaunchUri(diaryEvent.Type == EventType.Calendar ? Android.Provider.CalendarContract.ContentUri + "/events/" + link : link);
     }
 
     void Show(AndroidX.Fragment.App.DialogFragment dialog, string tag) => Tools.ShowAllowStateLoss(dialog, SupportFragmentManager, tag);
