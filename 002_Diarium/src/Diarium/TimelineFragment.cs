@@ -80,7 +80,8 @@ sealed class TimelineFragment : Fragment, EntryListHost
         if (Instance == this) Instance = null;
     }
 
-    void ShowEmptyState() => emptyView.Visibility = (!listAdapter.listItems.Any(x => x.Type == ListItemType.Event)).SetVisible();
+    // The journal is empty, not just the loaded months.
+    void ShowEmptyState() => emptyView.Visibility = (!listAdapter.listItems.Any(x => x.Type == ListItemType.Event) && DatabaseHelper.GetRandomEntries(1).Count == 0).SetVisible();
 
     /// <summary>Moves the timeline to a day: the month strip shows its month, and with updateList the list scrolls there.</summary>
     public void SetDay(DateTime day, bool updateList)
