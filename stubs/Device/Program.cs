@@ -30,6 +30,9 @@ static class Program
   alarms | alarm N                  list the alarms / fire alarm N
   jobs | job ID                     list the scheduled jobs / run job ID
   notifications | notification N    list the notifications / tap notification N
+  time HH:MM                        set the hour and minute of the time picker on screen
+  widget add PROVIDER | widget update | widgets   place a widget / update the placed ones / print them
+  widget tap N ID [ROW]             tap view ID (or row ROW of collection view ID) of widget #N
   screen                            print the screen
   wait MS                           let the device run for a while
   quit";
@@ -121,6 +124,11 @@ static class Program
             case "job": DeviceHost.FireJob(int.Parse(Arg(1))); break;
             case "notifications": for (int i = 0; i < DeviceHost.Notifications.Count; i++) Console.WriteLine($"notification {i}: {DeviceHost.Notifications[i]}"); break;
             case "notification": DeviceHost.TapNotification(DeviceHost.Notifications[int.Parse(Arg(1))]); break;
+            case "time": var hm = Arg(1).Split(':'); DeviceHost.SetPickerTime(int.Parse(hm[0]), int.Parse(hm[1])); break;
+            case "widgets": Console.Write(DeviceHost.DescribeWidgets()); break;
+            case "widget" when Arg(1) == "add": DeviceHost.AddWidget(DeviceHost.AppTypes<Android.Appwidget.AppWidgetProvider>().FirstOrDefault(t => t.Name == Arg(2)) ?? throw new InvalidOperationException("No widget provider " + Arg(2))); break;
+            case "widget" when Arg(1) == "update": DeviceHost.UpdateWidgets(); break;
+            case "widget" when Arg(1) == "tap": var w = Rest(2).Split(' '); DeviceHost.TapWidget(int.Parse(w[0]), w[1], w.Length > 2 ? int.Parse(w[2]) : -1); break;
             case "screen": break;
             case "wait": System.Threading.Thread.Sleep(int.Parse(Arg(1))); break;
             default: throw new InvalidOperationException("unknown command " + words[0] + "; type help");

@@ -173,7 +173,7 @@ namespace Diarium
 
             var toastFrequency = Settings.ToastFrequency;
 
-            // Never turns reminders off. OnceADate skips when a reminder was already shown today,
+            // Off turns reminders off. OnceADate skips when a reminder was already shown today,
             // unless the caller asks to show it anyway.
             if (toastFrequency == ToastFrequency.Off ||
                 toastFrequency == ToastFrequency.OnceADate &&

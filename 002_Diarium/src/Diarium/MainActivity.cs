@@ -75,6 +75,8 @@ public sealed class MainActivity : AppCompatActivity
     {
         if (intent?.Action == "showPro")
             ProVersionDialog.Show();
+        else if (intent?.Action == "today")
+            StartActivity(DetailsActivity.GetIntent(DatabaseHelper.GetNextDate(DateTime.Today.AddDays(1), false), false, null));
     }
 
     protected override void OnResume()

@@ -150,7 +150,8 @@ namespace Android.App
         public Java.Lang.ICharSequence TitleFormatted { get => Title == null ? null : new Java.Lang.String(Title); set => Title = value?.ToString(); }
         public void SetTitle(int titleId) => Title = GetString(titleId);
 
-        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        // As on Android, the base onCreate tells the app's lifecycle callbacks, so the rest of a subclass's OnCreate sees the activity as current.
+        protected virtual void OnCreate(Bundle savedInstanceState) => DeviceHost.Application?.Dispatch(c => c.OnActivityCreated(this, savedInstanceState));
         protected virtual void OnPostCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnRestart() { }

@@ -190,7 +190,6 @@ namespace Android.App
         static void Create(Activity a, Bundle state)
         {
             a.PerformCreate(state);
-            Application?.Dispatch(c => c.OnActivityCreated(a, state));
             a.PerformStart();
             Application?.Dispatch(c => c.OnActivityStarted(a));
         }
@@ -517,15 +516,24 @@ namespace Android.App
         public static List<Alarm> Alarms { get; } = new();
         internal static void SetAlarm(AlarmType type, long at, long interval, PendingIntent operation)
         {
-            Alarms.RemoveAll(a => a.Operation.SameAs(operation));
-            Alarms.Add(new Alarm { Type = type, TriggerAtMillis = at, IntervalMillis = interval, Operation = operation });
+            var alarm = new Alarm { Type = type, TriggerAtMillis = at, IntervalMillis = interval, Operation = operation };
+            lock (Alarms) { Alarms.RemoveAll(a => a.Operation.SameAs(operation)); Alarms.Add(alarm); }
+            WhenDue(alarm);
         }
-        internal static void CancelAlarm(PendingIntent operation) => Alarms.RemoveAll(a => a.Operation.SameAs(operation));
+        internal static void CancelAlarm(PendingIntent operation) { lock (Alarms) Alarms.RemoveAll(a => a.Operation.SameAs(operation)); }
+
+        /// <summary>The device fires an alarm still set when its time comes (at once when that time has passed), as Android does.</summary>
+        static void WhenDue(Alarm alarm) => Looper.MainLooper.Enqueue(() =>
+        {
+            lock (Alarms) if (!Alarms.Contains(alarm)) return;
+            if (alarm.TriggerAtMillis > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) WhenDue(alarm);
+            else { FireAlarm(alarm); if (alarm.IntervalMillis > 0) WhenDue(alarm); }
+        }, alarm.TriggerAtMillis - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
 
         /// <summary>Fires an alarm: it is removed (or moved on by its interval) and its pending intent is sent.</summary>
         public static void FireAlarm(Alarm alarm)
         {
-            if (alarm.IntervalMillis > 0) alarm.TriggerAtMillis += alarm.IntervalMillis; else Alarms.Remove(alarm);
+            if (alarm.IntervalMillis > 0) alarm.TriggerAtMillis += alarm.IntervalMillis; else lock (Alarms) Alarms.Remove(alarm);
             Send(alarm.Operation, null);
         }
 
@@ -549,23 +557,28 @@ namespace Android.App
         public sealed class PostedNotification
         {
             public int Id; public string Tag; public Notification Notification;
-            public override string ToString() => $"#{Id} {Notification}";
+            public override string ToString() => $"#{Id} {Notification}" + (Notification.ContentIntent != null ? " → " + Notification.ContentIntent : "");
         }
         public static List<PostedNotification> Notifications { get; } = new();
         internal static void Notify(int id, string tag, Notification n)
         {
-            Notifications.RemoveAll(x => x.Id == id && x.Tag == tag);
-            Notifications.Add(new PostedNotification { Id = id, Tag = tag, Notification = n });
+            lock (Notifications)
+            {
+                Notifications.RemoveAll(x => x.Id == id && x.Tag == tag);
+                Notifications.Add(new PostedNotification { Id = id, Tag = tag, Notification = n });
+            }
             Say($"Notification #{id}: {n}");
         }
-        internal static void CancelNotification(int? id, string tag) => Notifications.RemoveAll(x => id == null || (x.Id == id && x.Tag == tag));
-        internal static Android.Service.Notification.StatusBarNotification[] ActiveNotifications() =>
-            Notifications.Select(n => new Android.Service.Notification.StatusBarNotification(n.Id, n.Tag, n.Notification)).ToArray();
+        internal static void CancelNotification(int? id, string tag) { lock (Notifications) Notifications.RemoveAll(x => id == null || (x.Id == id && x.Tag == tag)); }
+        internal static Android.Service.Notification.StatusBarNotification[] ActiveNotifications()
+        {
+            lock (Notifications) return Notifications.Select(n => new Android.Service.Notification.StatusBarNotification(n.Id, n.Tag, n.Notification)).ToArray();
+        }
 
         /// <summary>Taps a posted notification: its content intent is sent, and it goes when it cancels itself.</summary>
         public static void TapNotification(PostedNotification n)
         {
-            if (n.Notification.AutoCancel) Notifications.Remove(n);
+            if (n.Notification.AutoCancel) lock (Notifications) Notifications.Remove(n);
             if (n.Notification.ContentIntent != null) Send(n.Notification.ContentIntent, null);
         }
     }
