@@ -45,4 +45,17 @@ public class TimelineTests
         var details = Assert.IsType<DetailsActivity>(device.Top);
         Assert.Equal(March20.Ticks, details.Intent.GetLongExtra("date", 0));
     }
+
+    [Fact]
+    public void WithEmptyDaysShownAnOlderEntryOutsideTheLoadedMonthsIsNoEmptyJournal()
+    {
+        using var device = new TestDevice().Start(launch: false);
+        device.Run(() =>
+        {
+            Settings.StartupCount = 1;
+            DatabaseHelper.SaveEntry(new DiaryEntry(DateTime.Today.AddYears(-1)) { Text = "<p>Old</p>" });
+        });
+        device.Run(DeviceHost.Launch);
+        Assert.Equal(Android.Views.ViewStates.Gone, device.Top.FindViewById(Resource.Id.empty_view).Visibility);
+    }
 }
