@@ -13,9 +13,9 @@ namespace Diarium
         /// downloadMedia, which calls addMedia for each one it fetched (with Data set; from several
         /// threads).
         /// Without merge the local journal becomes the downloaded one (attachments that did not
-        /// arrive are left out). With merge the local journal is kept and what only the download
-        /// has is added: its entries (with their tags, events and attachments), tags and
-        /// templates. When some attachment could not be fetched, deleteMediaIndex removes the
+        /// arrive are left out). With merge each entry is taken from the side that changed it since
+        /// the last sync (PlanMerge), and the tags and templates only the download has are added.
+        /// When some attachment could not be fetched, deleteMediaIndex removes the
         /// remote media index so the next upload writes it afresh. Returns merge: true when the
         /// merged journal still has to be uploaded.
         /// </summary>
@@ -28,6 +28,7 @@ namespace Diarium
             try
             {
                 List<DiaryMedia> remoteMedia;
+                (HashSet<long> take, HashSet<long> delete) plan = default;
                 using (SQLiteConnection remote = new(path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.FullMutex, storeDateTimeAsTicks: true))
                 {
                     int version = remote.ExecuteScalar<int>("PRAGMA user_version");
@@ -37,6 +38,10 @@ namespace Diarium
                     }
                     Migration.MigrateIfNeeded(version, remote, "main", createIndex: false);
                     remoteMedia = remote.Query<DiaryMedia>($"SELECT {DiaryMedia.RowsWithoutData} FROM Media");
+                    if (merge)
+                    {
+                        plan = await PlanMerge(Signatures(remote), host).ConfigureAwait(false);
+                    }
                 }
 
                 HashSet<string> localMedia = Read(db => db.QueryScalars<string>("SELECT DiaryMediaId FROM Media WHERE Data IS NOT NULL").ToHashSet());
@@ -65,7 +70,7 @@ namespace Diarium
                         {
                             if (merge)
                             {
-                                MergeDownloaded(db, downloaded.Values);
+                                MergeDownloaded(db, downloaded.Values, plan.take, plan.delete);
                             }
                             else
                             {
@@ -149,14 +154,97 @@ namespace Diarium
             }
         }
 
+        /// <summary>The journal as this device last synced it (Migration.InitDatabaseForSync's copy): the base of a merge.</summary>
+        internal static string SyncedCopyPath => App.DatabasePath + ".synced";
+
+        /// <summary>Keeps the journal as it is now as the one this device and the cloud share (after an upload or download).</summary>
+        public static void SaveSyncedCopy()
+        {
+            string path = SyncedCopyPath + ".new";
+            System.IO.File.Delete(path);
+            using (SQLiteConnection db = new(path))
+            {
+                Migration.InitDatabaseForSync(db);
+            }
+            System.IO.File.Move(path, SyncedCopyPath, true);
+        }
+
+        sealed class EntrySignature
+        {
+            public long Id { get; set; }
+            public string Value { get; set; }
+        }
+
+        /// <summary>Each entry of a journal with its content, tags and events as one text, to see which entries differ.</summary>
+        static Dictionary<long, string> Signatures(SQLiteConnection db) => db.Query<EntrySignature>(
+            "SELECT e.DiaryEntryId AS Id, e.Heading || char(0) || e.Text || char(0) || e.Rating || char(0) || e.Latitude || char(0) || e.Longitude || char(0) || " +
+            "ifnull((SELECT group_concat(t.Type || ':' || lower(t.Value) || ':' || ifnull(et.TrackingValue, ''), char(1) ORDER BY t.Type, lower(t.Value)) FROM EntryTags et JOIN Tags t ON t.DiaryTagId = et.DiaryTagId WHERE et.DiaryEntryId = e.DiaryEntryId), '') || char(0) || " +
+            "ifnull((SELECT group_concat(v.Type || ':' || v.Content || ':' || ifnull(v.Tag, ''), char(1) ORDER BY v.DiaryEventId) FROM Events v WHERE v.DiaryEntryId = e.DiaryEntryId), '') AS Value FROM Entries e")
+            .ToDictionary(x => x.Id, x => x.Value);
+
         /// <summary>
-        /// Keeps the local journal and adds the entries (with their tags, events and attachments),
-        /// tags and templates that only the download has. An entry both have keeps its local form.
+        /// Compares each entry here and in the download with the journal as last synced: the side
+        /// that left an entry as it was takes the other side's change (an edit, a new entry or a
+        /// deletion). Entries both sides changed differently are conflicts, for which the user picks
+        /// a side (SyncFeedbackHost.AskConflictAction). Gives the entries to take from the download
+        /// and the ones to delete here.
         /// </summary>
-        static void MergeDownloaded(SQLiteConnection db, IEnumerable<DiaryMedia> downloaded)
+        static async Task<(HashSet<long> take, HashSet<long> delete)> PlanMerge(Dictionary<long, string> remote, SyncFeedbackHost host)
+        {
+            Dictionary<long, string> local = Read(Signatures), synced = [];
+            if (System.IO.File.Exists(SyncedCopyPath))
+            {
+                using SQLiteConnection db = new(SyncedCopyPath, SQLiteOpenFlags.ReadOnly);
+                synced = Signatures(db);
+            }
+
+            HashSet<long> take = [], delete = [], conflicts = [];
+            foreach ((long id, string value) in remote)
+            {
+                synced.TryGetValue(id, out string was);
+                if (!local.TryGetValue(id, out string mine) ? value != was : mine != value && (mine == was || value != was))
+                {
+                    (mine == null || mine == was ? take : conflicts).Add(id);
+                }
+            }
+            foreach ((long id, string mine) in local)
+            {
+                if (!remote.ContainsKey(id) && synced.TryGetValue(id, out string was) && mine == was)
+                {
+                    delete.Add(id);
+                }
+            }
+
+            if (conflicts.Count > 0 && await host.AskConflictAction(conflicts.Count).ConfigureAwait(false))
+            {
+                take.UnionWith(conflicts);
+            }
+            return (take, delete);
+        }
+
+        /// <summary>
+        /// Keeps the local journal with the entries of take replaced by (or added from) the
+        /// download's, with their tags, events and attachments, and the entries of delete removed;
+        /// adds the tags and templates that only the download has.
+        /// </summary>
+        static void MergeDownloaded(SQLiteConnection db, IEnumerable<DiaryMedia> downloaded, HashSet<long> take, HashSet<long> delete)
         {
             db.Execute("DROP TABLE IF EXISTS temp.NewEntries");
-            db.Execute("CREATE TEMP TABLE NewEntries AS SELECT DiaryEntryId FROM REMOTE.Entries WHERE DiaryEntryId NOT IN (SELECT DiaryEntryId FROM main.Entries)");
+            db.Execute("CREATE TEMP TABLE NewEntries(DiaryEntryId bigint primary key not null)");
+            foreach (long id in take.Concat(delete))
+            {
+                if (take.Contains(id))
+                {
+                    db.Execute("INSERT INTO temp.NewEntries VALUES (?)", id);
+                }
+                else
+                {
+                    db.Execute("DELETE FROM main.Media WHERE DiaryEntryId = ?", id);
+                }
+                db.Execute("DELETE FROM main.EntryTags WHERE DiaryEntryId = ?", id);
+                db.Execute("DELETE FROM main.Events WHERE DiaryEntryId = ?", id);
+                db.Execute("DELETE FROM main.Entries WHERE DiaryEntryId = ?", id);
+            }
 
             // Tags are matched by kind and name; the missing ones are added.
             db.Execute("INSERT INTO main.Tags(Value,Type,Color,Icon) SELECT r.Value,r.Type,r.Color,r.Icon FROM REMOTE.Tags r " +

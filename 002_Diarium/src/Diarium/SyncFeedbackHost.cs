@@ -296,6 +296,8 @@ abstract class SyncFeedbackHost
 			return null;
 		}
 
+		// A new setup (another cloud, login or encryption) shares no synced journal yet.
+		File.Delete(DatabaseHelper.SyncedCopyPath);
 		byte[] remote = await downloadV5();
 		SyncEncryptionMode remoteMode = remote is null
 			? SyncEncryptionMode.Unknown
@@ -390,6 +392,26 @@ abstract class SyncFeedbackHost
 		{
 			0 => true,
 			1 => false,
+			_ => throw new SyncUserCancelException(),
+		};
+	}
+
+	/// <summary>
+	/// Asks which version to keep of the entries changed both here and in the cloud since the last
+	/// sync: true for the cloud's. Without a screen nobody can answer, so the run stops.
+	/// </summary>
+	public async Task<bool> AskConflictAction(int count)
+	{
+		if (UI is null)
+			throw new SyncUserCancelException();
+
+		int answer = await ShowDialog<int>(tcs => new SyncDialog(string.Format(Localized.L("SyncConflictQuestion"), count),
+			Resource.String.sync_keep_local, Resource.String.sync_keep_cloud, Resource.String.cancel, result => tcs.TrySetResult(result)), "sync");
+
+		return answer switch
+		{
+			0 => false,
+			1 => true,
 			_ => throw new SyncUserCancelException(),
 		};
 	}

@@ -178,6 +178,7 @@ static class SyncManager
 
 	static void Finished(SyncFeedbackHost host, string message, bool downloaded)
 	{
+		DatabaseHelper.SaveSyncedCopy();
 		Settings.SyncNotificationShown = false;
 		if (downloaded)
 			BaseWidget.UpdateWidgets();

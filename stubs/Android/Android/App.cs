@@ -317,10 +317,11 @@ namespace Android.App
         public virtual void OnDestroy() { }
         public abstract IBinder OnBind(Intent intent);
         public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
-        public void StartForeground(int id, Notification notification) => DeviceHost.Notify(id, null, notification);
+        int foregroundId;
+        public void StartForeground(int id, Notification notification) => DeviceHost.Notify(foregroundId = id, null, notification);
         public void StartForeground(int id, Notification notification, Android.Content.PM.ForegroundService type) => StartForeground(id, notification);
-        public void StopForeground(bool removeNotification) { }
-        public void StopForeground(StopForegroundFlags flags) { }
+        public void StopForeground(bool removeNotification) => StopForeground(removeNotification ? StopForegroundFlags.Remove : StopForegroundFlags.Detach);
+        public void StopForeground(StopForegroundFlags flags) { if (flags.HasFlag(StopForegroundFlags.Remove)) DeviceHost.CancelNotification(foregroundId, null); }
         public void StopSelf() => DeviceHost.StopService(this);
         public void StopSelf(int startId) => StopSelf();
     }
