@@ -33,13 +33,13 @@ public class SyncTests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Diarium.sln"))) root = Path.GetDirectoryName(root);
-            using var start = Process.Start("bash", [Path.Combine(root, "stubs/webdav/start-webdav.sh"), Dir, port.ToString(), "alice", "secret"]);
+            using var start = Process.Start("bash", [Path.Combine(SourceFolder(), "../../stubs/webdav/start-webdav.sh"), Dir, port.ToString(), "alice", "secret"]);
             start.WaitForExit();
             Assert.Equal(0, start.ExitCode);
             Url = $"http://127.0.0.1:{port}/dav";
         }
+
+        static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string file = "") => Path.GetDirectoryName(file);
 
         public byte[] Read(string path) => File.ReadAllBytes(Path.Combine(Dir, "www/dav/Diarium", path));
 
