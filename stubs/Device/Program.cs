@@ -15,7 +15,7 @@ static class Program
     const string Help = @"commands (one a line):
   start ACTIVITY [key=value ...]    start an activity by class name with string extras (key:int=1, key:long=1, key:bool=true)
   tap ID | longtap ID               tap / long-tap the view with that id name
-  type ID TEXT | set ID TEXT        type text at the cursor / replace the field's text
+  type ID TEXT | set ID TEXT        type text at the cursor / replace the field's text (\n types a new line)
   enter ID                          press the keyboard's action key in a field
   check ID | uncheck ID             set a switch or check box
   row ID N | longrow ID N           tap / long-tap row N of a list (or suggestion N of a field)
@@ -27,6 +27,8 @@ static class Program
   pick FILE | saveto PATH           what the next system picker answers with / saves to
   deny PERMISSION | allow PERMISSION   answer permission requests
   broadcast ACTION|RECEIVER [key=value ...]   send a broadcast
+  date YYYY-MM-DD | time HH:MM      set the date picker / time picker on screen (then button positive)
+  shortcut ID | view LINK           tap the app's launcher shortcut / open a link (diarium://view?date=TICKS)
   alarms | alarm N                  list the alarms / fire alarm N
   jobs | job ID                     list the scheduled jobs / run job ID
   notifications | notification N    list the notifications / tap notification N
@@ -94,8 +96,8 @@ static class Program
                 break;
             case "tap": DeviceHost.Tap(Arg(1)); break;
             case "longtap": DeviceHost.LongTap(Arg(1)); break;
-            case "type": DeviceHost.Type(Arg(1), Rest(2), false); break;
-            case "set": DeviceHost.Type(Arg(1), Rest(2), true); break;
+            case "type": DeviceHost.Type(Arg(1), Rest(2).Replace("\\n", "\n"), false); break;
+            case "set": DeviceHost.Type(Arg(1), Rest(2).Replace("\\n", "\n"), true); break;
             case "enter": DeviceHost.Enter(Arg(1)); break;
             case "check": DeviceHost.Check(Arg(1), true); break;
             case "uncheck": DeviceHost.Check(Arg(1), false); break;
@@ -115,6 +117,10 @@ static class Program
                 var b = receiver != null ? new Intent(Android.App.Application.Context, receiver) : new Intent(Arg(1));
                 DeviceHost.Deliver(Extras(b, line.Split(' ').Skip(2)));
                 break;
+            case "date": DeviceHost.SetPickerDate(DateTime.Parse(Arg(1), CultureInfo.InvariantCulture)); break;
+            case "time": var hm = TimeSpan.Parse(Arg(1), CultureInfo.InvariantCulture); DeviceHost.SetPickerTime(hm.Hours, hm.Minutes); break;
+            case "shortcut": DeviceHost.LaunchShortcut(Arg(1)); break;
+            case "view": DeviceHost.OpenLink(Arg(1)); break;
             case "alarms": for (int i = 0; i < DeviceHost.Alarms.Count; i++) Console.WriteLine($"alarm {i}: {DeviceHost.Alarms[i]}"); break;
             case "alarm": DeviceHost.FireAlarm(DeviceHost.Alarms[int.Parse(Arg(1))]); break;
             case "jobs": foreach (var j in DeviceHost.ScheduledJobs.Values) Console.WriteLine($"job {j.Id}: {j.Service.ClassName} every {TimeSpan.FromMilliseconds(j.IntervalMillis)}"); break;

@@ -368,6 +368,8 @@ namespace Diarium
                 {
                     if (node.Name is "ul" or "ol")
                     {
+                        // A list nested in an item (or after loose text) starts on a line of its own.
+                        if (ssb.Length() > 0 && ssb.CharAt(ssb.Length() - 1) != '\n') ssb.Append('\n');
                         int lastTagPositionUntilNewIteration = ssb.Length();
 
                         ListSpan? listSpan = printLists ? null : node.Name == "ul"
