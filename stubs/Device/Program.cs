@@ -32,7 +32,6 @@ static class Program
   alarms | alarm N                  list the alarms / fire alarm N
   jobs | job ID                     list the scheduled jobs / run job ID
   notifications | notification N    list the notifications / tap notification N
-  time HH:MM                        set the hour and minute of the time picker on screen
   widget add PROVIDER | widget update | widgets   place a widget / update the placed ones / print them
   widget tap N ID [ROW]             tap view ID (or row ROW of collection view ID) of widget #N
   screen                            print the screen
@@ -130,7 +129,6 @@ static class Program
             case "job": DeviceHost.FireJob(int.Parse(Arg(1))); break;
             case "notifications": for (int i = 0; i < DeviceHost.Notifications.Count; i++) Console.WriteLine($"notification {i}: {DeviceHost.Notifications[i]}"); break;
             case "notification": DeviceHost.TapNotification(DeviceHost.Notifications[int.Parse(Arg(1))]); break;
-            case "time": var hm = Arg(1).Split(':'); DeviceHost.SetPickerTime(int.Parse(hm[0]), int.Parse(hm[1])); break;
             case "widgets": Console.Write(DeviceHost.DescribeWidgets()); break;
             case "widget" when Arg(1) == "add": DeviceHost.AddWidget(DeviceHost.AppTypes<Android.Appwidget.AppWidgetProvider>().FirstOrDefault(t => t.Name == Arg(2)) ?? throw new InvalidOperationException("No widget provider " + Arg(2))); break;
             case "widget" when Arg(1) == "update": DeviceHost.UpdateWidgets(); break;
