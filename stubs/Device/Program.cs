@@ -19,6 +19,7 @@ static class Program
   enter ID                          press the keyboard's action key in a field
   check ID | uncheck ID             set a switch or check box
   row ID N | longrow ID N           tap / long-tap row N of a list (or suggestion N of a field)
+  row ID N K | longrow ID N K       tap / long-tap cell K of row N (a calendar week's day K)
   scroll ID N                       scroll a list by N rows (negative: up)
   menu ID|TITLE                     pick a menu item (popup, toolbar or options menu)
   button positive|negative|neutral|TEXT   press a button of the dialog on top
@@ -99,6 +100,7 @@ static class Program
             case "enter": DeviceHost.Enter(Arg(1)); break;
             case "check": DeviceHost.Check(Arg(1), true); break;
             case "uncheck": DeviceHost.Check(Arg(1), false); break;
+            case "row" or "longrow" when Arg(2).Contains(' '): DeviceHost.PickInRow(Arg(1), int.Parse(Arg(2).Split(' ')[0]), int.Parse(Arg(2).Split(' ')[1]), words[0] == "longrow"); break;
             case "row": DeviceHost.PickRow(Arg(1), int.Parse(Arg(2))); break;
             case "longrow": DeviceHost.PickRow(Arg(1), int.Parse(Arg(2)), true); break;
             case "scroll": DeviceHost.Scroll(Arg(1), int.Parse(Arg(2))); break;

@@ -85,6 +85,10 @@ public sealed class MainActivity : AppCompatActivity
             SettingChanged = false;
             Recreate();
         }
+        // The calendar shows the days changed on another screen (the editor) anew.
+        else if (CurrentFragment is CalendarFragment calendar)
+            foreach (var day in DatabaseHelper.DaysToReload.Where(x => x != DateTime.MinValue).ToList())
+                calendar.UpdateDate(day);
     }
 
     protected override void OnSaveInstanceState(Bundle outState)

@@ -24,7 +24,11 @@ namespace AndroidX.RecyclerView.Widget
         RecycledViewPool pool = new();
 
         public RecyclerView(Context context) : base(context) { }
-        public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            // app:layoutManager names the layout manager a list from a layout gets.
+            if (attrs is LayoutInflater.XmlAttributes a && a.Get("layoutManager") is { } lm && lm.EndsWith("LinearLayoutManager")) SetLayoutManager(new LinearLayoutManager(context));
+        }
         public RecyclerView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -166,7 +170,12 @@ namespace AndroidX.RecyclerView.Widget
             public void NotifyItemRangeChanged(int positionStart, int itemCount) => Changed();
             public void NotifyItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => Changed();
             public void NotifyItemInserted(int position) => Changed();
-            public void NotifyItemRangeInserted(int positionStart, int itemCount) => Changed();
+            /// <summary>Rows inserted above the first visible one push it down, as a list keeps its anchor row in place.</summary>
+            public void NotifyItemRangeInserted(int positionStart, int itemCount)
+            {
+                foreach (var r in attached) if (r.layoutManager is { firstVisible: > 0 } lm && positionStart <= lm.firstVisible) lm.firstVisible += itemCount;
+                Changed();
+            }
             public void NotifyItemRemoved(int position) => Changed();
             public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Changed();
             public void NotifyItemMoved(int fromPosition, int toPosition) => Changed();

@@ -48,7 +48,7 @@ namespace Android.App
         /// One line per view that shows something (an id, a text, a state, a picture); containers that show
         /// nothing themselves are left out and their children printed in their place. A list shows the rows
         /// in its visible window; a closed drawer shows nothing; a block of unnamed labels (a month grid)
-        /// prints as one line.
+        /// prints as one line, a selected label (a calendar day with entries) marked with *.
         /// </summary>
         static void Describe(View v, StringBuilder sb, int depth)
         {
@@ -60,9 +60,10 @@ namespace Android.App
             {
                 case CompoundButton c: content.Append(c.Checked ? " [x]" : " [ ]"); if (c.Text.Length > 0) content.Append(" \"" + c.Text + "\""); break;
                 case EditText e: content.Append(" \"" + e.Text + "\""); if (e.Text.Length == 0 && e.Hint != null) content.Append(" (hint: " + e.Hint + ")"); break;
-                case TextView tv: if (tv.Text.Length > 0) content.Append(" \"" + tv.Text.Replace("\n", "\\n") + "\""); break;
+                case TextView tv: if (tv.Text.Length > 0) content.Append(" \"" + tv.Text.Replace("\n", "\\n") + "\""); if (tv.Selected) content.Append(" (selected)"); break;
                 case ImageView iv when iv.Source != null: content.Append(" <" + iv.Source + ">"); break;
                 case AndroidX.AppCompat.Widget.Toolbar tb when tb.Title != null: content.Append(" \"" + tb.Title + "\""); break;
+                case Android.Widget.Toolbar wt when wt.Title != null: content.Append(" \"" + wt.Title + "\""); break;
             }
             if (v is IDescribedView dv && dv.Describe() is { Length: > 0 } extra) content.Append(" " + extra);
             if (!v.Enabled && content.Length > 0) content.Append(" (disabled)");
@@ -86,7 +87,7 @@ namespace Android.App
                 var labels = children.Count > 0 ? v.Walk().Skip(1).Where(x => x.Visibility == ViewStates.Visible).OfType<TextView>().ToList() : null;
                 if (labels != null && labels.Count >= 7 && labels.All(x => x.Id <= 0) && !v.Walk().Skip(1).Any(x => x.Id > 0 || x is RecyclerView))
                 {
-                    sb.AppendLine(indent + string.Join(" ", labels.Select(x => x.Enabled ? x.Text : "[" + x.Text + "]")));
+                    sb.AppendLine(indent + string.Join(" ", labels.Select(x => x.Enabled ? (x.Selected ? "*" : "") + x.Text : "[" + x.Text + "]")));
                     return;
                 }
                 foreach (var c in children) Describe(c, sb, depth);
@@ -156,7 +157,7 @@ namespace Android.App
             if (v.Checked != value) v.PerformClick();
         }
 
-        /// <summary>Taps row n of a list (or picks suggestion n of a field, or item n of a spinner).</summary>
+        /// <summary>Taps row n of a list (or picks suggestion n of a field, item n of a spinner, or button n of a grid).</summary>
         public static void PickRow(string idName, int row, bool longTap = false)
         {
             switch (Need(idName))
@@ -172,6 +173,7 @@ namespace Android.App
                     var view = av.GetChildAt(row);
                     if (longTap) av.PerformItemLongClick(view, row, av.RawAdapter.GetItemId(row)); else av.PerformItemClick(view, row, av.RawAdapter.GetItemId(row));
                     break;
+                case ViewGroup g when g.GetChildAt(row) is { } cell: if (!(longTap ? cell.PerformLongClick() : cell.PerformClick())) throw new InvalidOperationException("Cell " + row + " does not react"); break;
                 default: throw new InvalidOperationException("#" + idName + " is not a list");
             }
         }
