@@ -20,7 +20,7 @@ public sealed class LoginActivity : AppCompatActivity
     {
         base.OnCreate(savedInstanceState);
         var method = Settings.LoginMethod;
-        if (method is LoginMethod.None or LoginMethod.Unset)
+        if (method == LoginMethod.None)
         {
             Unlock();
             return;
@@ -65,7 +65,7 @@ public sealed class LoginActivity : AppCompatActivity
         else
         {
             passwordBox.Text = "";
-            Tools.ShowToast(Resource.String.PasswordError, Android.Widget.ToastLength.Short);
+            Tools.ShowToast(Resource.String.WrongPassword, Android.Widget.ToastLength.Short);
         }
     }
 

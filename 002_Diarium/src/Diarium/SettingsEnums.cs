@@ -3,8 +3,9 @@ namespace Diarium;
 /// <summary>The lock of the app; the values are the positions in the lock method list of the settings.</summary>
 enum LoginMethod
 {
-    Unset = -1,
     None = 0,
+    /// <summary>The default of a fresh install: no lock chosen yet, the same as None (the list shows it at index 0).</summary>
+    Unset = None,
     Password = 1,
     Pin = 2,
     Biometric = 3,

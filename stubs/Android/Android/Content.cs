@@ -375,14 +375,20 @@ namespace Android.Content
             public void Apply() => Commit();
             public bool Commit()
             {
+                var changed = new List<string>();
                 lock (prefs.values)
                 {
                     if (clear) prefs.values.Clear();
+                    // As Android does, only a key whose value really changes is reported to the listeners.
                     foreach (var kv in changes)
-                        if (kv.Value == null) prefs.values.Remove(kv.Key); else prefs.values[kv.Key] = kv.Value;
+                        if (kv.Value == null ? prefs.values.Remove(kv.Key) : !(prefs.values.TryGetValue(kv.Key, out var old) && Equals(old, kv.Value)))
+                        {
+                            if (kv.Value != null) prefs.values[kv.Key] = kv.Value;
+                            changed.Add(kv.Key);
+                        }
                     prefs.Save();
                 }
-                foreach (var key in changes.Keys)
+                foreach (var key in changed)
                     foreach (var l in prefs.listeners.ToList()) l.OnSharedPreferenceChanged(prefs, key);
                 return true;
             }

@@ -2,7 +2,8 @@
 // connects at once; the store answers product details for the products asked about (no prices known) and
 // the purchases this device's account holds, which is none unless a test recorded one with the stand-in-only
 // BillingClient.StandInRecordPurchase. The purchase screen is not available: LaunchBillingFlow reports a
-// user-cancelled result to the purchases listener. Callbacks run on the main thread, as the library's do.
+// user-cancelled result to the purchases listener (for a product the account owns: item already owned).
+// Callbacks run on the main thread, as the library's do.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -93,9 +94,19 @@ namespace Android.BillingClient.Api
             return Task.FromResult(new QueryProductDetailsResult(new BillingResult(BillingResponseCode.Ok), details));
         }
 
-        /// <summary>The purchase screen is not available: the purchases listener hears that the user cancelled.</summary>
+        /// <summary>
+        /// The purchase screen is not available: the purchases listener hears that the user cancelled, or, for a
+        /// product the account owns already, that it is owned (as the store answers then).
+        /// </summary>
         public BillingResult LaunchBillingFlow(Activity activity, BillingFlowParams flowParams)
         {
+            bool owns;
+            lock (owned) owns = flowParams.ProductDetailsParamsList.Any(p => owned.Any(o => o.Products.Contains(p.ProductDetails?.ProductId)));
+            if (owns)
+            {
+                Main(() => listener?.OnPurchasesUpdated(new BillingResult(BillingResponseCode.ItemAlreadyOwned, "Item already owned"), null));
+                return new BillingResult(BillingResponseCode.Ok);
+            }
             DeviceHost.Say("Play purchase screen for " + string.Join(", ", flowParams.ProductDetailsParamsList.Select(p => p.ProductDetails?.ProductId)) + ": not available → cancelled");
             Main(() => listener?.OnPurchasesUpdated(new BillingResult(BillingResponseCode.UserCancelled, "The purchase screen is not available"), null));
             return new BillingResult(BillingResponseCode.Ok);
