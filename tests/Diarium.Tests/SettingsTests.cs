@@ -166,7 +166,7 @@ public class SettingsTests
 
         Do(device, "row tabs 2", "row android:list 0", "item 0");
         Assert.Equal(ToastFrequency.Off, Settings.ToastFrequency);
-        Assert.False(DeviceHost.FindView("android:list").Enabled && List("pref_toastFrequency").PreferenceManager.FindPreference(Settings.DailyRemindingTimeKey).Enabled);
+        Assert.False(List("pref_toastFrequency").PreferenceManager.FindPreference(Settings.DailyRemindingTimeKey).Enabled);
 
         Do(device, "row tabs 4", "row android:list 7", "item 2", "row android:list 2");
         Assert.Equal(DayOfWeek.Monday, Settings.FirstDayOfWeek);
@@ -220,6 +220,7 @@ public class SettingsTests
             Assert.Equal(13d, Settings.FontSize);
             Do(device, "row android:list 3", "item 10");
             Assert.Equal("Lato", Settings.FontFamily);
+            Assert.True(File.Exists(Path.Combine(device.DataDirectory, "providers/com.google.android.gms.fonts/name=Lato&weight=400.ttf")));
             Assert.NotEqual(Typeface.Default, Tools.CurrentTypeface);
             Assert.Same(Tools.CurrentTypeface, Typeface.Create("sans-serif", TypefaceStyle.Normal));
 
@@ -285,8 +286,7 @@ public class SettingsTests
 
         // Refunded: a purchase of the last three days is left alone.
         device.Restart();
-        Thread.Sleep(500);
-        device.Run(() => { });
+        Until(() => services.Requests.Any(r => r.Body.Contains("GBH void license recent purchase")));
         Assert.True(App.IsProVersion);
 
         // Older: the licence server is asked, refuses, and Pro ends.
@@ -306,15 +306,19 @@ public class SettingsTests
     {
         using var services = new Services();
         using var device = Started();
-        device.Run(() => ProVersionDialog.Show(true));
-        Until(() => DeviceHost.FindView("license_key") != null);
-        int log = DeviceHost.Log.Count;
-        Do(device, "set license_key ABCD-1234", "enter license_key");
-        Until(() => Said(log).Any(l => l.Contains("Licence check failed: That license does not exist")));
-        Assert.False(App.IsProVersion);
-        Assert.False(SettingsHelper.HasSetting("licenseKey"));
-        Assert.Contains(services.Requests, r => r.Path == "/api.gumroad.com/v2/licenses/verify" && r.Body.Contains("license_key=ABCD-1234"));
-        Assert.NotNull(DeviceHost.FindView("license_key"));
+        try
+        {
+            device.Run(() => ProVersionDialog.Show(true));
+            Until(() => DeviceHost.FindView("license_key") != null);
+            int log = DeviceHost.Log.Count;
+            Do(device, "set license_key ABCD-1234", "enter license_key");
+            Until(() => Said(log).Any(l => l.Contains("Licence check failed: That license does not exist")));
+            Assert.False(App.IsProVersion);
+            Assert.False(SettingsHelper.HasSetting("licenseKey"));
+            Assert.Contains(services.Requests, r => r.Path == "/api.gumroad.com/v2/licenses/verify" && r.Body.Contains("license_key=ABCD-1234"));
+            Assert.NotNull(DeviceHost.FindView("license_key"));
+        }
+        finally { GoogleBillingHelper.ShowGumroadOption = false; }
     }
 
     // ---- J50 about, J51 telemetry ----

@@ -177,7 +177,7 @@ namespace AndroidX.Core.Content
 
 namespace AndroidX.Core.Content.Resources
 {
-    /// <summary>Fonts are the app's Resources/font files; a font family xml gives its first font file.</summary>
+    /// <summary>Fonts are the app's Resources/font files; a font family xml gives its first font file, a downloadable font's the provider's.</summary>
     public partial class ResourcesCompat : Java.Lang.Object
     {
         public static Typeface GetFont(Context context, int id) => Load(id) ?? throw new Android.Content.Res.Resources.NotFoundException("Font resource ID #0x" + id.ToString("x") + " could not be retrieved.");
@@ -194,7 +194,11 @@ namespace AndroidX.Core.Content.Resources
             try { path = ResourceTable.FilePath("font", id); } catch (Android.Content.Res.Resources.NotFoundException) { return null; }
             if (path.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
             {
-                var font = XDocument.Load(path).Root?.Elements().Select(e => (string)e.Attributes().FirstOrDefault(a => a.Name.LocalName == "font")).FirstOrDefault(f => f != null);
+                var root = XDocument.Load(path).Root;
+                string A(string name) => (string)root?.Attributes().FirstOrDefault(a => a.Name.LocalName == name);
+                // A downloadable font: the font provider named fetches it.
+                if (A("fontProviderQuery") is { } query) return AndroidX.Core.Provider.FontsContractCompat.Fetch(A("fontProviderAuthority"), query);
+                var font = root?.Elements().Select(e => (string)e.Attributes().FirstOrDefault(a => a.Name.LocalName == "font")).FirstOrDefault(f => f != null);
                 return font == null ? null : Load(ResourceTable.Identifier(font, "font"));
             }
             return Typeface.CreateFromFile(path);
