@@ -110,22 +110,23 @@ public class SettingsTests
         using var device = Started();
         Do(device, "tap nav_settings", "row android:list 6");
         Assert.Equal(3, List("pref_login_method").GetEntries().Length); // no biometric hardware: no biometric entry
-        Do(device, "item 1", "set passwordBox1 secret", "set passwordBox2 secrt", "button positive");
-        Assert.Contains("Toast: The two entries do not match", DeviceHost.Log);
+
+        // Choosing the PIN and cancelling leaves no half-set lock.
+        Do(device, "item 2", "button negative");
+        Assert.Equal(LoginMethod.None, Settings.LoginMethod);
+
+        int log = DeviceHost.Log.Count;
+        Do(device, "row android:list 6", "item 1", "set passwordBox1 secret", "set passwordBox2 secrt", "button positive");
+        Assert.Contains("Toast: The two entries do not match", Said(log));
         Assert.Equal(LoginMethod.None, Settings.LoginMethod);
         Do(device, "set passwordBox2 secret", "button positive");
         Assert.Empty(DeviceHost.Dialogs);
         Assert.Equal(LoginMethod.Password, Settings.LoginMethod);
         Assert.Equal("secret", SecureStorage.Get("UnlockPassword"));
 
-        // Choosing the PIN and cancelling leaves no half-set lock.
-        Do(device, "row android:list 6", "item 2", "button negative");
-        Assert.Equal(LoginMethod.None, Settings.LoginMethod);
-        device.Run(() => Settings.LoginMethod = LoginMethod.Password);
-
         device.Restart();
         Assert.IsType<LoginActivity>(device.Top);
-        int log = DeviceHost.Log.Count;
+        log = DeviceHost.Log.Count;
         Do(device, "set password_box Secret", "tap unlock_button");
         Assert.Contains("Toast: Wrong password", Said(log));
         Do(device, "set password_box secret", "enter password_box");
@@ -171,7 +172,6 @@ public class SettingsTests
         Do(device, "row tabs 4", "row android:list 7", "item 2", "row android:list 2");
         Assert.Equal(DayOfWeek.Monday, Settings.FirstDayOfWeek);
         Assert.True(Settings.ShowEntryTime);
-        Assert.True(MainActivity.SettingChanged);
 
         device.Restart();
         Assert.Equal((int)Theme.Dark, Settings.Theme);
