@@ -11,7 +11,7 @@ namespace Diarium;
 
 /// <summary>
 /// The main screen: a drawer leads to the timeline, calendar, search, tag overview, map and
-/// attachments screens (and to statistics, settings and about); the button adds an entry. A first
+/// attachments and export screens (and to statistics, settings and about); the button adds an entry. A first
 /// start shows the onboarding.
 /// </summary>
 [Activity(Label = "@string/app_name", Theme = "@style/MyTheme", LaunchMode = LaunchMode.SingleTop, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.Keyboard | ConfigChanges.ScreenSize)]
@@ -114,6 +114,7 @@ public sealed class MainActivity : AppCompatActivity
             _ when itemId == Resource.Id.nav_tags => new TagOverviewFragment(),
             _ when itemId == Resource.Id.nav_map => new MapFragment(),
             _ when itemId == Resource.Id.nav_attachments => new AttachmentsFragment(),
+            _ when itemId == Resource.Id.nav_export => new ExportFragment(),
             _ => null,
         };
         if (fragment == null)

@@ -246,7 +246,7 @@ namespace Google.Android.Material.Chip
         public override void AddView(View child, int index, ViewGroup.LayoutParams @params)
         {
             base.AddView(child, index, @params);
-            if (child is Chip chip && chip.Id == pendingCheck) { pendingCheck = -1; chip.Checked = true; }
+            if (child is Chip chip && pendingCheck != -1 && chip.Id == pendingCheck) { pendingCheck = -1; chip.Checked = true; }
             else if (child is Chip c && c.Checked) ChipChecked(c, true);
         }
 
