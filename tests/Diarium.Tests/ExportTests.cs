@@ -90,6 +90,7 @@ public class ExportTests
         {
             device.Run(() => DeviceHost.PickRow("timeline_list", 3, longTap: true));
             device.Run(() => DeviceHost.MenuItem("entryContextExport"));
+            Assert.Equal("10 Mar 2025 - 10 Mar 2025", ((Android.Widget.TextView)DeviceHost.FindView("dateRangePicker")).Text);
             device.Run(() => DeviceHost.Tap("saveBtn"));
             Assert.True(ProPromptShown);
             device.Run(DeviceHost.Back);
@@ -333,7 +334,7 @@ public class ExportTests
     {
         using var device = new TestDevice().Start(launch: false);
         DeviceHost.Log.Clear();
-        device.Run(() => { Settings.StartupCount = 1; Settings.LoginMethod = LoginMethod.None; });
+        device.Run(() => { Settings.StartupCount = 1; Settings.LoginMethod = LoginMethod.None; Settings.ShowDaysWithoutEntries = false; });
         device.Run(DeviceHost.Launch);
         var folder = Folder(device);
         File.WriteAllText(Path.Combine(folder, "daylio.csv"), "full_date,date,weekday,time,mood,activities,note_title,note\n"
@@ -367,6 +368,9 @@ public class ExportTests
         Assert.Equal(("Trip", "<p>Went to the <strong>sea</strong></p><ul><li>sand</li></ul>", 54.1), (trip.Heading, trip.Text, trip.Latitude));
         Assert.Equal("shell", Assert.Single(DatabaseHelper.LoadMedia(trip, true, false)).Name);
         Assert.Equal(5, EntryCount());
+        device.Run(DeviceHost.Back);
+        Assert.Equal(Android.Views.ViewStates.Gone, device.Top.FindViewById(Resource.Id.empty_view).Visibility);
+        Assert.Contains("Trip", DeviceHost.DescribeScreen());
     }
 
     [Fact]

@@ -13,7 +13,7 @@ static class App
 
     public static string DatabasePath => System.IO.Path.Combine(Application.Context.FilesDir.AbsolutePath, "diarium.db");
 
-    /// <summary>The copy an import keeps aside, restored when the imported file fails its test.</summary>
+    /// <summary>Where an import copies the picked journal, so it is tested before it replaces the app's one.</summary>
     public static string DatabaseBackupPath => DatabasePath + ".backup";
 
     public static DateTime MinDateUtc { get; } = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
