@@ -24,6 +24,7 @@ static class Program
   button positive|negative|neutral|TEXT   press a button of the dialog on top
   item N                            pick item N of the dialog on top
   back                              press back
+  marker N                          tap marker N of the map on screen
   pick FILE | saveto PATH           what the next system picker answers with / saves to
   deny PERMISSION | allow PERMISSION   answer permission requests
   broadcast ACTION|RECEIVER [key=value ...]   send a broadcast
@@ -106,6 +107,7 @@ static class Program
             case "button": DeviceHost.DialogButton(Rest(1)); break;
             case "item": DeviceHost.DialogItem(int.Parse(Arg(1))); break;
             case "back": DeviceHost.Back(); break;
+            case "marker": DeviceHost.TapMarker(int.Parse(Arg(1))); break;
             case "pick": DeviceHost.PickedFiles.Enqueue(Rest(1)); break;
             case "saveto": DeviceHost.SaveTargets.Enqueue(Rest(1)); break;
             case "deny": DeviceHost.DeniedPermissions.Add(Arg(1)); break;

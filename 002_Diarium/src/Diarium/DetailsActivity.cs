@@ -17,7 +17,7 @@ namespace Diarium;
 /// The entry editor. It opens the entry with the id in the "date" extra (DateTime ticks), or starts
 /// a new one there (filled from the default template) when there is none or "newEntry" asks for
 /// one. It shows the heading, the rich text, the tags, the rating, the media and the events of the
-/// day, and saves the entry (DatabaseHelper.SaveEntry) when it was changed and the screen is left or
+/// day with its location, and saves the entry (DatabaseHelper.SaveEntry) when it was changed and the screen is left or
 /// Save is picked. A "search" extra marks the hits of that search in the text.
 /// </summary>
 [Activity(Theme = "@style/MyTheme", WindowSoftInputMode = SoftInput.AdjustResize, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.Keyboard | ConfigChanges.ScreenSize)]
@@ -33,7 +33,8 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
     RecyclerView tagList, mediaList, eventList;
     LinearLayout ratingRow;
     ImageView[] stars;
-    ActivityResultLauncher attachLauncher;
+    ActivityResultLauncher attachLauncher, audioPermissionLauncher;
+    TextView locationText;
 
     /// <summary>The tags shown: the entry's, then the chip that adds tags.</summary>
     readonly List<DiaryTag> shownTags = [];
@@ -94,6 +95,9 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         stars = AddRatingDialog.InflateStars(ratingRow, Resource.Attribute.colorPrimary, 0.8f);
         ratingRow.Click += (_, _) => Show(new AddRatingDialog(), "rating");
 
+        locationText = FindViewById<TextView>(Resource.Id.location_text);
+        locationText.Click += (_, _) => Show(new LocationDialog(), "location");
+
         mediaList = FindViewById<RecyclerView>(Resource.Id.media_list);
         mediaList.SetLayoutManager(new LinearLayoutManager(this, LinearLayoutManager.Horizontal, false));
 
@@ -104,6 +108,11 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         ViewCompat.SetWindowInsetsAnimationCallback(root, new KeyboardAnimator(root, FindViewById<HorizontalScrollView>(Resource.Id.formatting_toolbar), FindViewById<ScrollView>(Resource.Id.scrView)));
 
         attachLauncher = RegisterForActivityResult(new ActivityResultContracts.GetContent(), new ContentResultCallback(AttachAsync));
+        audioPermissionLauncher = RegisterForActivityResult(new ActivityResultContracts.RequestPermission(), new RequestPermissionCallback(granted =>
+        {
+            if (granted)
+                Show(new AudioRecordDialog(), "audio");
+        }));
 
         OnBackPressedDispatcher.AddCallback(this, new MyOnBackPressedCallback(() =>
         {
@@ -245,6 +254,7 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
 
         RefreshTags();
         SetRating();
+        ShowLocation();
 
         mediaList.SetAdapter(new MediaListAdapter(Entry.AllMedia, Glide.With(this), this));
         mediaList.Visibility = (Entry.AllMedia.Count > 0).SetVisible();
@@ -280,6 +290,8 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
             Tools.RunOnUiThread(RefreshTags);
         if (e.PropertyName is null or "" or nameof(DiaryEntry.Rating))
             Tools.RunOnUiThread(SetRating);
+        if (e.PropertyName is null or "" or nameof(DiaryEntry.Latitude))
+            Tools.RunOnUiThread(ShowLocation);
     }
 
     void AllMedia_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Tools.RunOnUiThread(() =>
@@ -309,6 +321,19 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         shownTags.AddRange(Entry.ListViewTags);
         shownTags.Add(new AddDiaryTag(DiaryTagType.Tag));
         tagList.GetAdapter()?.NotifyDataSetChanged();
+    }
+
+    /// <summary>
+    /// Shows where the entry was written: the address the device's geocoder finds there, else the
+    /// coordinates.
+    /// </summary>
+    void ShowLocation()
+    {
+        locationText.Visibility = Entry.HasLocation.SetVisible();
+        if (!Entry.HasLocation)
+            return;
+        locationText.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.#####}, {1:0.#####}", Entry.Latitude, Entry.Longitude);
+        new Android.Locations.Geocoder(this).GetFromLocation(Entry.Latitude, Entry.Longitude, 1, new GeocodeListener(address => locationText.Text = address));
     }
 
     // ---------- Saving
@@ -522,6 +547,8 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
             ShowTrackers();
         else if (id == Resource.Id.action_rating)
             Show(new AddRatingDialog(), "rating");
+        else if (id == Resource.Id.action_location)
+            Show(new LocationDialog(), "location");
         else if (id == Resource.Id.action_date)
             Show(ChangeDateTimeDialog.NewInstance(Entry), "date");
         else if (id == Resource.Id.action_template)
@@ -529,7 +556,12 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         else if (id == Resource.Id.action_attach)
             attachLauncher.Launch("*/*");
         else if (id == Resource.Id.action_audio)
-            Show(new AudioRecordDialog(), "audio");
+        {
+            if (Tools.HasPermission(Android.Manifest.Permission.RecordAudio))
+                Show(new AudioRecordDialog(), "audio");
+            else
+                audioPermissionLauncher.Launch(Android.Manifest.Permission.RecordAudio);
+        }
         else if (id == Resource.Id.action_share)
         {
             SaveEntry();
@@ -630,7 +662,8 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
 
     /// <summary>
     /// Attaches a picked file: pictures and videos compressed as the setting says, the rest as it is.
-    /// It goes after the other attachments and is stored with the entry.
+    /// It goes after the other attachments and is stored with the entry. The position a picture was
+    /// taken at goes to an entry without one as the setting says: asked, always or never.
     /// </summary>
     async Task AttachAsync(Android.Net.Uri uri)
     {
@@ -651,6 +684,7 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
             data = buffer.ToArray();
         }
 
+        double[] found = type == MediaType.Image && !Entry.HasLocation ? new ExifInterface(new MemoryStream(data)).GetLatLong() : null;
         (data, extension) = await CompressAsync(type, data, extension);
 
         Entry.Media ??= [];
@@ -671,6 +705,11 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         Entry.AllMedia.Insert(Math.Min(Entry.Media.Count - 1, Entry.AllMedia.Count), media);
         Entry.PendingChanges = true;
         Entry.ResetPreview();
+
+        if (found != null && Settings.AddFoundGeotag == AddFoundGeotag.Off)
+            await AddGeotagDialog.ShowAsync(Entry, found);
+        else if (found != null && Settings.AddFoundGeotag == AddFoundGeotag.True)
+            Entry.SetLocation(found[0], found[1]);
     }
 
     /// <summary>

@@ -1,11 +1,28 @@
 namespace Diarium;
 
 /// <summary>
-/// Helpers shared by the place search sessions.
+/// The place search providers and helpers shared by their sessions.
 /// </summary>
 static class LocationSearch
 {
 	const double EarthRadiusMeters = 6371008.8;
+
+	/// <summary>
+	/// The providers in the order the place search offers them.
+	/// </summary>
+	public static readonly string[] Providers = ["Photon", "Esri", "HERE", "Mapbox", "Google"];
+
+	/// <summary>
+	/// A new search with the provider at that index of Providers.
+	/// </summary>
+	public static ILocationSearchSession NewSession(int provider) => provider switch
+	{
+		1 => new EsriLocationSearch(),
+		2 => new HereLocationSearch(),
+		3 => new MapboxLocationSearch(),
+		4 => new GoogleLocationSearch(),
+		_ => new PhotonLocationSearch(),
+	};
 
 	/// <summary>
 	/// Splits a one-line place text at its first comma: "Cafe Central, Herrengasse 14, Wien" gives

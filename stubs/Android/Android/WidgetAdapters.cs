@@ -87,11 +87,20 @@ namespace Android.Widget
         public override View GetDropDownView(int position, View convertView, ViewGroup parent) => CreateView(position, convertView, parent, dropDownResource);
         View CreateView(int position, View convertView, ViewGroup parent, int layout)
         {
-            var view = convertView ?? (layout == 0 || (uint)layout >> 24 == 0x01 ? new TextView(Context) { Id = Android.Resource.Id.Text1 } : LayoutInflater.From(Context).Inflate(layout, parent, false));
+            var view = convertView ?? (layout == Android.Resource.Layout.SimpleListItem2 ? TwoLineItem()
+                : layout == 0 || (uint)layout >> 24 == 0x01 ? new TextView(Context) { Id = Android.Resource.Id.Text1 } : LayoutInflater.From(Context).Inflate(layout, parent, false));
             var text = textViewResourceId == 0 ? view as TextView ?? view.FindViewById<TextView>(Android.Resource.Id.Text1) : view.FindViewById<TextView>(textViewResourceId);
             var item = GetItem(position);
             if (text != null) { if (item is Java.Lang.ICharSequence cs) text.TextFormatted = cs; else text.Text = item?.ToString(); }
             return view;
+        }
+        // The framework's two-line row: text1 above text2.
+        View TwoLineItem()
+        {
+            var row = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+            row.AddView(new TextView(Context) { Id = Android.Resource.Id.Text1 });
+            row.AddView(new TextView(Context) { Id = Android.Resource.Id.Text2 });
+            return row;
         }
         Filter filter;
         public virtual Filter Filter => filter ??= new ArrayFilter(this);

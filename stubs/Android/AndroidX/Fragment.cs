@@ -338,7 +338,7 @@ namespace AndroidX.Fragment.App
         public virtual void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public virtual int Show(FragmentTransaction transaction, string tag) => transaction.Add(this, tag).Commit();
         public virtual void ShowNow(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).CommitNow();
-        public virtual void Dismiss() => Dialog?.Dismiss();
+        public virtual void Dismiss() { if (Dialog != null) Dialog.Dismiss(); else if (IsAdded && !IsRemoving) manager.BeginTransaction().Remove(this).Commit(); }
         public virtual void DismissAllowingStateLoss() => Dismiss();
         public virtual void DismissNow() => Dismiss();
     }

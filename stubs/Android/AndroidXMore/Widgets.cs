@@ -92,12 +92,13 @@ namespace AndroidX.Biometric
 
 namespace AndroidX.ExifInterface.Media
 {
-    /// <summary>Reads the orientation tag of a JPEG file's EXIF block; other files, and other tags, give the default.</summary>
+    /// <summary>Reads the orientation tag of a JPEG file's EXIF block (and its GPS position, Additions/Issue6.cs); other files, and other tags, give the default.</summary>
     public partial class ExifInterface : Java.Lang.Object
     {
         public const string TagOrientation = "Orientation";
         public const int OrientationUndefined = 0, OrientationNormal = 1, OrientationRotate180 = 3, OrientationRotate90 = 6, OrientationRotate270 = 8;
         readonly int orientation;
+        byte[] exif;
 
         public ExifInterface(string filename)
         {
@@ -109,7 +110,7 @@ namespace AndroidX.ExifInterface.Media
 
         public int GetAttributeInt(string tag, int defaultValue) => tag == TagOrientation && orientation != OrientationUndefined ? orientation : defaultValue;
 
-        static int ReadOrientation(Stream s)
+        int ReadOrientation(Stream s)
         {
             var r = new BinaryReader(s);
             try
@@ -123,6 +124,7 @@ namespace AndroidX.ExifInterface.Media
                     var data = r.ReadBytes(length - 2);
                     if (marker == 0xDA || marker == 0xD9) return OrientationUndefined;
                     if (marker != 0xE1 || data.Length < 14 || System.Text.Encoding.ASCII.GetString(data, 0, 4) != "Exif") continue;
+                    exif = data;
                     int tiff = 6;
                     bool little = data[tiff] == 'I';
                     int U16(int o) => little ? data[o] | (data[o + 1] << 8) : (data[o] << 8) | data[o + 1];

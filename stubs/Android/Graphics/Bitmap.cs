@@ -1,7 +1,7 @@
 // Stand-in for Android.Graphics.Bitmap and BitmapFactory (Mono.Android). No pixels are held or drawn: a
 // bitmap is its size and config. Decoding reads the size from the PNG, JPEG, GIF, WebP or BMP header and
 // keeps the encoded bytes; Compress writes those bytes back when the size is unchanged, else a blank
-// (transparent) PNG of the bitmap's size.
+// (transparent) PNG of the bitmap's size; as JPEG it encodes the pixels (Additions/Issue6.cs).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -49,7 +49,8 @@ namespace Android.Graphics
         {
             if (format == null || stream == null) throw new Java.Lang.NullPointerException();
             if (quality < 0 || quality > 100) throw new Java.Lang.IllegalArgumentException("quality must be 0..100");
-            if (Encoded != null) stream.Write(Encoded);
+            if (format == CompressFormat.Jpeg) stream.Write(JpegFiles.Encode(this, quality));
+            else if (Encoded != null) stream.Write(Encoded);
             else ImageFiles.WriteBlankPng(stream, Width, Height);
             return true;
         }

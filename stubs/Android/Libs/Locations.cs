@@ -1,5 +1,5 @@
-// Stand-in for Android.Locations' Geocoder and Address (Mono.Android). The device has no geocoding service
-// to ask: every lookup answers with no addresses (listeners hear an empty list on a worker thread).
+// Stand-in for Android.Locations' Geocoder and Address (Mono.Android). Lookups answer from the places the device
+// knows (Additions/Issue6.cs); listeners hear the list on a worker thread.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -41,19 +41,14 @@ namespace Android.Locations
 
         public static bool IsPresent => true;
 
-        public IList<Address> GetFromLocation(double latitude, double longitude, int maxResults) => Check(maxResults);
-        public void GetFromLocation(double latitude, double longitude, int maxResults, IGeocodeListener listener) => Answer(maxResults, listener);
-        public Task<IList<Address>> GetFromLocationAsync(double latitude, double longitude, int maxResults) => Task.FromResult(Check(maxResults));
-        public IList<Address> GetFromLocationName(string locationName, int maxResults) => Check(maxResults);
-        public void GetFromLocationName(string locationName, int maxResults, IGeocodeListener listener) => Answer(maxResults, listener);
-        public Task<IList<Address>> GetFromLocationNameAsync(string locationName, int maxResults) => Task.FromResult(Check(maxResults));
+        public IList<Address> GetFromLocation(double latitude, double longitude, int maxResults) => Near(latitude, longitude, maxResults);
+        public void GetFromLocation(double latitude, double longitude, int maxResults, IGeocodeListener listener) => Answer(Near(latitude, longitude, maxResults), listener);
+        public Task<IList<Address>> GetFromLocationAsync(double latitude, double longitude, int maxResults) => Task.FromResult(Near(latitude, longitude, maxResults));
+        public IList<Address> GetFromLocationName(string locationName, int maxResults) => Named(locationName, maxResults);
+        public void GetFromLocationName(string locationName, int maxResults, IGeocodeListener listener) => Answer(Named(locationName, maxResults), listener);
+        public Task<IList<Address>> GetFromLocationNameAsync(string locationName, int maxResults) => Task.FromResult(Named(locationName, maxResults));
 
-        static IList<Address> Check(int maxResults) => maxResults < 1 ? throw new Java.Lang.IllegalArgumentException("maxResults < 1") : new List<Address>();
-        static void Answer(int maxResults, IGeocodeListener listener)
-        {
-            var none = Check(maxResults);
-            Task.Run(() => listener.OnGeocode(none));
-        }
+        static void Check(int maxResults) { if (maxResults < 1) throw new Java.Lang.IllegalArgumentException("maxResults < 1"); }
 
         [Register("android/location/Geocoder$GeocodeListener", "", "Android.Locations.Geocoder/IGeocodeListenerInvoker")]
         public partial interface IGeocodeListener : IJavaObject, Java.Interop.IJavaPeerable
