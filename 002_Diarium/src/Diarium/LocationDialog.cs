@@ -33,7 +33,12 @@ internal sealed class LocationDialog : AndroidX.Fragment.App.DialogFragment
 			Search(searchBox);
 		};
 
-		searchBox.TextChanged += (_, _) => Search(searchBox);
+		// The text a picked place puts into the field is not searched again.
+		searchBox.TextChanged += (_, _) =>
+		{
+			if (!searchBox.IsPerformingCompletion)
+				Search(searchBox);
+		};
 		searchBox.ItemClick += async (_, e) =>
 		{
 			try

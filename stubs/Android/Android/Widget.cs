@@ -227,6 +227,7 @@ namespace Android.Widget
         public void SetAdapter<T>(T adapter) where T : IListAdapter => Adapter = adapter;
         public int Threshold { get; set; } = 2;
         public bool IsPopupShowing { get; private set; }
+        public bool IsPerformingCompletion { get; private set; }
         public int ListSelection { get; set; }
         public int DropDownHeight { get; set; }
         public int DropDownWidth { get; set; }
@@ -242,7 +243,9 @@ namespace Android.Widget
         internal void PickSuggestion(int position)
         {
             var item = Adapter.GetItem(position);
+            IsPerformingCompletion = true;
             Text = (Adapter as IFilterable)?.Filter?.ConvertResultToStringFormatted(item)?.ToString() ?? item?.ToString();
+            IsPerformingCompletion = false;
             IsPopupShowing = false;
             var row = Adapter.GetView(position, null, null);
             itemClickListener?.OnItemClick(null, row, position, Adapter.GetItemId(position));
