@@ -16,9 +16,9 @@ namespace Diarium;
 /// <summary>
 /// The entry editor. It opens the entry with the id in the "date" extra (DateTime ticks), or starts
 /// a new one there (filled from the default template) when there is none or "newEntry" asks for
-/// one. It shows the heading, the rich text, the tags, the rating, the media and the events of the
-/// day with its location, and saves the entry (DatabaseHelper.SaveEntry) when it was changed and the screen is left or
-/// Save is picked. A "search" extra marks the hits of that search in the text.
+/// one. It shows the heading, the rich text, the tags, the rating, the location, the media and the
+/// events of the day, and saves the entry (DatabaseHelper.SaveEntry) when it was changed and the
+/// screen is left or Save is picked. A "search" extra marks the hits of that search in the text.
 /// </summary>
 [Activity(Theme = "@style/MyTheme", WindowSoftInputMode = SoftInput.AdjustResize, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.Keyboard | ConfigChanges.ScreenSize)]
 sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
@@ -96,7 +96,6 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         ratingRow.Click += (_, _) => Show(new AddRatingDialog(), "rating");
 
         locationText = FindViewById<TextView>(Resource.Id.location_text);
-        locationText.Click += (_, _) => Show(new LocationDialog(), "location");
 
         mediaList = FindViewById<RecyclerView>(Resource.Id.media_list);
         mediaList.SetLayoutManager(new LinearLayoutManager(this, LinearLayoutManager.Horizontal, false));
