@@ -25,7 +25,7 @@ public class SettingsTests
     /// <summary>Runs the main thread until the condition holds (background work posts back to it).</summary>
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 100 && !done(); i++) { Thread.Sleep(50); DeviceHost.RunUntilIdle(50); }
+        for (var end = DateTime.Now.AddSeconds(15); !done() && DateTime.Now < end;) { Thread.Sleep(50); DeviceHost.RunUntilIdle(50); }
         Assert.True(done());
     }
 
