@@ -11,7 +11,7 @@ namespace Diarium;
 
 /// <summary>
 /// The main screen: a drawer leads to the timeline, calendar, search, tag overview, map and
-/// attachments screens (and to statistics, settings and about); the button adds an entry. A first
+/// attachments and export screens (and to statistics, settings and about); the button adds an entry. A first
 /// start shows the onboarding.
 /// </summary>
 [Activity(Label = "@string/app_name", Theme = "@style/MyTheme", LaunchMode = LaunchMode.SingleTop, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.Keyboard | ConfigChanges.ScreenSize)]
@@ -75,6 +75,8 @@ public sealed class MainActivity : AppCompatActivity
     {
         if (intent?.Action == "showPro")
             ProVersionDialog.Show();
+        else if (intent?.Action == "today")
+            StartActivity(DetailsActivity.GetIntent(DatabaseHelper.GetNextDate(DateTime.Today.AddDays(1), false), false, null));
     }
 
     protected override void OnResume()
@@ -85,6 +87,10 @@ public sealed class MainActivity : AppCompatActivity
             SettingChanged = false;
             Recreate();
         }
+        // The calendar shows the days changed on another screen (the editor) anew.
+        else if (CurrentFragment is CalendarFragment calendar)
+            foreach (var day in DatabaseHelper.DaysToReload.Where(x => x != DateTime.MinValue).ToList())
+                calendar.UpdateDate(day);
     }
 
     protected override void OnSaveInstanceState(Bundle outState)
@@ -114,6 +120,7 @@ public sealed class MainActivity : AppCompatActivity
             _ when itemId == Resource.Id.nav_tags => new TagOverviewFragment(),
             _ when itemId == Resource.Id.nav_map => new MapFragment(),
             _ when itemId == Resource.Id.nav_attachments => new AttachmentsFragment(),
+            _ when itemId == Resource.Id.nav_export => new ExportFragment(),
             _ => null,
         };
         if (fragment == null)

@@ -150,7 +150,8 @@ namespace Android.App
         public Java.Lang.ICharSequence TitleFormatted { get => Title == null ? null : new Java.Lang.String(Title); set => Title = value?.ToString(); }
         public void SetTitle(int titleId) => Title = GetString(titleId);
 
-        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        // As on Android, the base onCreate tells the app's lifecycle callbacks, so the rest of a subclass's OnCreate sees the activity as current.
+        protected virtual void OnCreate(Bundle savedInstanceState) => DeviceHost.Application?.Dispatch(c => c.OnActivityCreated(this, savedInstanceState));
         protected virtual void OnPostCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnRestart() { }
@@ -317,10 +318,11 @@ namespace Android.App
         public virtual void OnDestroy() { }
         public abstract IBinder OnBind(Intent intent);
         public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
-        public void StartForeground(int id, Notification notification) => DeviceHost.Notify(id, null, notification);
+        int foregroundId;
+        public void StartForeground(int id, Notification notification) => DeviceHost.Notify(foregroundId = id, null, notification);
         public void StartForeground(int id, Notification notification, Android.Content.PM.ForegroundService type) => StartForeground(id, notification);
-        public void StopForeground(bool removeNotification) { }
-        public void StopForeground(StopForegroundFlags flags) { }
+        public void StopForeground(bool removeNotification) => StopForeground(removeNotification ? StopForegroundFlags.Remove : StopForegroundFlags.Detach);
+        public void StopForeground(StopForegroundFlags flags) { if (flags.HasFlag(StopForegroundFlags.Remove)) DeviceHost.CancelNotification(foregroundId, null); }
         public void StopSelf() => DeviceHost.StopService(this);
         public void StopSelf(int startId) => StopSelf();
     }
