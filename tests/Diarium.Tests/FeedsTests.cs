@@ -376,8 +376,12 @@ public sealed class FeedsTests : IDisposable
         Open(recent.DiaryEntryId);
         Assert.DoesNotContain(Events(), x => x.Contains("°"));
 
+        // A new entry gets the weather once it has a place (as the place search sets it).
         BuyPro();
-        Open(recent.DiaryEntryId, _ => Events().Count > 0);
+        var entry = Open(Day);
+        Assert.Empty(Events());
+        device.Run(() => entry.SetLocation(BerlinLat, BerlinLon));
+        Until(() => Events().Count > 0);
         Assert.Equal(["☀️ 24 °C / 13 °C"], Events());
         OpenFeedSettings();
         Tap("Temperature unit");

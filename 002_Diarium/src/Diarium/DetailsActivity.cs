@@ -51,6 +51,9 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
     /// <summary>The tag the rename dialog was opened for (a merge with another tag changes its id).</summary>
     DiaryTag editedTag;
 
+    /// <summary>The sunrise and sunset shown for the entry's place.</summary>
+    DiaryEvent sunEvent;
+
     public DiaryEntry Entry { get; private set; }
 
     /// <summary>
@@ -202,9 +205,8 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
     }
 
     /// <summary>
-    /// The events and media of the day from the device and the connected services, then sunrise and
-    /// sunset at the entry's place when the settings ask for them, and the day's weather there
-    /// (WeatherHelper checks its setting and Pro).
+    /// The events and media of the day from the device and the connected services, then those of
+    /// the entry's place.
     /// </summary>
     void LoadDayData()
     {
@@ -217,8 +219,21 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
             ex.LogException(nameof(FeedClient.GetAllFeeds));
         }
 
-        if (Settings.SunriseSunset && Entry.HasLocation && SunMoon.GetSunPhase(Entry) is { } sun)
-            Entry.AllEvents.Add(new DiaryEvent(EventType.Moon) { DiaryEntryId = Entry.DiaryEntryId, Content = sun });
+        LoadPlaceData();
+    }
+
+    /// <summary>
+    /// Sunrise and sunset at the entry's place when the settings ask for them, and the day's weather
+    /// there (WeatherHelper checks its setting and Pro); again when the place changes.
+    /// </summary>
+    void LoadPlaceData()
+    {
+        Entry.AllEvents.Remove(sunEvent);
+        sunEvent = Settings.SunriseSunset && Entry.HasLocation && SunMoon.GetSunPhase(Entry) is { } sun
+            ? new DiaryEvent(EventType.Moon) { DiaryEntryId = Entry.DiaryEntryId, Content = sun }
+            : null;
+        if (sunEvent != null)
+            Entry.AllEvents.Add(sunEvent);
         _ = WeatherHelper.LoadWeather(Entry);
     }
 
@@ -304,6 +319,8 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
             Tools.RunOnUiThread(SetRating);
         if (e.PropertyName is null or "" or nameof(DiaryEntry.Latitude))
             Tools.RunOnUiThread(ShowLocation);
+        if (e.PropertyName == nameof(DiaryEntry.Latitude))
+            Tools.RunOnUiThread(LoadPlaceData);
     }
 
     void AllMedia_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => Tools.RunOnUiThread(() =>
