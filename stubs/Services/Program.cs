@@ -38,6 +38,10 @@ public static class ServicesApp
         Google.Map(app, store);
         DaysOfTheYear.Map(app, store);
         Weather.Map(app, store);
+        GoogleDrive.Map(app, store);
+        Dropbox.Map(app, store);
+        OneDrive.Map(app, store);
+        ICloud.Map(app, store);
         return app;
     }
 

@@ -12,7 +12,7 @@ namespace Diarium
   [Activity(Label = "DropboxAuthInterceptor", NoHistory = true, LaunchMode = LaunchMode.SingleTop)]
   [IntentFilter(new string[] { Android.Content.Intent.ActionView },
      Categories = new string[] { Android.Content.Intent.CategoryDefault, Android.Content.Intent.CategoryBrowsable },
-     DataSchemes = new string[] { "db-YOUR_DROPBOX_APP_KEY" },
+     DataSchemes = new string[] { "db-YOUR-DROPBOX-APP-KEY" },
      DataPath = "//dropbox_callback")]
   public class DropboxAuthInterceptor : FragmentActivity
   {

@@ -13,7 +13,7 @@ namespace Diarium;
 /// </summary>
 sealed class DropboxHelper : CloudStorageHelper
 {
-	public const string AppKey = "YOUR_DROPBOX_APP_KEY";
+	public const string AppKey = "YOUR-DROPBOX-APP-KEY";
 	const string RedirectUrl = "db-" + AppKey + "://dropbox_callback";
 	const string AuthorizeUrl = "https://www.dropbox.com/oauth2/authorize";
 	const string Api = "https://api.dropboxapi.com/2/";
