@@ -38,6 +38,9 @@ public static class ServicesApp
         Google.Map(app, store);
         DaysOfTheYear.Map(app, store);
         Weather.Map(app, store);
+        Places.Map(app, store);
+        Licences.Map(app, store);
+        Mixpanel.Map(app, store);
         return app;
     }
 

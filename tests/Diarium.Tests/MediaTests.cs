@@ -1,5 +1,3 @@
-using System.Net;
-using System.Text;
 using System.Text.Json;
 using Android.App;
 using Android.Gms.Maps;
@@ -236,73 +234,13 @@ public class MediaTests
         Assert.Equal([true, true, false], new[] { Day, Day.AddDays(1), Day.AddDays(2) }.Select(d => DatabaseHelper.GetEntry(d).HasLocation));
     }
 
-    /// <summary>
-    /// The search endpoints of the five providers on 127.0.0.1 (the device's network is redirected
-    /// there), answering with the places whose name and address hold every word asked for; the
-    /// requests are kept.
-    /// </summary>
-    sealed class PlaceServer : IDisposable
-    {
-        readonly HttpListener listener = new();
-        public readonly List<string> Requests = [];
-        public string Address { get; }
-
-        public PlaceServer()
-        {
-            var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Address = $"http://127.0.0.1:{((IPEndPoint)free.LocalEndpoint).Port}/";
-            free.Stop();
-            listener.Prefixes.Add(Address);
-            listener.Start();
-            Task.Run(Serve);
-        }
-
-        async Task Serve()
-        {
-            while (listener.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = await listener.GetContextAsync(); } catch (Exception) { return; }
-                var url = context.Request.Url!;
-                string body = await new StreamReader(context.Request.InputStream).ReadToEndAsync();
-                lock (Requests) Requests.Add(context.Request.HttpMethod + " " + url.PathAndQuery + " " + body);
-                var query = System.Web.HttpUtility.ParseQueryString(url.Query);
-                string path = url.AbsolutePath;
-                object answer = Answer(path, query, body);
-                var bytes = JsonSerializer.SerializeToUtf8Bytes(answer);
-                context.Response.ContentType = "application/json";
-                await context.Response.OutputStream.WriteAsync(bytes);
-                context.Response.Close();
-            }
-        }
-
-        static object Answer(string path, System.Collections.Specialized.NameValueCollection query, string body)
-        {
-            static IEnumerable<(int Id, (string Name, string Address, double Lat, double Lon) P)> Match(string text) => Places.Select((p, i) => (i, p))
-                .Where(x => text.Split(' ', StringSplitOptions.RemoveEmptyEntries).All(w => (x.p.Name + " " + x.p.Address).Contains(w, StringComparison.OrdinalIgnoreCase)));
-            var byId = Places[int.Parse(path.Split('/').Last() is var last && int.TryParse(last, out _) ? last : query["magicKey"] ?? "0")];
-            return path switch
-            {
-                "/photon.komoot.io/api" => new { features = Match(query["q"]).Select(x => new { geometry = new { coordinates = new[] { x.P.Lon, x.P.Lat } }, properties = new { name = x.P.Name, city = x.P.Address } }) },
-                _ when path.EndsWith("/suggest") && path.Contains("arcgis") => new { suggestions = Match(query["text"]).Select(x => new { text = x.P.Name + ", " + x.P.Address, magicKey = x.Id.ToString() }) },
-                _ when path.EndsWith("/findAddressCandidates") => new { candidates = new[] { new { location = new { x = byId.Lon, y = byId.Lat } } } },
-                "/autosuggest.search.hereapi.com/v1/autosuggest" => new { items = Match(query["q"]).Select(x => new { title = x.P.Name, resultType = "place", address = new { label = x.P.Name + ", " + x.P.Address }, position = new { lat = x.P.Lat, lng = x.P.Lon } }) },
-                "/api.mapbox.com/search/searchbox/v1/suggest" => new { suggestions = Match(query["q"]).Select(x => new { mapbox_id = x.Id.ToString(), name = x.P.Name, place_formatted = x.P.Address }) },
-                _ when path.Contains("/retrieve/") => new { features = new[] { new { geometry = new { coordinates = new[] { byId.Lon, byId.Lat } } } } },
-                "/places.googleapis.com/v1/places:autocomplete" => new { suggestions = Match(JsonDocument.Parse(body).RootElement.GetProperty("input").GetString()).Select(x => new { placePrediction = new { placeId = x.Id.ToString(), structuredFormat = new { mainText = new { text = x.P.Name }, secondaryText = new { text = x.P.Address } } } }) },
-                _ => new { location = new { latitude = byId.Lat, longitude = byId.Lon } },
-            };
-        }
-
-        public void Dispose() => listener.Close();
-    }
-
     [Fact]
     public void EachProviderFindsThePlacesAskedForAndThePickedOneGoesOnTheEntry()
     {
-        using var server = new PlaceServer();
-        Environment.SetEnvironmentVariable(Xamarin.Android.Net.AndroidMessageHandler.RedirectVariable, server.Address);
+        var store = new Services.Store();
+        foreach (var p in Places) store.Add("places", "places", new { name = p.Name, address = p.Address, lat = p.Lat, lon = p.Lon });
+        var (services, address) = Services.ServicesApp.Start(store);
+        Environment.SetEnvironmentVariable(Xamarin.Android.Net.AndroidMessageHandler.RedirectVariable, address);
         try
         {
             using var device = Started(new DiaryEntry(Day) { Text = "<p>Trip</p>" });
@@ -322,18 +260,21 @@ public class MediaTests
                 Until(() => editor.Entry.Latitude == lat && editor.Entry.Longitude == lon);
                 Assert.Empty(DeviceHost.Dialogs);
             }
-            Assert.Equal(5, server.Requests.Count(r => r.Contains("berlin")));
+            string[] Asked() => store.Items("places", "searches").Select(x => x["host"] + " " + x["q"]).ToArray();
+            Assert.Equal(["photon.komoot.io", "geocode-api.arcgis.com", "autosuggest.search.hereapi.com", "api.mapbox.com", "places.googleapis.com"], Asked().Select(x => x.Split(' ')[0]).Distinct());
+            Assert.All(Asked(), x => Assert.EndsWith(" berlin", x));
 
             // An empty text asks nothing and suggests nothing.
             device.Run(() => DeviceHost.MenuItem("action_location"));
-            int asked = server.Requests.Count;
+            int asked = Asked().Length;
             device.Run(() => DeviceHost.Type("location_box", "  ", false));
             Assert.False(((AutoCompleteTextView)DeviceHost.FindView("location_box")).IsPopupShowing);
-            Assert.Equal(asked, server.Requests.Count);
+            Assert.Equal(asked, Asked().Length);
         }
         finally
         {
             Environment.SetEnvironmentVariable(Xamarin.Android.Net.AndroidMessageHandler.RedirectVariable, null);
+            Task.Run(() => services.StopAsync(new CancellationToken(true))).Wait();
         }
     }
 }

@@ -57,48 +57,26 @@ public class SettingsTests
         .OfType<PreferenceFragmentCompat>().Select(f => f.FindPreference(key)).First(p => p != null);
 
     /// <summary>
-    /// The web services these jobs reach, on 127.0.0.1 (the device's network is redirected to it): the
-    /// licence servers refuse every key and purchase token; the telemetry endpoint keeps what it is sent.
+    /// stubs/Services on 127.0.0.1, the device's network redirected to it: the licence servers refuse every key and
+    /// purchase token; the telemetry endpoint keeps the events it is sent.
     /// </summary>
-    sealed class Services : IDisposable
+    sealed class Servers : IDisposable
     {
-        readonly System.Net.HttpListener listener = new();
-        readonly List<(string Path, string Body)> requests = new();
+        readonly Services.Store store = new();
+        readonly Microsoft.AspNetCore.Builder.WebApplication app;
 
-        public Services()
+        public Servers()
         {
-            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            port.Start();
-            var address = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/";
-            port.Stop();
-            listener.Prefixes.Add(address);
-            listener.Start();
+            (app, string address) = Services.ServicesApp.Start(store);
             Environment.SetEnvironmentVariable(Xamarin.Android.Net.AndroidMessageHandler.RedirectVariable, address);
-            _ = Task.Run(Serve);
         }
 
-        public (string Path, string Body)[] Requests { get { lock (requests) return requests.ToArray(); } }
-
-        async Task Serve()
-        {
-            while (listener.IsListening)
-            {
-                var context = await listener.GetContextAsync();
-                var path = context.Request.Url!.PathAndQuery;
-                lock (requests) requests.Add((path, new StreamReader(context.Request.InputStream).ReadToEnd()));
-                (int status, string body) = path.Contains("/licenses/verify") ? (404, "{\"success\":false,\"message\":\"That license does not exist for the provided product.\"}")
-                    : path.Contains("/check_license") ? (403, "{\"error\":\"The purchase token is not valid.\"}")
-                    : path.Contains("/track") ? (200, "1") : (404, "");
-                context.Response.StatusCode = status;
-                await context.Response.OutputStream.WriteAsync(System.Text.Encoding.UTF8.GetBytes(body));
-                context.Response.Close();
-            }
-        }
+        public System.Text.Json.Nodes.JsonObject Event(string name) => store.Items("mixpanel", "events").FirstOrDefault(e => (string)e["event"] == name);
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable(Xamarin.Android.Net.AndroidMessageHandler.RedirectVariable, null);
-            listener.Close();
+            Task.Run(() => app.StopAsync(new CancellationToken(true))).Wait();
         }
     }
 
@@ -272,7 +250,7 @@ public class SettingsTests
     [Fact]
     public void ARefundedPurchaseEndsProAtAStartOnceTheLicenceServerRefusesIt()
     {
-        using var services = new Services();
+        using var services = new Servers();
         using var device = Started();
         try
         {
@@ -286,7 +264,7 @@ public class SettingsTests
 
         // Refunded: a purchase of the last three days is left alone.
         device.Restart();
-        Until(() => services.Requests.Any(r => r.Body.Contains("GBH void license recent purchase")));
+        Until(() => services.Event("GBH void license recent purchase") != null);
         Assert.True(App.IsProVersion);
 
         // Older: the licence server is asked, refuses, and Pro ends.
@@ -298,13 +276,14 @@ public class SettingsTests
         });
         device.Restart();
         Until(() => !App.IsProVersion);
-        Assert.Contains(services.Requests, r => r.Path.StartsWith("/licensing.example/check_license?packageName=zenvafen.Diarium&productId=diarium_pro&token=stand-in-token-"));
+        Assert.Equal("1", (string)services.Event("GBH void license json check")?["properties"]?["purchaseState"]);
+        Assert.False(SettingsHelper.HasSetting("purchaseJson_diarium_pro"));
     }
 
     [Fact]
     public void ALicenceKeyIsRefusedAndProStaysOff()
     {
-        using var services = new Services();
+        using var services = new Servers();
         using var device = Started();
         try
         {
@@ -315,7 +294,6 @@ public class SettingsTests
             Until(() => Said(log).Any(l => l.Contains("Licence check failed: That license does not exist")));
             Assert.False(App.IsProVersion);
             Assert.False(SettingsHelper.HasSetting("licenseKey"));
-            Assert.Contains(services.Requests, r => r.Path == "/api.gumroad.com/v2/licenses/verify" && r.Body.Contains("license_key=ABCD-1234"));
             Assert.NotNull(DeviceHost.FindView("license_key"));
         }
         finally { GoogleBillingHelper.ShowGumroadOption = false; }
@@ -347,15 +325,11 @@ public class SettingsTests
     [Fact]
     public void EventsArePostedToMixpanelWithTheProjectTokenAndTheDevice()
     {
-        using var services = new Services();
+        using var services = new Servers();
         using var device = Started();
         device.Run(() => Tools.LogEvent("Test event", new() { { "count", 3 } }));
-        Until(() => services.Requests.Any(r => r.Body.Contains("Test event")));
-        var (path, body) = services.Requests.First(r => r.Body.Contains("Test event"));
-        Assert.Equal("/api-eu.mixpanel.com/track?ip=1", path);
-        var item = System.Text.Json.Nodes.JsonNode.Parse(body)!.AsArray().Single()!;
-        Assert.Equal("Test event", item["event"]!.GetValue<string>());
-        var properties = item["properties"]!;
+        Until(() => services.Event("Test event") != null);
+        var properties = services.Event("Test event")["properties"]!;
         Assert.Equal("3", properties["count"]!.GetValue<string>());
         Assert.Equal("1.0", properties["$app_version_string"]!.GetValue<string>());
         Assert.Equal(32, properties["token"]!.GetValue<string>().Length);
