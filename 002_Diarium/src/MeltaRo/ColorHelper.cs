@@ -5,9 +5,9 @@ namespace MeltaRo;
 /// </summary>
 internal static partial class ColorHelper
 {
-    /// <summary>"#RRGGBB", or "#AARRGGBB" with alpha.</summary>
+    /// <summary>"#RRGGBB", or "#AARRGGBB" with alpha when the colour is not opaque (the palettes' form for opaque ones).</summary>
     public static string ToHex(this System.Drawing.Color color, bool withAlpha) =>
-        withAlpha ? $"#{color.A:X2}{color.R:X2}{color.G:X2}{color.B:X2}" : $"#{color.R:X2}{color.G:X2}{color.B:X2}";
+        withAlpha && color.A != 255 ? $"#{color.A:X2}{color.R:X2}{color.G:X2}{color.B:X2}" : $"#{color.R:X2}{color.G:X2}{color.B:X2}";
 
     /// <summary>The theme's primary colour.</summary>
     public static Android.Graphics.Color ThemeColor => ThemeAttribute(Resource.Attribute.colorPrimary);
