@@ -1,5 +1,6 @@
 #nullable enable
 using System;
+using System.Buffers.Text;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
@@ -44,8 +45,8 @@ namespace Diarium
 				return;
 
 			// The app has no secret, so the code is bound to this sign-in by PKCE (RFC 7636).
-			string verifier  = Base64Url(RandomNumberGenerator.GetBytes(32));
-			string challenge = Base64Url(SHA256.HashData(Encoding.ASCII.GetBytes(verifier)));
+			string verifier  = Base64Url.EncodeToString(RandomNumberGenerator.GetBytes(32));
+			string challenge = Base64Url.EncodeToString(SHA256.HashData(Encoding.ASCII.GetBytes(verifier)));
 			string url = $"https://www.fitbit.com/oauth2/authorize?response_type=code&client_id={clientID}&redirect_uri={System.Uri.EscapeDataString(CallbackUrl)}" +
 						 $"&scope=activity%20sleep&code_challenge={challenge}&code_challenge_method=S256";
 			try
@@ -75,8 +76,6 @@ namespace Diarium
 			base.Disconnect();
 			token = null;
 		}
-
-		private static string Base64Url(byte[] data) => Convert.ToBase64String(data).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 
 		private void SetToken(FitbitTokenResult? result)
 		{

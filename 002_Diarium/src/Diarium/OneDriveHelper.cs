@@ -1,3 +1,4 @@
+using System.Buffers.Text;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text.Json.Serialization;
@@ -68,9 +69,9 @@ sealed class OneDriveHelper : CloudStorageHelper
 
 	static async Task<GraphAuthResult> SignIn()
 	{
-		string verifier = Base64Url(RandomNumberGenerator.GetBytes(32));
-		string challenge = Base64Url(SHA256.HashData(Encoding.ASCII.GetBytes(verifier)));
-		string state = Base64Url(RandomNumberGenerator.GetBytes(16));
+		string verifier = Base64Url.EncodeToString(RandomNumberGenerator.GetBytes(32));
+		string challenge = Base64Url.EncodeToString(SHA256.HashData(Encoding.ASCII.GetBytes(verifier)));
+		string state = Base64Url.EncodeToString(RandomNumberGenerator.GetBytes(16));
 		string url = AuthorizeUrl + "?client_id=" + ClientId + "&response_type=code&response_mode=query"
 			+ "&redirect_uri=" + System.Uri.EscapeDataString(RedirectUrl) + "&scope=" + System.Uri.EscapeDataString(Scopes)
 			+ "&code_challenge=" + challenge + "&code_challenge_method=S256&state=" + state;
@@ -120,11 +121,6 @@ sealed class OneDriveHelper : CloudStorageHelper
 
 		token.expires_on = DateTime.UtcNow.AddSeconds(token.expires_in);
 		return token;
-	}
-
-	static string Base64Url(byte[] bytes)
-	{
-		return Convert.ToBase64String(bytes).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 	}
 
 	//----------- Sync operations ------------
