@@ -126,8 +126,8 @@ namespace Diarium
 				await RefreshTokenIfNeeded().ConfigureAwait(false);
 
 				// The bounds are the local day in Unix seconds.
-				long after  = new DateTimeOffset(date).ToUnixTimeSeconds();
-				long before = new DateTimeOffset(date.AddDays(1)).ToUnixTimeSeconds();
+				long after  = date.ToUnixTimeSeconds();
+				long before = date.AddDays(1).ToUnixTimeSeconds();
 				List<StravaActivity> activities = await Get($"athlete/activities?after={after}&before={before}&per_page=50", accessToken,
 															FeedsJsonContext.Default.ListStravaActivity).ConfigureAwait(false) ?? [];
 
