@@ -147,14 +147,13 @@ sealed class GoogleDriveHelper : CloudStorageHelper
 	static async Task<GoogleOAuthResponse> RequestToken(Dictionary<string, string> form, CancellationToken cancelToken)
 	{
 		using HttpResponseMessage response = await Tools.HttpClient.PostAsync(TokenUrl, new FormUrlEncodedContent(form), cancelToken).ConfigureAwait(false);
-		GoogleOAuthResponse token;
+		GoogleOAuthResponse token = null;
 		try
 		{
 			token = await response.Content.ReadFromJsonAsync(CloudJsonContext.Default.GoogleOAuthResponse, cancelToken).ConfigureAwait(false);
 		}
 		catch (JsonException)
 		{
-			token = new GoogleOAuthResponse { error = response.StatusCode.ToString() };
 		}
 		token ??= new GoogleOAuthResponse { error = response.StatusCode.ToString() };
 		token.ThrowIfAccessTokenMissing();
