@@ -20,7 +20,6 @@ namespace Android.App
     {
         static readonly List<Activity> stack = new();
         static readonly List<Dialog> dialogs = new();
-        static readonly List<BroadcastReceiver> registered = new();
         static readonly List<(BroadcastReceiver receiver, IntentFilter filter)> receiverFilters = new();
         internal static readonly Dictionary<string, NotificationChannel> Channels = new();
         internal static readonly Dictionary<int, Job.JobInfo> Jobs = new();
@@ -97,7 +96,7 @@ namespace Android.App
         public static void Kill()
         {
             foreach (var a in stack.ToList()) { a.IsFinishing = true; }
-            stack.Clear(); dialogs.Clear(); registered.Clear(); receiverFilters.Clear(); services.Clear(); systemServices.Clear();
+            stack.Clear(); dialogs.Clear(); receiverFilters.Clear(); services.Clear(); systemServices.Clear();
             SharedPreferences.Forget();
             Android.App.Application.Context = null;
         }
@@ -539,7 +538,6 @@ namespace Android.App
         }
 
         public static IReadOnlyDictionary<int, Job.JobInfo> ScheduledJobs => Jobs;
-        static readonly Dictionary<int, bool> finished = new();
 
         /// <summary>Runs a scheduled job as the job scheduler would when its time comes.</summary>
         public static void FireJob(int jobId)
