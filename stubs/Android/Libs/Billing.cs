@@ -251,12 +251,9 @@ namespace Android.BillingClient.Api
         [Register("com/android/billingclient/api/PendingPurchasesParams$Builder", DoNotGenerateAcw = true)]
         public sealed partial class Builder : Java.Lang.Object
         {
-            bool oneTime;
-            public Builder EnableOneTimeProducts() { oneTime = true; return this; }
-            public PendingPurchasesParams Build() => new PendingPurchasesParams { OneTimeProducts = oneTime };
+            public Builder EnableOneTimeProducts() => this;
+            public PendingPurchasesParams Build() => new PendingPurchasesParams();
         }
-
-        internal bool OneTimeProducts { get; private set; }
     }
 
     [Register("com/android/billingclient/api/QueryPurchasesParams", DoNotGenerateAcw = true)]
@@ -324,16 +321,15 @@ namespace Android.BillingClient.Api
         public sealed partial class ProductDetailsParams : Java.Lang.Object
         {
             internal ProductDetails ProductDetails { get; private set; }
-            internal string OfferToken { get; private set; }
             public static Builder NewBuilder() => new Builder();
 
             [Register("com/android/billingclient/api/BillingFlowParams$ProductDetailsParams$Builder", DoNotGenerateAcw = true)]
             public sealed partial class Builder : Java.Lang.Object
             {
-                ProductDetails details; string offerToken;
+                ProductDetails details;
                 public Builder SetProductDetails(ProductDetails productDetails) { details = productDetails; return this; }
-                public Builder SetOfferToken(string offerToken) { this.offerToken = offerToken; return this; }
-                public ProductDetailsParams Build() => new ProductDetailsParams { ProductDetails = details, OfferToken = offerToken };
+                public Builder SetOfferToken(string offerToken) => this;
+                public ProductDetailsParams Build() => new ProductDetailsParams { ProductDetails = details };
             }
         }
     }

@@ -279,8 +279,7 @@ namespace Bumptech.Glide.Load.Resource.Bitmap
     [Register("com/bumptech/glide/load/resource/bitmap/RoundedCorners", DoNotGenerateAcw = true)]
     public partial class RoundedCorners : BitmapTransformation
     {
-        public RoundedCorners(int roundingRadius) { RoundingRadius = roundingRadius; }
-        internal int RoundingRadius { get; }
+        public RoundedCorners(int roundingRadius) { }
     }
 }
 

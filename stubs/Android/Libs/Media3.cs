@@ -143,17 +143,15 @@ namespace AndroidX.Media3.Transformer
     [Register("androidx/media3/transformer/EditedMediaItem", DoNotGenerateAcw = true)]
     public sealed partial class EditedMediaItem : Java.Lang.Object
     {
-        internal EditedMediaItem(MediaItem mediaItem, bool removeAudio) { MediaItem = mediaItem; RemoveAudio = removeAudio; }
+        internal EditedMediaItem(MediaItem mediaItem) { MediaItem = mediaItem; }
         internal MediaItem MediaItem { get; }
-        internal bool RemoveAudio { get; }
 
         [Register("androidx/media3/transformer/EditedMediaItem$Builder", DoNotGenerateAcw = true)]
         public sealed partial class Builder : Java.Lang.Object
         {
-            readonly MediaItem mediaItem; bool removeAudio;
+            readonly MediaItem mediaItem;
             public Builder(MediaItem mediaItem) { this.mediaItem = mediaItem; }
-            public Builder SetRemoveAudio(bool removeAudio) { this.removeAudio = removeAudio; return this; }
-            public EditedMediaItem Build() => new EditedMediaItem(mediaItem, removeAudio);
+            public EditedMediaItem Build() => new EditedMediaItem(mediaItem);
         }
     }
 
@@ -190,7 +188,7 @@ namespace AndroidX.Media3.Transformer
         readonly List<IListener> listeners;
         Transformer(List<IListener> listeners) { this.listeners = listeners; }
 
-        public void Start(MediaItem mediaItem, string path) => Start(new EditedMediaItem(mediaItem, false), path);
+        public void Start(MediaItem mediaItem, string path) => Start(new EditedMediaItem(mediaItem), path);
         public void Start(EditedMediaItem editedMediaItem, string path) => Export(new Composition(new List<EditedMediaItem> { editedMediaItem }), path);
         public void Cancel() { }
 
