@@ -52,7 +52,6 @@ namespace AndroidX.Activity
             var callback = callbacks.LastOrDefault(c => c.Enabled);
             if (callback != null) callback.HandleOnBackPressed(); else fallback();
         }
-        internal void Remove(OnBackPressedCallback callback) => callbacks.Remove(callback);
     }
 
     public abstract partial class OnBackPressedCallback : Java.Lang.Object

@@ -151,14 +151,6 @@ namespace AndroidX.Preference
             return true;
         }
         protected bool GetPersistedBoolean(bool defaultReturnValue) => ShouldPersist() ? manager.SharedPreferences.GetBoolean(Key, defaultReturnValue) : defaultReturnValue;
-        protected bool PersistInt(int value)
-        {
-            if (!ShouldPersist()) return false;
-            if (value == GetPersistedInt(~value)) return true;
-            manager.SharedPreferences.Edit().PutInt(Key, value).Apply();
-            return true;
-        }
-        protected int GetPersistedInt(int defaultReturnValue) => ShouldPersist() ? manager.SharedPreferences.GetInt(Key, defaultReturnValue) : defaultReturnValue;
 
         /// <summary>Called once the preference joins a screen: it takes its saved value, else its default.</summary>
         protected virtual void OnSetInitialValue(Java.Lang.Object defaultValue) { }
