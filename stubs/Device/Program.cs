@@ -42,7 +42,7 @@ static class Program
 
     static int Main(string[] args)
     {
-        var data = Path.Combine(Path.GetTempPath(), "diarium-device");
+        var data = DeviceHost.DataDirectory;
         bool launch = true, quiet = false;
         for (int i = 0; i < args.Length; i++)
         {
