@@ -22,7 +22,7 @@ static class Dropbox
         async Task<IResult> Call(HttpRequest request, bool content, Func<JsonObject, byte[], IResult> answer)
         {
             var token = request.Bearer();
-            if (token == null || store.Items("dropbox", "revoked").Any(x => x.Is("token", token)))
+            if (token == null || store.Revoked("dropbox", token))
                 return Http.Json(new JsonObject { ["error_summary"] = "expired_access_token/", ["error"] = new JsonObject { [".tag"] = "expired_access_token" } }, 401);
             using var body = new MemoryStream();
             await request.Body.CopyToAsync(body);

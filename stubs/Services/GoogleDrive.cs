@@ -34,7 +34,7 @@ static class GoogleDrive
         IResult Authorized(HttpRequest request, Func<IResult> answer)
         {
             var token = request.Bearer();
-            if (token == null || store.Items("googledrive", "revoked").Any(x => x.Is("token", token)))
+            if (token == null || store.Revoked("googledrive", token))
                 return Error(401, "Request had invalid authentication credentials.", "authError");
             lock (files) return answer();
         }

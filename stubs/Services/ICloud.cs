@@ -25,7 +25,7 @@ static class ICloud
             string token = request.Query["ckWebAuthToken"];
             if (string.IsNullOrEmpty(request.Query["ckAPIToken"]))
                 return Error(401, "AUTHENTICATION_FAILED", "no API token");
-            if (string.IsNullOrEmpty(token) || store.Items("icloud", "revoked").Any(x => x.Is("token", token)))
+            if (string.IsNullOrEmpty(token) || store.Revoked("icloud", token))
                 return Http.Json(new JsonObject
                 {
                     ["uuid"] = Guid.NewGuid().ToString(), ["serverErrorCode"] = "AUTHENTICATION_REQUIRED", ["reason"] = "request needs authorization",

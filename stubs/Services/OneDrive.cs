@@ -40,7 +40,7 @@ static class OneDrive
         async Task<IResult> Call(HttpRequest request, Func<byte[], IResult> answer)
         {
             var token = request.Bearer();
-            if (token == null || store.Items("onedrive", "revoked").Any(x => x.Is("token", token)))
+            if (token == null || store.Revoked("onedrive", token))
                 return Error(401, "InvalidAuthenticationToken", "Access token has expired or is not yet valid.");
             using var body = new MemoryStream();
             await request.Body.CopyToAsync(body);

@@ -22,6 +22,9 @@ public sealed class Store
         lock (root) List(service, list).Add(JsonSerializer.SerializeToNode(item));
     }
 
+    /// <summary>Whether the service's "revoked" list holds the token: the services refuse such a token.</summary>
+    public bool Revoked(string service, string token) => Items(service, "revoked").Any(x => x.Is("token", token));
+
     /// <summary>Copies of the items of a list of a service (none when the list is absent).</summary>
     public List<JsonObject> Items(string service, string list)
     {
