@@ -111,23 +111,14 @@ namespace Com.Google.Maps.Android.Clustering.Algo {
 			double span = maxDistance / Math.Pow (2, zoom) / 256;
 			var points = items.Select (i => Project (i.Position)).ToList ();
 			var clusters = new List<StaticCluster> ();
-			var taken = new HashSet<int> ();
 			var distanceTo = new Dictionary<int, double> ();
 			var clusterOf = new Dictionary<int, StaticCluster> ();
 			for (int c = 0; c < items.Count; c++) {
-				if (taken.Contains (c))
+				if (distanceTo.ContainsKey (c))
 					continue;
 				var (cx, cy) = points [c];
 				var near = Enumerable.Range (0, items.Count)
 					.Where (i => Math.Abs (points [i].x - cx) <= span && Math.Abs (points [i].y - cy) <= span).ToList ();
-				if (near.Count == 1) {
-					var single = new StaticCluster (items [c].Position);
-					single.Add ((global::Java.Lang.Object) items [c]);
-					clusters.Add (single);
-					taken.Add (c);
-					distanceTo [c] = 0;
-					continue;
-				}
 				var cluster = new StaticCluster (items [c].Position);
 				clusters.Add (cluster);
 				foreach (var i in near) {
@@ -141,7 +132,6 @@ namespace Com.Google.Maps.Android.Clustering.Algo {
 					cluster.Add ((global::Java.Lang.Object) items [i]);
 					clusterOf [i] = cluster;
 				}
-				taken.UnionWith (near);
 			}
 			return clusters.Where (x => x.Size > 0).ToList ();
 		}
