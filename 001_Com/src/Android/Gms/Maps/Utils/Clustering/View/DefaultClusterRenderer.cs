@@ -42,7 +42,7 @@ namespace Android.Gms.Maps.Utils.Clustering.View {
 		// What the Java object holds: the map, the markers it put there, the listeners.
 		readonly object gate = new object ();
 		readonly global::Android.Gms.Maps.GoogleMap? map;
-		readonly Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> clusterMarkers = new Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> (new SameCluster ());
+		readonly Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> clusterMarkers = new Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> ();
 		readonly Dictionary<global::Java.Lang.Object, global::Android.Gms.Maps.Model.Marker> itemMarkers = new Dictionary<global::Java.Lang.Object, global::Android.Gms.Maps.Model.Marker> ();
 		global::Android.Gms.Maps.Utils.Clustering.ClusterManager.IOnClusterClickListener? clusterClickListener;
 		global::Android.Gms.Maps.Utils.Clustering.ClusterManager.IOnClusterItemClickListener? clusterItemClickListener;
@@ -174,12 +174,12 @@ namespace Android.Gms.Maps.Utils.Clustering.View {
 		{
 			if (map == null)
 				return;
-			var keptClusters = new Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> (new SameCluster ());
+			var keptClusters = new Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> ();
 			var keptItems = new Dictionary<global::Java.Lang.Object, global::Android.Gms.Maps.Model.Marker> ();
 			Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> oldClusters;
 			Dictionary<global::Java.Lang.Object, global::Android.Gms.Maps.Model.Marker> oldItems;
 			lock (gate) {
-				oldClusters = new Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> (clusterMarkers, new SameCluster ());
+				oldClusters = new Dictionary<global::Android.Gms.Maps.Utils.Clustering.ICluster, global::Android.Gms.Maps.Model.Marker> (clusterMarkers);
 				oldItems = new Dictionary<global::Java.Lang.Object, global::Android.Gms.Maps.Model.Marker> (itemMarkers);
 			}
 			foreach (var cluster in clusters.OfType<global::Android.Gms.Maps.Utils.Clustering.ICluster> ()) {
@@ -269,21 +269,6 @@ namespace Android.Gms.Maps.Utils.Clustering.View {
 				clusterInfoWindowClickListener?.OnClusterInfoWindowClick (cluster);
 			else if (GetClusterItem (marker) is { } item)
 				clusterItemInfoWindowClickListener?.OnClusterItemInfoWindowClick (item);
-		}
-
-		// Clusters are the same when they stand at the same place and hold the same items.
-		sealed class SameCluster : IEqualityComparer<global::Android.Gms.Maps.Utils.Clustering.ICluster> {
-			public bool Equals (global::Android.Gms.Maps.Utils.Clustering.ICluster? a, global::Android.Gms.Maps.Utils.Clustering.ICluster? b)
-			{
-				if (ReferenceEquals (a, b))
-					return true;
-				if (a == null || b == null || !Equals (a.Position, b.Position) || a.Size != b.Size)
-					return false;
-				var items = a.Items.Cast<object> ().ToHashSet ();
-				return b.Items.Cast<object> ().All (items.Contains);
-			}
-
-			public int GetHashCode (global::Android.Gms.Maps.Utils.Clustering.ICluster c) => (c.Position?.GetHashCode () ?? 0) + c.Size * 31;
 		}
 	}
 }
