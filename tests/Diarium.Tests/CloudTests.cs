@@ -56,7 +56,7 @@ public sealed class CloudTests : IDisposable
         var device = new TestDevice().Start();
         devices.Add(device);
         device.Run(() => DeviceHost.DialogButton("positive"));
-        device.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [BillingClient.StandInRecordPurchase("diarium_pro")]));
+        TestDevice.BuyPro();
         Assert.True(App.IsProVersion);
         Settings.LoginMethod = LoginMethod.None;
         return device;

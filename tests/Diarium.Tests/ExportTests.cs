@@ -44,9 +44,6 @@ public class ExportTests
         return device;
     }
 
-    /// <summary>Play reports the purchase of Pro, which the app checks (signature) and records.</summary>
-    static void BuyPro() => DeviceHost.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [BillingClient.StandInRecordPurchase("diarium_pro")]));
-
     static string Folder(TestDevice device, string name = "out") => Directory.CreateDirectory(Path.Combine(device.DataDirectory, name)).FullName;
 
     /// <summary>Lets the device run until the background work is done.</summary>
@@ -94,7 +91,7 @@ public class ExportTests
             device.Run(() => DeviceHost.Tap("saveBtn"));
             Assert.True(ProPromptShown);
             device.Run(DeviceHost.Back);
-            BuyPro();
+            TestDevice.BuyPro();
 
             device.Run(() => DeviceHost.Tap("dateRangePicker"));
             device.Run(() => DeviceHost.SetPickerDate(new DateTime(2025, 3, 1), new DateTime(2025, 3, 31)));
@@ -147,7 +144,7 @@ public class ExportTests
             device.Run(() => DeviceHost.Tap("export_button"));
             Assert.True(ProPromptShown);
             device.Run(DeviceHost.Back);
-            BuyPro();
+            TestDevice.BuyPro();
 
             device.Run(() => DeviceHost.PickRow("format_box", 1));
             device.Run(() => DeviceHost.Check("separate_files_export", true));
@@ -178,7 +175,7 @@ public class ExportTests
         var folder = Folder(device);
         try
         {
-            BuyPro();
+            TestDevice.BuyPro();
             device.Run(() => DeviceHost.Tap("nav_export"));
             device.Run(() => DeviceHost.PickRow("format_box", 3));
             // Sunrise and moon phase are off in the settings, so their chips start unchecked.

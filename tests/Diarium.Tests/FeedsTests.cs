@@ -47,8 +47,7 @@ public sealed class FeedsTests : IDisposable
     /// <summary>The test's own purchase, then the store's answer through the app's purchase check.</summary>
     void BuyPro()
     {
-        var purchase = BillingClient.StandInRecordPurchase("diarium_pro");
-        device.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [purchase]));
+        TestDevice.BuyPro();
         Assert.True(App.IsProVersion);
     }
 

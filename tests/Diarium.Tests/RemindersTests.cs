@@ -1,5 +1,4 @@
 using Android.App;
-using Android.BillingClient.Api;
 using Android.Content;
 using Android.Widget;
 using MeltaRo;
@@ -44,7 +43,7 @@ public class RemindersTests
     /// <summary>Pro bought through the app's own purchase check; no lock.</summary>
     static void BuyPro()
     {
-        DeviceHost.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [BillingClient.StandInRecordPurchase("diarium_pro")]));
+        TestDevice.BuyPro();
         DeviceHost.Run(() => Settings.LoginMethod = LoginMethod.None);
         Assert.True(App.IsProVersion);
     }

@@ -3,7 +3,6 @@ using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using Android.App;
-using Android.BillingClient.Api;
 using Android.Content;
 using Google.Android.Material.TextField;
 using MeltaRo;
@@ -60,7 +59,7 @@ public class SyncTests
     {
         var device = new TestDevice().Start();
         device.Run(() => DeviceHost.DialogButton("positive"));
-        device.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [BillingClient.StandInRecordPurchase("diarium_pro")]));
+        TestDevice.BuyPro();
         Assert.True(App.IsProVersion);
         // The settings' first tab can't show an unset app lock (a fresh install's) yet.
         Settings.LoginMethod = LoginMethod.None;

@@ -1,5 +1,7 @@
 using Android.App;
+using Android.BillingClient.Api;
 using Diarium;
+using MeltaRo;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -40,6 +42,9 @@ sealed class TestDevice : IDisposable
     }
 
     public Activity Top => DeviceHost.TopActivity;
+
+    /// <summary>Play reports the purchase of Pro, which the app checks (signature) and records.</summary>
+    public static void BuyPro() => DeviceHost.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [BillingClient.StandInRecordPurchase("diarium_pro")]));
 
     public void Run(Action action) => DeviceHost.Run(action);
 
