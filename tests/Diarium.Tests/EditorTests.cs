@@ -16,17 +16,7 @@ namespace Diarium.Tests;
 /// </summary>
 public class EditorTests
 {
-    static TestDevice Started(Action data = null)
-    {
-        var device = new TestDevice().Start(launch: false);
-        device.Run(() =>
-        {
-            Settings.StartupCount = 1;
-            data?.Invoke();
-        });
-        device.Run(DeviceHost.Launch);
-        return device;
-    }
+    static TestDevice Started(Action data = null) => new TestDevice().StartPastOnboarding(data);
 
     static void Open(TestDevice device, DateTime date) => device.Run(() => Application.Context.StartActivity(DetailsActivity.GetIntent(date)));
 

@@ -27,9 +27,7 @@ public sealed class FeedsTests : IDisposable
     {
         (services, string address) = Services.ServicesApp.Start(store);
         Environment.SetEnvironmentVariable(Xamarin.Android.Net.AndroidMessageHandler.RedirectVariable, address);
-        device = new TestDevice().Start(launch: false);
-        device.Run(() => Settings.StartupCount = 1);
-        device.Run(DeviceHost.Launch);
+        device = new TestDevice().StartPastOnboarding();
     }
 
     public void Dispose()

@@ -10,10 +10,8 @@ public class FindingTests
 {
     static TestDevice With(params (DateTime Date, string Text, string Tag)[] entries)
     {
-        var device = new TestDevice().Start(launch: false);
-        device.Run(() =>
+        return new TestDevice().StartPastOnboarding(() =>
         {
-            Settings.StartupCount = 1;
             foreach (var (date, text, tag) in entries)
             {
                 var entry = new DiaryEntry(date) { Text = $"<p>{text}</p>" };
@@ -21,8 +19,6 @@ public class FindingTests
                 if (tag != null) DatabaseHelper.SaveTags(entry, [DiaryTag.New(tag, DiaryTagType.Tag)]);
             }
         });
-        device.Run(DeviceHost.Launch);
-        return device;
     }
 
     static void Open(TestDevice device, string screen)

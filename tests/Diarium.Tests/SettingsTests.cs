@@ -14,13 +14,7 @@ namespace Diarium.Tests;
 public class SettingsTests
 {
     /// <summary>A device past the onboarding, on the main screen.</summary>
-    static TestDevice Started()
-    {
-        var device = new TestDevice().Start(launch: false);
-        device.Run(() => Settings.StartupCount = 1);
-        device.Run(DeviceHost.Launch);
-        return device;
-    }
+    static TestDevice Started() => new TestDevice().StartPastOnboarding();
 
     /// <summary>Runs the main thread until the condition holds (background work posts back to it).</summary>
     static void Until(Func<bool> done)

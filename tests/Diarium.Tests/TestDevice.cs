@@ -32,6 +32,19 @@ sealed class TestDevice : IDisposable
         return this;
     }
 
+    /// <summary>Starts the app's process past its first start (no onboarding), runs data on its main thread, then taps its icon.</summary>
+    public TestDevice StartPastOnboarding(Action data = null)
+    {
+        Start(launch: false);
+        Run(() =>
+        {
+            Settings.StartupCount = 1;
+            data?.Invoke();
+        });
+        Run(DeviceHost.Launch);
+        return this;
+    }
+
     /// <summary>Ends the process, as the system does; the data folder stays, so a new start finds it.</summary>
     public void Restart(bool launch = true)
     {

@@ -11,16 +11,12 @@ public class TimelineTests
 
     static TestDevice WithThreeEntries()
     {
-        var device = new TestDevice().Start(launch: false);
-        device.Run(() =>
+        return new TestDevice().StartPastOnboarding(() =>
         {
             Settings.ShowDaysWithoutEntries = false;
-            Settings.StartupCount = 1;
             foreach (var (date, text) in new[] { (March3, "First"), (March20, "Second"), (April2, "Third") })
                 DatabaseHelper.SaveEntry(new DiaryEntry(date) { Text = $"<p>{text}</p>" });
         });
-        device.Run(DeviceHost.Launch);
-        return device;
     }
 
     [Fact]
