@@ -5,6 +5,7 @@ using Android.Content;
 using MeltaRo;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
+using static Diarium.Tests.SyncTests;
 
 namespace Diarium.Tests;
 
@@ -66,20 +67,10 @@ public sealed class CloudTests : IDisposable
     static void Use(TestDevice device)
     {
         ForgetLogins();
-        DeviceHost.DataDirectory = device.DataDirectory;
-        device.Restart();
+        SwitchTo(device);
     }
 
     static void ForgetLogins() => new SyncFeedbackHost[] { new GoogleDriveHelper(), new DropboxHelper(), new OneDriveHelper(), new ICloudHelper() }.ToList().ForEach(h => h.ClearCachedLogin());
-
-    static void Until(Func<bool> done)
-    {
-        for (var end = Environment.TickCount64 + 30000; !done() && Environment.TickCount64 < end;)
-            DeviceHost.RunUntilIdle(50, 1500, 200);
-        DeviceHost.RunUntilIdle();
-    }
-
-    static void UntilSyncEndsOrAsks() => Until(() => DeviceHost.Dialogs.Count > 0 || SyncManager.SyncFeedbackHost == null);
 
     static void OpenSyncSettings()
     {
@@ -94,10 +85,10 @@ public sealed class CloudTests : IDisposable
         OpenSyncSettings();
         DeviceHost.Run(() => DeviceHost.PickRow("android:list", 0));
         DeviceHost.Run(() => DeviceHost.DialogItem(cloud));
-        Until(() => SignInPage(said) != null || DeviceHost.Dialogs.Count > 0 || SyncManager.SyncFeedbackHost == null);
+        RunUntil(() => SignInPage(said) != null || DeviceHost.Dialogs.Count > 0 || SyncManager.SyncFeedbackHost == null);
         if (SignInPage(said) is string page)
             Return(Clouds[cloud].Replace("{state}", Regex.Match(page, "[?&]state=([^&]*)").Groups[1].Value).Replace("{token}", Guid.NewGuid().ToString("N")));
-        UntilSyncEndsOrAsks();
+        WaitForSync();
     }
 
     /// <summary>The address the browser was last opened with since said.</summary>
@@ -108,17 +99,7 @@ public sealed class CloudTests : IDisposable
     static void Return(string address) =>
         DeviceHost.Run(() => Application.Context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(address)).AddFlags(ActivityFlags.NewTask)));
 
-    static void Answer(string button)
-    {
-        DeviceHost.Run(() => DeviceHost.DialogButton(button));
-        UntilSyncEndsOrAsks();
-    }
-
-    static bool Toasted(string name) => DeviceHost.Log.Contains("Toast: " + Localized.L(name));
-
     static void NoDialog() => Assert.Equal("", string.Join("\n", DeviceHost.Dialogs.SelectMany(d => d.Describe())));
-
-    static string Message() => DeviceHost.Dialogs.LastOrDefault()?.Describe().FirstOrDefault(l => l.StartsWith("message: "));
 
     void Write() => DeviceHost.Run(() =>
     {
@@ -126,17 +107,7 @@ public sealed class CloudTests : IDisposable
         DatabaseHelper.SaveEntry(new DiaryEntry(Day2) { Text = "<p>Evening</p>", Media = [new DiaryMedia { DiaryMediaId = photoId, Type = (int)MediaType.Image, Data = Photo, Name = "photo", FileEnding = ".jpg" }] });
     });
 
-    static void Edit(DateTime id, string text) => DeviceHost.Run(() =>
-    {
-        var entry = DatabaseHelper.GetEntry(id);
-        entry.Text = text;
-        DatabaseHelper.SaveEntry(entry);
-    });
-
     static string Texts() => DatabaseHelper.GetEntry(Day1)?.Text + " " + DatabaseHelper.GetEntry(Day2)?.Text;
-
-    /// <summary>Waits until the journal's last write counts as a change (seconds after its creation and the last sync).</summary>
-    static void WaitPastTheMargins() => Thread.Sleep(Math.Max(0, (int)(Settings.NewDatabaseDate.AddSeconds(6) - DateTimeOffset.UtcNow).TotalMilliseconds));
 
     /// <summary>A new device's first sync with the cloud: two entries and a photo go up, unencrypted.</summary>
     TestDevice FirstSync(int cloud)
@@ -167,7 +138,7 @@ public sealed class CloudTests : IDisposable
         Assert.Equal(Photo, DatabaseHelper.LoadMedia(DatabaseHelper.GetEntry(Day2), true, false).Single().Data);
         DeviceHost.Run(DeviceHost.Back);
         Assert.Contains("Evening", DeviceHost.DescribeScreen());
-        WaitPastTheMargins();
+        WaitPastTheSyncMargins(6);
         Edit(Day2, "<p>Evening by B</p>");
         Sync(cloud);
         Assert.True(Toasted("SyncUploaded"));

@@ -66,13 +66,13 @@ public class SyncTests
         return device;
     }
 
-    static void SwitchTo(TestDevice device)
+    internal static void SwitchTo(TestDevice device)
     {
         DeviceHost.DataDirectory = device.DataDirectory;
         device.Restart();
     }
 
-    static void RunUntil(Func<bool> done)
+    internal static void RunUntil(Func<bool> done)
     {
         var until = Environment.TickCount64 + 30000;
         while (!done() && Environment.TickCount64 < until) DeviceHost.RunUntilIdle(50, 1500, 200);
@@ -80,7 +80,7 @@ public class SyncTests
     }
 
     /// <summary>Until the sync ends or asks something.</summary>
-    static void WaitForSync() => RunUntil(() => DeviceHost.Dialogs.Count > 0 || SyncManager.SyncFeedbackHost == null);
+    internal static void WaitForSync() => RunUntil(() => DeviceHost.Dialogs.Count > 0 || SyncManager.SyncFeedbackHost == null);
 
     /// <summary>Settings, database tab, cloud sync: picks WebDAV, which syncs at once.</summary>
     static void SyncWithWebDav(TestDevice device)
@@ -92,7 +92,7 @@ public class SyncTests
         WaitForSync();
     }
 
-    static void Answer(string button)
+    internal static void Answer(string button)
     {
         DeviceHost.Run(() => DeviceHost.DialogButton(button));
         WaitForSync();
@@ -114,7 +114,7 @@ public class SyncTests
         Answer("positive");
     }
 
-    static string Message() => DeviceHost.Dialogs.LastOrDefault()?.Describe().FirstOrDefault(l => l.StartsWith("message: "));
+    internal static string Message() => DeviceHost.Dialogs.LastOrDefault()?.Describe().FirstOrDefault(l => l.StartsWith("message: "));
 
     static void WriteTwoEntries() => DeviceHost.Run(() =>
     {
@@ -122,7 +122,7 @@ public class SyncTests
         DatabaseHelper.SaveEntry(new DiaryEntry(Day2) { Text = "<p>Second</p>", Media = [new DiaryMedia { DiaryMediaId = PictureId, Type = (int)MediaType.Image, Data = Picture, Name = "pic", FileEnding = ".png" }] });
     });
 
-    static void Edit(DateTime id, string text) => DeviceHost.Run(() =>
+    internal static void Edit(DateTime id, string text) => DeviceHost.Run(() =>
     {
         var entry = DatabaseHelper.GetEntry(id);
         entry.Text = text;
@@ -133,10 +133,10 @@ public class SyncTests
 
     static byte[] StoredPicture() => DatabaseHelper.LoadMedia(DatabaseHelper.GetEntry(Day2), true, false).Single().Data;
 
-    static bool Toasted(string name) => DeviceHost.Log.Contains("Toast: " + Localized.L(name));
+    internal static bool Toasted(string name) => DeviceHost.Log.Contains("Toast: " + Localized.L(name));
 
     /// <summary>The sync compares file times with a few seconds' margin: waits until the device's journal counts as changed.</summary>
-    static void WaitPastTheSyncMargins(double seconds) => Thread.Sleep(Math.Max(0, (int)(Settings.NewDatabaseDate.AddSeconds(seconds) - DateTimeOffset.UtcNow).TotalMilliseconds));
+    internal static void WaitPastTheSyncMargins(double seconds) => Thread.Sleep(Math.Max(0, (int)(Settings.NewDatabaseDate.AddSeconds(seconds) - DateTimeOffset.UtcNow).TotalMilliseconds));
 
     [Fact]
     public void TheFirstSyncUploadsTheJournalAndASecondDeviceGetsIt()
