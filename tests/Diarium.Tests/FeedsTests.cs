@@ -27,9 +27,7 @@ public sealed class FeedsTests : IDisposable
     {
         (services, string address) = Services.ServicesApp.Start(store);
         Environment.SetEnvironmentVariable(Xamarin.Android.Net.AndroidMessageHandler.RedirectVariable, address);
-        device = new TestDevice().Start(launch: false);
-        device.Run(() => Settings.StartupCount = 1);
-        device.Run(DeviceHost.Launch);
+        device = new TestDevice().StartPastOnboarding();
     }
 
     public void Dispose()
@@ -47,8 +45,7 @@ public sealed class FeedsTests : IDisposable
     /// <summary>The test's own purchase, then the store's answer through the app's purchase check.</summary>
     void BuyPro()
     {
-        var purchase = BillingClient.StandInRecordPurchase("diarium_pro");
-        device.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [purchase]));
+        TestDevice.BuyPro();
         Assert.True(App.IsProVersion);
     }
 

@@ -1,5 +1,7 @@
 using Android.App;
+using Android.BillingClient.Api;
 using Diarium;
+using MeltaRo;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -30,6 +32,19 @@ sealed class TestDevice : IDisposable
         return this;
     }
 
+    /// <summary>Starts the app's process past its first start (no onboarding), runs data on its main thread, then taps its icon.</summary>
+    public TestDevice StartPastOnboarding(Action data = null)
+    {
+        Start(launch: false);
+        Run(() =>
+        {
+            Settings.StartupCount = 1;
+            data?.Invoke();
+        });
+        Run(DeviceHost.Launch);
+        return this;
+    }
+
     /// <summary>Ends the process, as the system does; the data folder stays, so a new start finds it.</summary>
     public void Restart(bool launch = true)
     {
@@ -40,6 +55,9 @@ sealed class TestDevice : IDisposable
     }
 
     public Activity Top => DeviceHost.TopActivity;
+
+    /// <summary>Play reports the purchase of Pro, which the app checks (signature) and records.</summary>
+    public static void BuyPro() => DeviceHost.Run(() => GoogleBillingHelper.Instance.OnPurchasesUpdated(new BillingResult(BillingResponseCode.Ok), [BillingClient.StandInRecordPurchase("diarium_pro")]));
 
     public void Run(Action action) => DeviceHost.Run(action);
 
