@@ -61,12 +61,7 @@ namespace Diarium
             SQLiteConnection db = new(path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, storeDateTimeAsTicks: true);
             try
             {
-                int version = db.ExecuteScalar<int>("PRAGMA user_version");
-                if (version > SchemaVersion)
-                {
-                    throw new MigrationException($"The journal was written by a newer version of the app (schema {version}).");
-                }
-                Migration.MigrateIfNeeded(version, db, "main", createIndex: true);
+                Migrate(db);
                 return db;
             }
             catch
@@ -74,6 +69,19 @@ namespace Diarium
                 db.Dispose();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Brings the journal's schema to SchemaVersion; a journal of a newer app is refused.
+        /// </summary>
+        static void Migrate(SQLiteConnection db)
+        {
+            int version = db.ExecuteScalar<int>("PRAGMA user_version");
+            if (version > SchemaVersion)
+            {
+                throw new MigrationException($"The journal was written by a newer version of the app (schema {version}).");
+            }
+            Migration.MigrateIfNeeded(version, db, "main", createIndex: true);
         }
 
         /// <summary>
@@ -144,18 +152,13 @@ namespace Diarium
                         throw new InvalidDataException("The journal file is damaged: " + check);
                     }
 
-                    int version = test.ExecuteScalar<int>("PRAGMA user_version");
                     bool hasEntries = test.ExecuteScalar<int>("SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = ?", "Entries") > 0;
                     if (!hasEntries)
                     {
                         throw new InvalidDataException("The file is not a Diarium journal.");
                     }
-                    if (version > SchemaVersion)
-                    {
-                        throw new MigrationException($"The journal was written by a newer version of the app (schema {version}).");
-                    }
 
-                    Migration.MigrateIfNeeded(version, test, "main", createIndex: true);
+                    Migrate(test);
 
                     // Reads every table once, so a journal missing one fails here and not later.
                     test.ExecuteScalar<int>("SELECT COUNT(*) FROM Entries");
