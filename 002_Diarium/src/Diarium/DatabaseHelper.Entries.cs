@@ -28,9 +28,10 @@ namespace Diarium
         public static List<DiaryEntry> GetEntries(IEnumerable<DateTime> diaryEntryIds) => Read(db =>
         {
             List<DiaryEntry> entries = [];
-            foreach (List<long> chunk in Chunks(diaryEntryIds.Select(x => x.Ticks).Distinct()))
+            // In chunks that stay below SQLite's limit of bound parameters.
+            foreach (long[] chunk in diaryEntryIds.Select(x => x.Ticks).Distinct().Chunk(500))
             {
-                entries.AddRange(db.Query<DiaryEntry>($"SELECT {EntryColumns} FROM Entries WHERE DiaryEntryId IN ({Placeholders(chunk.Count)})", chunk.Cast<object>().ToArray()));
+                entries.AddRange(db.Query<DiaryEntry>($"SELECT {EntryColumns} FROM Entries WHERE DiaryEntryId IN ({Placeholders(chunk.Length)})", chunk.Cast<object>().ToArray()));
             }
             entries.Sort((a, b) => b.DiaryEntryId.CompareTo(a.DiaryEntryId));
             AttachListData(db, entries, loadTags: true, loadEvents: false);

@@ -385,26 +385,5 @@ namespace Diarium
         /// </summary>
         static string LikeContains(string text) =>
             "%" + text.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_") + "%";
-
-        /// <summary>
-        /// Splits values into chunks that stay below SQLite's limit of bound parameters.
-        /// </summary>
-        static IEnumerable<List<T>> Chunks<T>(IEnumerable<T> values, int size = 500)
-        {
-            List<T> chunk = new(size);
-            foreach (T value in values)
-            {
-                chunk.Add(value);
-                if (chunk.Count == size)
-                {
-                    yield return chunk;
-                    chunk = new(size);
-                }
-            }
-            if (chunk.Count > 0)
-            {
-                yield return chunk;
-            }
-        }
     }
 }
