@@ -565,11 +565,9 @@ namespace Diarium
         /// </summary>
         static void LoadRelations(SQLiteConnection db, DiaryEntry entry)
         {
-            entry.Tags = db.Query<QueryTag>(
-                "SELECT t.DiaryTagId, t.Value, t.Type, t.Color, t.Icon, et.TrackingValue, et.DiaryEntryId FROM EntryTags et JOIN Tags t ON t.DiaryTagId = et.DiaryTagId " +
-                "WHERE et.DiaryEntryId = ? ORDER BY t.Type, t.Value COLLATE NOCASE", entry.DiaryEntryId).Cast<DiaryTag>().ToList();
+            entry.Tags = QueryTags(db, "et.DiaryEntryId = ?", entry.DiaryEntryId).Cast<DiaryTag>().ToList();
 
-            entry.Events = db.Query<DiaryEvent>("SELECT DiaryEventId, Type, Content, Tag, DiaryEntryId FROM Events WHERE DiaryEntryId = ? ORDER BY DiaryEventId", entry.DiaryEntryId);
+            entry.Events = QueryEvents(db, "DiaryEntryId = ?", entry.DiaryEntryId);
             entry.AllEvents.ReplaceRange(entry.Events);
 
             entry.Media = QueryMedia(db, entry, withData: false, imagesOnly: false);
@@ -595,9 +593,7 @@ namespace Diarium
 
             if (loadTags)
             {
-                foreach (QueryTag tag in db.Query<QueryTag>(
-                             "SELECT t.DiaryTagId, t.Value, t.Type, t.Color, t.Icon, et.TrackingValue, et.DiaryEntryId FROM EntryTags et JOIN Tags t ON t.DiaryTagId = et.DiaryTagId " +
-                             "WHERE et.DiaryEntryId >= ? AND et.DiaryEntryId <= ? ORDER BY t.Type, t.Value COLLATE NOCASE", first, last))
+                foreach (QueryTag tag in QueryTags(db, "et.DiaryEntryId >= ? AND et.DiaryEntryId <= ?", first, last))
                 {
                     if (byId.TryGetValue(tag.DiaryEntryId, out DiaryEntry entry))
                     {
@@ -608,8 +604,7 @@ namespace Diarium
 
             if (loadEvents)
             {
-                foreach (DiaryEvent diaryEvent in db.Query<DiaryEvent>(
-                             "SELECT DiaryEventId, Type, Content, Tag, DiaryEntryId FROM Events WHERE DiaryEntryId >= ? AND DiaryEntryId <= ? ORDER BY DiaryEventId", first, last))
+                foreach (DiaryEvent diaryEvent in QueryEvents(db, "DiaryEntryId >= ? AND DiaryEntryId <= ?", first, last))
                 {
                     if (byId.TryGetValue(diaryEvent.DiaryEntryId, out DiaryEntry entry))
                     {
@@ -621,6 +616,21 @@ namespace Diarium
 
             AttachPreviewFlags(db, entries);
         }
+
+        /// <summary>
+        /// The tags of the entries the condition on EntryTags (et) picks, each with its relation's
+        /// tracker value and entry id; by kind, then name.
+        /// </summary>
+        static List<QueryTag> QueryTags(SQLiteConnection db, string where, params object[] args) =>
+            db.Query<QueryTag>(
+                "SELECT t.DiaryTagId, t.Value, t.Type, t.Color, t.Icon, et.TrackingValue, et.DiaryEntryId FROM EntryTags et JOIN Tags t ON t.DiaryTagId = et.DiaryTagId " +
+                $"WHERE {where} ORDER BY t.Type, t.Value COLLATE NOCASE", args);
+
+        /// <summary>
+        /// The stored events the condition picks, in the order they were written.
+        /// </summary>
+        static List<DiaryEvent> QueryEvents(SQLiteConnection db, string where, params object[] args) =>
+            db.Query<DiaryEvent>($"SELECT DiaryEventId, Type, Content, Tag, DiaryEntryId FROM Events WHERE {where} ORDER BY DiaryEventId", args);
 
         /// <summary>
         /// Sets HasPreviewPic of the entries from one look at the media index.
