@@ -264,13 +264,9 @@ namespace Diarium
 
             Write(db =>
             {
-                bool exists = EntryExists(db, entry.DiaryEntryId);
-                if (exists)
-                {
-                    db.Execute("UPDATE Entries SET Heading = ?, Text = ?, Rating = ?, Latitude = ?, Longitude = ? WHERE DiaryEntryId = ?",
-                        entry.Heading, entry.Text, entry.Rating, entry.Latitude, entry.Longitude, entry.DiaryEntryId);
-                }
-                else
+                bool exists = db.Execute("UPDATE Entries SET Heading = ?, Text = ?, Rating = ?, Latitude = ?, Longitude = ? WHERE DiaryEntryId = ?",
+                    entry.Heading, entry.Text, entry.Rating, entry.Latitude, entry.Longitude, entry.DiaryEntryId) > 0;
+                if (!exists)
                 {
                     db.Execute("INSERT INTO Entries(DiaryEntryId,Heading,Text,Rating,Latitude,Longitude) VALUES (?,?,?,?,?,?)",
                         entry.DiaryEntryId, entry.Heading, entry.Text, entry.Rating, entry.Latitude, entry.Longitude);
