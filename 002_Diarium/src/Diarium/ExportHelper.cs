@@ -272,7 +272,7 @@ static class ExportHelper
         /// <summary>
         /// "a.jpg, media/b.m4a": how documents that cannot embed an attachment name it.
         /// </summary>
-        protected static string MediaList(ExportedEntry entry) => string.Join(", ", entry.Media.Select(x => x.Path ?? x.Name));
+        protected static string MediaList(IEnumerable<ExportedMedia> media) => string.Join(", ", media.Select(x => x.Path ?? x.Name));
     }
 
     sealed class PlainTextWriter(Stream target) : DocumentWriter(target)
@@ -304,7 +304,7 @@ static class ExportHelper
             foreach (Detail detail in entry.Details)
                 writer.WriteLine(detail.Label + ": " + detail.Text);
             if (entry.Media.Count > 0)
-                writer.WriteLine(L("Attachments") + ": " + MediaList(entry));
+                writer.WriteLine(L("Attachments") + ": " + MediaList(entry.Media));
         }
 
         public override void Dispose() => writer.Dispose();
@@ -493,7 +493,7 @@ static class ExportHelper
                     named.Add(media);
             }
             if (named.Count > 0)
-                body.Append(new W.Paragraph(Run(L("Attachments") + ": ", bold: true), Run(string.Join(", ", named.Select(x => x.Path ?? x.Name)))));
+                body.Append(new W.Paragraph(Run(L("Attachments") + ": ", bold: true), Run(MediaList(named))));
         }
 
         public override void Dispose()
