@@ -347,15 +347,19 @@ static class ExportHelper
                 string source = media.Path != null
                     ? Tools.HtmlEncode(string.Join("/", media.Path.Split('/').Select(System.Uri.EscapeDataString)), true)
                     : "data:" + media.MimeType + ";base64," + Convert.ToBase64String(media.Data!);
-                string name = Tools.HtmlEncode(media.Name, false);
                 if (media.IsImage)
                     writer.WriteLine($"<p><img src=\"{source}\" alt=\"{Tools.HtmlEncode(media.Name, true)}\"></p>");
-                else if (media.Type == MediaType.Video)
-                    writer.WriteLine($"<p><video controls src=\"{source}\"></video><br><a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{name}</a></p>");
-                else if (media.Type == MediaType.Audio)
-                    writer.WriteLine($"<p><audio controls src=\"{source}\"></audio><br><a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{name}</a></p>");
                 else
-                    writer.WriteLine($"<p><a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{name}</a></p>");
+                {
+                    // Every other attachment is a download link, videos and sounds with a player above it.
+                    string player = media.Type switch
+                    {
+                        MediaType.Video => $"<video controls src=\"{source}\"></video><br>",
+                        MediaType.Audio => $"<audio controls src=\"{source}\"></audio><br>",
+                        _ => "",
+                    };
+                    writer.WriteLine($"<p>{player}<a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{Tools.HtmlEncode(media.Name, false)}</a></p>");
+                }
             }
             writer.WriteLine("</article>");
             writer.WriteLine("<hr>");
