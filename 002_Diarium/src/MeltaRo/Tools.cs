@@ -77,12 +77,11 @@ public static partial class Tools
     public static string ToMonthYearStringFixed(this DateTime date) => date.ToString("MMMM yyyy", CurrentCulture);
     public static DateTime FromAndroidMillis(this long millis) => DateTime.UnixEpoch.AddMilliseconds(millis).ToLocalTime();
     public static long ToAndroidMillis(this DateTime date) => new DateTimeOffset(date).ToUnixTimeMilliseconds();
-    public static string TrimEnd(string text, string suffix)
+    public static string TrimEnd(this string text, string suffix)
     {
         while (suffix.Length > 0 && text.EndsWith(suffix)) text = text[..^suffix.Length];
         return text;
     }
-    public static string TrimEnd(this string text, string suffix, bool _ = false) => TrimEnd(text, suffix);
 
     /// <summary>
     /// Reads a number typed in the user's culture, or, when allowed, in the invariant one.
