@@ -295,7 +295,6 @@ public static partial class Tools
     /// </summary>
     public static void FillProVersionPage((int Icon, int Text)[] reasons, LinearLayout container)
     {
-        var inflater = LayoutInflater.From(container.Context);
         foreach (var (icon, text) in reasons)
         {
             var row = new TextView(container.Context) { Text = container.Context.GetString(text) };
