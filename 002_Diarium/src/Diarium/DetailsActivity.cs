@@ -143,12 +143,7 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
 
     protected override void OnDestroy()
     {
-        if (Entry != null)
-        {
-            Entry.PropertyChanged -= Entry_PropertyChanged;
-            Entry.AllMedia.CollectionChanged -= AllMedia_CollectionChanged;
-            Entry.AllEvents.CollectionChanged -= AllEvents_CollectionChanged;
-        }
+        DetachEntry();
         base.OnDestroy();
     }
 
@@ -159,12 +154,7 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
     /// </summary>
     void LoadEntry(Intent intent)
     {
-        if (Entry != null)
-        {
-            Entry.PropertyChanged -= Entry_PropertyChanged;
-            Entry.AllMedia.CollectionChanged -= AllMedia_CollectionChanged;
-            Entry.AllEvents.CollectionChanged -= AllEvents_CollectionChanged;
-        }
+        DetachEntry();
 
         DateTime date = new(intent.GetLongExtra(DateExtra, DateTime.Now.Ticks));
         bool newEntry = intent.GetBooleanExtra(NewEntryExtra, false);
@@ -202,6 +192,19 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
         Entry.AllEvents.CollectionChanged += AllEvents_CollectionChanged;
 
         LoadDayData();
+    }
+
+    /// <summary>
+    /// Stops following the changes of the entry shown, when there is one.
+    /// </summary>
+    void DetachEntry()
+    {
+        if (Entry != null)
+        {
+            Entry.PropertyChanged -= Entry_PropertyChanged;
+            Entry.AllMedia.CollectionChanged -= AllMedia_CollectionChanged;
+            Entry.AllEvents.CollectionChanged -= AllEvents_CollectionChanged;
+        }
     }
 
     /// <summary>
