@@ -103,12 +103,16 @@ namespace Diarium
         /// </summary>
         public static List<Java.Lang.Object> GetFormatSpans(ISpanned text, Java.Lang.Object format, int start, int end)
         {
-            string key = FormatKey(format);
-            return text.GetSpans(start, end, CharacterStyleClass)
-                .Where(span => !IsComposing(span, text) && FormatKey(span) == key)
+            return SpansOf(text, FormatKey(format), start, end)
                 .Where(span => text.GetSpanStart(span) <= start && text.GetSpanEnd(span) >= end)
                 .ToList();
         }
+
+        /// <summary>
+        /// The user formatting spans of the format (its FormatKey) that lie in the range or touch it.
+        /// </summary>
+        private static IEnumerable<Java.Lang.Object> SpansOf(ISpanned text, string key, int start, int end) =>
+            text.GetSpans(start, end, CharacterStyleClass).Where(span => !IsComposing(span, text) && FormatKey(span) == key);
 
         /// <summary>
         /// Whether the whole range already has the format.
@@ -120,9 +124,8 @@ namespace Diarium
 
         private static int CoveredLength(ISpanned text, Java.Lang.Object format, int start, int end)
         {
-            string key = FormatKey(format);
             var covered = new bool[end - start];
-            foreach (var span in text.GetSpans(start, end, CharacterStyleClass).Where(span => !IsComposing(span, text) && FormatKey(span) == key))
+            foreach (var span in SpansOf(text, FormatKey(format), start, end))
                 for (int i = System.Math.Max(start, text.GetSpanStart(span)); i < System.Math.Min(end, text.GetSpanEnd(span)); i++)
                     covered[i - start] = true;
             return covered.Count(x => x);
@@ -139,10 +142,9 @@ namespace Diarium
                 return;
 
             bool remove = HasFormat(text, format, start, end);
-            string key = FormatKey(format);
 
             // Clip every span of the format out of the range, keeping the parts before and after.
-            foreach (var span in text.GetSpans(start, end, CharacterStyleClass).Where(span => !IsComposing(span, text) && FormatKey(span) == key).ToList())
+            foreach (var span in SpansOf(text, FormatKey(format), start, end).ToList())
             {
                 int spanStart = text.GetSpanStart(span), spanEnd = text.GetSpanEnd(span);
                 if (spanEnd <= start || spanStart >= end)
