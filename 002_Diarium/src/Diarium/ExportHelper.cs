@@ -272,7 +272,7 @@ static class ExportHelper
         /// <summary>
         /// "a.jpg, media/b.m4a": how documents that cannot embed an attachment name it.
         /// </summary>
-        protected static string MediaList(ExportedEntry entry) => string.Join(", ", entry.Media.Select(x => x.Path ?? x.Name));
+        protected static string MediaList(IEnumerable<ExportedMedia> media) => string.Join(", ", media.Select(x => x.Path ?? x.Name));
     }
 
     sealed class PlainTextWriter(Stream target) : DocumentWriter(target)
@@ -304,7 +304,7 @@ static class ExportHelper
             foreach (Detail detail in entry.Details)
                 writer.WriteLine(detail.Label + ": " + detail.Text);
             if (entry.Media.Count > 0)
-                writer.WriteLine(L("Attachments") + ": " + MediaList(entry));
+                writer.WriteLine(L("Attachments") + ": " + MediaList(entry.Media));
         }
 
         public override void Dispose() => writer.Dispose();
@@ -347,15 +347,19 @@ static class ExportHelper
                 string source = media.Path != null
                     ? Tools.HtmlEncode(string.Join("/", media.Path.Split('/').Select(System.Uri.EscapeDataString)), true)
                     : "data:" + media.MimeType + ";base64," + Convert.ToBase64String(media.Data!);
-                string name = Tools.HtmlEncode(media.Name, false);
                 if (media.IsImage)
                     writer.WriteLine($"<p><img src=\"{source}\" alt=\"{Tools.HtmlEncode(media.Name, true)}\"></p>");
-                else if (media.Type == MediaType.Video)
-                    writer.WriteLine($"<p><video controls src=\"{source}\"></video><br><a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{name}</a></p>");
-                else if (media.Type == MediaType.Audio)
-                    writer.WriteLine($"<p><audio controls src=\"{source}\"></audio><br><a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{name}</a></p>");
                 else
-                    writer.WriteLine($"<p><a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{name}</a></p>");
+                {
+                    // Every other attachment is a download link, videos and sounds with a player above it.
+                    string player = media.Type switch
+                    {
+                        MediaType.Video => $"<video controls src=\"{source}\"></video><br>",
+                        MediaType.Audio => $"<audio controls src=\"{source}\"></audio><br>",
+                        _ => "",
+                    };
+                    writer.WriteLine($"<p>{player}<a href=\"{source}\" download=\"{Tools.HtmlEncode(media.Name, true)}\">{Tools.HtmlEncode(media.Name, false)}</a></p>");
+                }
             }
             writer.WriteLine("</article>");
             writer.WriteLine("<hr>");
@@ -493,7 +497,7 @@ static class ExportHelper
                     named.Add(media);
             }
             if (named.Count > 0)
-                body.Append(new W.Paragraph(Run(L("Attachments") + ": ", bold: true), Run(string.Join(", ", named.Select(x => x.Path ?? x.Name)))));
+                body.Append(new W.Paragraph(Run(L("Attachments") + ": ", bold: true), Run(MediaList(named))));
         }
 
         public override void Dispose()
