@@ -28,7 +28,6 @@ namespace Android.App
         public string Icon { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public bool ExcludeFromRecents { get; set; }
-        public string TaskAffinity { get; set; }
         public Android.Views.SoftInput WindowSoftInputMode { get; set; }
     }
 
@@ -38,9 +37,7 @@ namespace Android.App
         public string Label { get; set; }
         public string Icon { get; set; }
         public string Theme { get; set; }
-        public bool AllowBackup { get; set; }
         public bool Debuggable { get; set; }
-        public bool LargeHeap { get; set; }
         public string Name { get; set; }
     }
 
@@ -52,13 +49,10 @@ namespace Android.App
         public string[] Categories { get; set; }
         public string DataHost { get; set; }
         public string DataPath { get; set; }
-        public string DataPathPrefix { get; set; }
         public string DataScheme { get; set; }
         public string[] DataSchemes { get; set; }
-        public string DataMimeType { get; set; }
         public string Label { get; set; }
         public int Priority { get; set; }
-        public bool AutoVerify { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
@@ -76,7 +70,6 @@ namespace Android.App
         public string Name { get; set; }
         public string Permission { get; set; }
         public bool Exported { get; set; }
-        public Android.Content.PM.ForegroundService ForegroundServiceType { get; set; }
     }
 
     [Register("android/app/Application", DoNotGenerateAcw = true)]
@@ -92,10 +85,8 @@ namespace Android.App
         public static Context Context { get => context; internal set => context = value; }
         public override Context ApplicationContext => this;
         public virtual void OnCreate() { }
-        public virtual void OnTerminate() { }
         public virtual void OnLowMemory() { }
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Remove(callback);
         internal void Dispatch(Action<IActivityLifecycleCallbacks> call) { foreach (var c in callbacks.ToList()) call(c); }
 
         public interface IActivityLifecycleCallbacks : IJavaObject
@@ -129,14 +120,11 @@ namespace Android.App
         public virtual Intent Intent { get; set; }
         public Application Application => (Application)Application.Context;
         public Window Window => window ??= new Window(this);
-        public virtual IWindowManager WindowManager => new WindowManagerImpl();
         public bool IsFinishing { get; internal set; }
         public bool IsDestroyed => state == "destroyed";
         public bool IsTaskRoot => DeviceHost.IsTaskRoot(this);
         public virtual LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public virtual MenuInflater MenuInflater => new MenuInflater(this);
-        public View CurrentFocus => null;
-        public ComponentName CallingActivity => caller == null ? null : new ComponentName(caller, caller.GetType());
         public string Title
         {
             get
@@ -162,7 +150,6 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         protected virtual void OnNewIntent(Intent intent) { }
         protected virtual void OnSaveInstanceState(Bundle outState) { }
-        protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
         public virtual void OnBackPressed() => Finish();
@@ -170,10 +157,7 @@ namespace Android.App
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-        public virtual void OnWindowFocusChanged(bool hasFocus) { }
-        public virtual void OnAttachedToWindow() { }
         public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
-        public virtual bool DispatchKeyEvent(KeyEvent e) => false;
 
         internal void PerformCreate(Bundle state) { OnCreate(state); OnPostCreate(state); this.state = "created"; }
         internal void PerformStart() { OnStart(); state = "started"; }
@@ -197,8 +181,6 @@ namespace Android.App
         public T FindViewById<T>(int id) where T : View => contentView?.FindViewById<T>(id);
 
         public virtual void Finish() => DeviceHost.Finish(this);
-        public void FinishAffinity() => DeviceHost.FinishAll();
-        public void FinishAndRemoveTask() => Finish();
         public virtual void Recreate() => DeviceHost.Recreate(this);
         public void RunOnUiThread(Action action) { if (Looper.MainLooper.IsCurrentThread) action(); else Looper.MainLooper.Enqueue(action, 0); }
         public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
@@ -208,9 +190,6 @@ namespace Android.App
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
         public void InvalidateOptionsMenu() => DeviceHost.InvalidateOptionsMenu(this);
         public void RequestPermissions(string[] permissions, int requestCode) => DeviceHost.RequestPermissions(permissions, granted => OnRequestPermissionsResult(requestCode, permissions, granted.Select(g => g ? Permission.Granted : Permission.Denied).ToArray()));
-        public bool ShouldShowRequestPermissionRationale(string permission) => false;
-        public bool MoveTaskToBack(bool nonRoot) => true;
-        public void SetShowWhenLocked(bool showWhenLocked) { }
 
         public override string ToString() => GetType().Name;
     }
@@ -223,7 +202,6 @@ namespace Android.App
         bool cancelable = true;
         IDialogInterfaceOnDismissListener dismissListener;
         IDialogInterfaceOnCancelListener cancelListener;
-        IDialogInterfaceOnShowListener showListener;
 
         public Dialog(Context context) { Context = context; }
         public Dialog(Context context, int themeResId) : this(context) { }
@@ -233,9 +211,7 @@ namespace Android.App
         public bool IsShowing { get; private set; }
         public Window Window => window ??= new Window(Context as Activity);
         public string TitleText { get; private set; }
-        public Activity OwnerActivity { get; set; }
         public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
-        internal Action<Dialog> onDismissInternal;
 
         public event EventHandler ShowEvent;
         public event EventHandler DismissEvent;
@@ -255,11 +231,9 @@ namespace Android.App
         public View FindViewById(int id) => contentView?.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => contentView?.FindViewById<T>(id);
         public void SetCancelable(bool flag) => cancelable = flag;
-        public void SetCanceledOnTouchOutside(bool cancel) { }
         public bool Cancelable => cancelable;
         public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => dismissListener = listener;
         public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) => cancelListener = listener;
-        public void SetOnShowListener(IDialogInterfaceOnShowListener listener) => showListener = listener;
 
         public virtual void Show()
         {
@@ -269,7 +243,6 @@ namespace Android.App
             DeviceHost.ShowDialog(this);
             OnStart();
             ShowEvent?.Invoke(this, EventArgs.Empty);
-            showListener?.OnShow(this);
         }
 
         public virtual void Dismiss()
@@ -280,7 +253,6 @@ namespace Android.App
             OnStop();
             DismissEvent?.Invoke(this, EventArgs.Empty);
             dismissListener?.OnDismiss(this);
-            onDismissInternal?.Invoke(this);
         }
 
         public virtual void Cancel()
@@ -340,8 +312,6 @@ namespace Android.App
         PendingIntent() { }
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { kind = Kind.Activity, intent = intent, requestCode = requestCode };
         public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { kind = Kind.Broadcast, intent = intent, requestCode = requestCode };
-        public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { kind = Kind.Service, intent = intent, requestCode = requestCode };
-        public static PendingIntent GetForegroundService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => GetService(context, requestCode, intent, flags);
         public void Send() => DeviceHost.Send(this, null);
         public void Cancel() { }
         /// <summary>Two pending intents are the same when kind, request code, action, data and target match (extras aside), as Android compares them.</summary>
@@ -354,15 +324,8 @@ namespace Android.App
 
     public partial class AlarmManager : Java.Lang.Object
     {
-        public const long IntervalDay = 86400000;
         public void Set(AlarmType type, long triggerAtMillis, PendingIntent operation) => DeviceHost.SetAlarm(type, triggerAtMillis, 0, operation);
-        public void SetExact(AlarmType type, long triggerAtMillis, PendingIntent operation) => Set(type, triggerAtMillis, operation);
-        public void SetExactAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation) => Set(type, triggerAtMillis, operation);
-        public void SetAndAllowWhileIdle(AlarmType type, long triggerAtMillis, PendingIntent operation) => Set(type, triggerAtMillis, operation);
-        public void SetRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) => DeviceHost.SetAlarm(type, triggerAtMillis, intervalMillis, operation);
-        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) => SetRepeating(type, triggerAtMillis, intervalMillis, operation);
         public void Cancel(PendingIntent operation) => DeviceHost.CancelAlarm(operation);
-        public bool CanScheduleExactAlarms() => true;
     }
 
     public enum NotificationImportance { Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
@@ -376,8 +339,6 @@ namespace Android.App
         public NotificationImportance Importance { get; set; }
         public string Description { get; set; }
         public void SetSound(Android.Net.Uri sound, Android.Media.AudioAttributes audioAttributes) { }
-        public void EnableVibration(bool vibration) { }
-        public void SetShowBadge(bool showBadge) { }
     }
 
     public partial class Notification : Java.Lang.Object, IParcelable
@@ -413,10 +374,7 @@ namespace Android.App
         TaskStackBuilder(Context context) { this.context = context; }
         public static TaskStackBuilder Create(Context context) => new TaskStackBuilder(context);
         public TaskStackBuilder AddNextIntent(Intent nextIntent) { intents.Add(nextIntent); return this; }
-        public TaskStackBuilder AddNextIntentWithParentStack(Intent nextIntent) => AddNextIntent(nextIntent);
         public PendingIntent GetPendingIntent(int requestCode, PendingIntentFlags flags) => PendingIntent.Stack(intents.ToList(), requestCode);
-        public void StartActivities() { foreach (var i in intents) context.StartActivity(i); }
-        public int IntentCount => intents.Count;
     }
 
     public sealed partial class PendingIntent
@@ -427,13 +385,10 @@ namespace Android.App
 
     public partial class ActivityManager : Java.Lang.Object
     {
-        public bool IsLowRamDevice => false;
     }
 
     public partial class KeyguardManager : Java.Lang.Object
     {
-        public bool IsDeviceSecure => false;
-        public bool IsKeyguardSecure => false;
     }
 }
 
@@ -465,11 +420,8 @@ namespace Android.App.Job
     public partial class JobScheduler : Java.Lang.Object
     {
         public const int ResultSuccess = 1;
-        public const int ResultFailure = 0;
         public int Schedule(JobInfo job) { DeviceHost.Jobs[job.Id] = job; return ResultSuccess; }
         public void Cancel(int jobId) => DeviceHost.Jobs.Remove(jobId);
-        public JobInfo GetPendingJob(int jobId) => DeviceHost.Jobs.TryGetValue(jobId, out var j) ? j : null;
-        public IList<JobInfo> AllPendingJobs => DeviceHost.Jobs.Values.ToList();
     }
 
     public partial class JobParameters : Java.Lang.Object

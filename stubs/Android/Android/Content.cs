@@ -22,14 +22,10 @@ namespace Android.Content
         public const string JobSchedulerService = "jobscheduler";
         public const string InputMethodService = "input_method";
         public const string ClipboardService = "clipboard";
-        public const string ConnectivityService = "connectivity";
         public const string LayoutInflaterService = "layout_inflater";
         public const string WindowService = "window";
         public const string FingerprintService = "fingerprint";
-        public const string VibratorService = "vibrator";
-        public const string PowerService = "power";
         public const string ActivityService = "activity";
-        public const string LocationService = "location";
         public const string AppwidgetService = "appwidget";
 
         protected Context() { }
@@ -44,11 +40,7 @@ namespace Android.Content
         public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName, DataDir = DeviceHost.DataDirectory };
         public virtual Java.IO.File FilesDir => new Java.IO.File(DeviceHost.DataPath("files"));
         public virtual Java.IO.File CacheDir => new Java.IO.File(DeviceHost.DataPath("cache"));
-        public virtual Java.IO.File ExternalCacheDir => new Java.IO.File(DeviceHost.DataPath("external/cache"));
         public virtual Java.IO.File DataDir => new Java.IO.File(DeviceHost.DataDirectory);
-        public virtual Java.IO.File GetExternalFilesDir(string type) => new Java.IO.File(DeviceHost.DataPath(type == null ? "external/files" : "external/files/" + type));
-        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Path.Combine(DeviceHost.DataPath("databases"), name));
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => new Java.IO.File(DeviceHost.DataPath("app_" + name));
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
 
@@ -75,9 +67,6 @@ namespace Android.Content
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, ActivityFlags flags) => RegisterReceiver(receiver, filter);
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) => DeviceHost.UnregisterReceiver(receiver);
         public virtual Permission CheckSelfPermission(string permission) => DeviceHost.IsGranted(permission) ? Permission.Granted : Permission.Denied;
-        public virtual Stream OpenFileOutput(string name, FileCreationMode mode) => File.Open(Path.Combine(DeviceHost.DataPath("files"), name), mode == FileCreationMode.Append ? FileMode.Append : FileMode.Create);
-        public virtual Stream OpenFileInput(string name) => File.OpenRead(Path.Combine(DeviceHost.DataPath("files"), name));
-        public virtual bool DeleteDatabase(string name) { var p = Path.Combine(DeviceHost.DataPath("databases"), name); var e = File.Exists(p); File.Delete(p); return e; }
     }
 
     [Register("android/content/ContextWrapper", DoNotGenerateAcw = true)]
@@ -88,7 +77,6 @@ namespace Android.Content
         public ContextWrapper(Context @base) { baseContext = @base; }
         protected ContextWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public Context BaseContext => baseContext;
-        protected virtual void AttachBaseContext(Context @base) => baseContext = @base;
     }
 
     public enum FileCreationMode { Private = 0, Append = 32768, WorldReadable = 1, WorldWriteable = 2, MultiProcess = 4 }
@@ -120,27 +108,20 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
-        public const string ActionEdit = "android.intent.action.EDIT";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
         public const string ActionCreateDocument = "android.intent.action.CREATE_DOCUMENT";
         public const string ActionChooser = "android.intent.action.CHOOSER";
-        public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
         public const string ActionTimezoneChanged = "android.intent.action.TIMEZONE_CHANGED";
-        public const string ActionTimeChanged = "android.intent.action.TIME_SET";
-        public const string ActionDateChanged = "android.intent.action.DATE_CHANGED";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
         public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
-        public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraTitle = "android.intent.extra.TITLE";
-        public const string ExtraMimeTypes = "android.intent.extra.MIME_TYPES";
-        public const string ExtraAllowMultiple = "android.intent.extra.ALLOW_MULTIPLE";
 
         Bundle extras;
         readonly List<string> categories = new();
@@ -170,12 +151,10 @@ namespace Android.Content
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent AddCategory(string category) { categories.Add(category); return this; }
         public Intent SetComponent(ComponentName component) { Component = component; return this; }
-        public Intent SetClass(Context packageContext, Type type) { Component = new ComponentName(packageContext, type); return this; }
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
         public string Package { get; set; }
 
@@ -194,7 +173,6 @@ namespace Android.Content
         public Intent PutExtra(string name, Java.Lang.ICharSequence value) { E.PutString(name, value?.ToString()); return this; }
         public Intent PutExtras(Intent src) { if (src?.extras != null) E.PutAll(src.extras); return this; }
         public Intent PutExtras(Bundle extras) { if (extras != null) E.PutAll(extras); return this; }
-        public Intent PutStringArrayListExtra(string name, IList<string> value) { E.PutStringArrayList(name, value); return this; }
         public void RemoveExtra(string name) => extras?.Remove(name);
         public bool HasExtra(string name) => extras?.ContainsKey(name) == true;
 
@@ -202,14 +180,9 @@ namespace Android.Content
         public int GetIntExtra(string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt(name, defaultValue);
         public long GetLongExtra(string name, long defaultValue) => extras == null ? defaultValue : extras.GetLong(name, defaultValue);
         public bool GetBooleanExtra(string name, bool defaultValue) => extras == null ? defaultValue : extras.GetBoolean(name, defaultValue);
-        public double GetDoubleExtra(string name, double defaultValue) => extras == null ? defaultValue : extras.GetDouble(name, defaultValue);
         public float GetFloatExtra(string name, float defaultValue) => extras == null ? defaultValue : extras.GetFloat(name, defaultValue);
-        public string[] GetStringArrayExtra(string name) => extras?.GetStringArray(name);
         public int[] GetIntArrayExtra(string name) => extras?.GetIntArray(name);
         public long[] GetLongArrayExtra(string name) => extras?.GetLongArray(name);
-        public byte[] GetByteArrayExtra(string name) => extras?.GetByteArray(name);
-        public Bundle GetBundleExtra(string name) => extras?.GetBundle(name);
-        public IList<string> GetStringArrayListExtra(string name) => extras?.GetStringArrayList(name);
         public Java.Lang.Object GetParcelableExtra(string name) => extras?.GetParcelable(name);
 
         public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).PutExtra("android.intent.extra.INTENT", target).PutExtra(ExtraTitle, title);
@@ -232,7 +205,6 @@ namespace Android.Content
         readonly List<string> actions = new();
         public IntentFilter() { }
         public IntentFilter(string action) { actions.Add(action); }
-        public void AddAction(string action) => actions.Add(action);
         public bool HasAction(string action) => actions.Contains(action);
     }
 
@@ -242,8 +214,6 @@ namespace Android.Content
         protected BroadcastReceiver() { }
         protected BroadcastReceiver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract void OnReceive(Context context, Intent intent);
-        public PendingResult GoAsync() => new PendingResult();
-        public partial class PendingResult : Java.Lang.Object { public void Finish() { } }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -403,10 +373,8 @@ namespace Android.Content
         void Dismiss();
     }
     public interface IDialogInterfaceOnClickListener : IJavaObject { void OnClick(IDialogInterface dialog, int which); }
-    public interface IDialogInterfaceOnMultiChoiceClickListener : IJavaObject { void OnClick(IDialogInterface dialog, int which, bool isChecked); }
     public interface IDialogInterfaceOnDismissListener : IJavaObject { void OnDismiss(IDialogInterface dialog); }
     public interface IDialogInterfaceOnCancelListener : IJavaObject { void OnCancel(IDialogInterface dialog); }
-    public interface IDialogInterfaceOnShowListener : IJavaObject { void OnShow(IDialogInterface dialog); }
 
     public partial class DialogClickEventArgs : EventArgs
     {

@@ -28,7 +28,6 @@ namespace Android.Content.Res
         public HardKeyboardHidden HardKeyboardHidden { get; set; } = HardKeyboardHidden.Yes;
         public int ScreenWidthDp { get; set; } = 411;
         public int ScreenHeightDp { get; set; } = 891;
-        public int SmallestScreenWidthDp { get; set; } = 411;
         public UiMode UiMode { get; set; } = UiMode.TypeNormal | UiMode.NightNo;
         public float FontScale { get; set; } = 1;
         public int DensityDpi { get; set; } = 420;
@@ -59,15 +58,10 @@ namespace Android.Content.Res
         public ColorStateList GetColorStateList(int id, Theme theme) => ColorStateList.ValueOf(GetColor(id, theme));
         public float GetDimension(int id) => ResourceTable.Dimension(id, DisplayMetrics);
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
-        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
-        public int GetInteger(int id) => int.Parse(ResourceTable.Value("integer", id), CultureInfo.InvariantCulture);
         public bool GetBoolean(int id) => ResourceTable.Value("bool", id) == "true";
         public Drawable GetDrawable(int id) => GetDrawable(id, null);
         public Drawable GetDrawable(int id, Theme theme) => new ColorDrawable(Color.Transparent);
         public int GetIdentifier(string name, string defType, string defPackage) => ResourceTable.Identifier(name, defType);
-        public string GetResourceEntryName(int resid) => ResourceTable.Name(resid) ?? throw new NotFoundException("Resource ID #0x" + resid.ToString("x"));
-        public string GetResourceName(int resid) => DeviceHost.PackageName + ":" + ResourceTable.Kind(resid) + "/" + GetResourceEntryName(resid);
-        public Stream OpenRawResource(int id) => File.OpenRead(ResourceTable.FilePath("raw", id));
 
         public partial class NotFoundException : Java.Lang.RuntimeException
         {
@@ -85,7 +79,6 @@ namespace Android.Content.Res
             }
             public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(attrs);
             public TypedArray ObtainStyledAttributes(int resid, int[] attrs) => new TypedArray(attrs);
-            public void ApplyStyle(int resId, bool force) { }
         }
     }
 
@@ -97,13 +90,10 @@ namespace Android.Content.Res
         public string GetString(int index) => null;
         public Color GetColor(int index, int defValue) => new Color(ResourceTable.ThemeAttribute(attrs.ElementAtOrDefault(index)) ?? defValue);
         public int GetInt(int index, int defValue) => defValue;
-        public int GetInteger(int index, int defValue) => defValue;
         public bool GetBoolean(int index, bool defValue) => defValue;
         public float GetDimension(int index, float defValue) => defValue;
         public int GetDimensionPixelSize(int index, int defValue) => defValue;
-        public int GetResourceId(int index, int defValue) => defValue;
         public Drawable GetDrawable(int index) => null;
-        public void Recycle() { }
     }
 
     public partial class ColorStateList : Java.Lang.Object
@@ -120,11 +110,6 @@ namespace Android.Content.Res
         }
         public ColorStateList WithAlpha(int alpha) => new ColorStateList(states, colors.Select(c => (c & 0x00FFFFFF) | (alpha << 24)).ToArray());
         public override string ToString() => "ColorStateList{" + string.Join(",", colors.Select(c => "#" + c.ToString("X8"))) + "}";
-    }
-
-    public partial class AssetManager : Java.Lang.Object
-    {
-        public Stream Open(string fileName) => File.OpenRead(global::System.IO.Path.Combine(DeviceHost.ResourceDirectory, "..", "Assets", fileName));
     }
 
     /// <summary>
@@ -306,7 +291,6 @@ namespace Android.Content.PM
         public string PackageName { get; set; }
         public string DataDir { get; set; }
         public ApplicationInfoFlags Flags { get; set; }
-        public int TargetSdkVersion { get; set; } = 35;
     }
 
     public partial class PackageInfo : Java.Lang.Object
@@ -331,7 +315,6 @@ namespace Android.Content.PM
     public partial class PackageManager : Java.Lang.Object
     {
         public const string FeaturePc = "android.hardware.type.pc";
-        public const string FeatureFingerprint = "android.hardware.fingerprint";
         internal static PackageManager Device { get; } = new PackageManager();
 
         public bool HasSystemFeature(string name) => false;
@@ -342,7 +325,6 @@ namespace Android.Content.PM
         public IList<ResolveInfo> QueryBroadcastReceivers(Intent intent, ResolveInfoFlags flags) => DeviceHost.QueryReceivers(intent);
         public IList<ResolveInfo> QueryBroadcastReceivers(Intent intent, PackageInfoFlags flags) => DeviceHost.QueryReceivers(intent);
         public IList<ResolveInfo> QueryIntentActivities(Intent intent, int flags) => DeviceHost.QueryActivities(intent);
-        public Intent GetLaunchIntentForPackage(string packageName) => packageName == DeviceHost.PackageName ? new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetPackage(packageName) : null;
 
         public sealed partial class ResolveInfoFlags : Java.Lang.Object
         {

@@ -21,7 +21,6 @@ namespace Android.Views
         protected LayoutInflater(Context context) { Context = context; }
         public Context Context { get; }
         public static LayoutInflater From(Context context) => new LayoutInflater(context);
-        public LayoutInflater CloneInContext(Context newContext) => new LayoutInflater(newContext);
 
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
 
@@ -137,16 +136,8 @@ namespace Android.Views
             }
             internal int ResolveSize(string value) => value switch { null => ViewGroup.LayoutParams.WrapContent, "match_parent" or "fill_parent" => ViewGroup.LayoutParams.MatchParent, "wrap_content" => ViewGroup.LayoutParams.WrapContent, _ => ResolveDimension(value) };
 
-            public int AttributeCount => element.Attributes().Count();
-            public string GetAttributeName(int index) => element.Attributes().ElementAt(index).Name.LocalName;
             public string GetAttributeValue(int index) => element.Attributes().ElementAt(index).Value;
             public string GetAttributeValue(string @namespace, string name) => (string)element.Attribute(XName.Get(name, @namespace ?? ""));
-            public bool GetAttributeBooleanValue(string @namespace, string attribute, bool defaultValue) => GetAttributeValue(@namespace, attribute) is { } v ? v == "true" : defaultValue;
-            public int GetAttributeIntValue(string @namespace, string attribute, int defaultValue) => int.TryParse(GetAttributeValue(@namespace, attribute), out var v) ? v : defaultValue;
-            public int GetAttributeResourceValue(string @namespace, string attribute, int defaultValue) => GetAttributeValue(@namespace, attribute) is { } v && v.StartsWith("@") ? ResourceTable.Identifier(v, "") : defaultValue;
-            public string IdAttribute => Get("id");
-            public int StyleAttribute => 0;
-            public string PositionDescription => element.Name.LocalName;
         }
     }
 

@@ -21,7 +21,6 @@ namespace Android.Net
         public static Uri Parse(string uriString) => new Uri(uriString);
         public static Uri FromFile(Java.IO.File file) => new Uri(new System.Uri(System.IO.Path.GetFullPath(file.AbsolutePath)).AbsoluteUri);
         public static Uri FromParts(string scheme, string ssp, string fragment) => new Uri(scheme + ":" + ssp + (fragment == null ? "" : "#" + fragment));
-        public static Uri WithAppendedPath(Uri baseUri, string pathSegment) => new Uri(baseUri.text.TrimEnd('/') + "/" + Encode(pathSegment));
         public static readonly Uri Empty = new Uri("");
         public static string Encode(string s) => s == null ? null : System.Uri.EscapeDataString(s);
         public static string Decode(string s) => s == null ? null : System.Uri.UnescapeDataString(s);
@@ -30,14 +29,12 @@ namespace Android.Net
         public string Host => parsed?.Host;
         public int Port => parsed?.Port ?? -1;
         public string Path => parsed == null ? null : System.Uri.UnescapeDataString(parsed.AbsolutePath);
-        public string EncodedPath => parsed?.AbsolutePath;
         public string Query => parsed?.Query.TrimStart('?') is { Length: > 0 } q ? System.Uri.UnescapeDataString(q) : null;
         public string Fragment => parsed?.Fragment.TrimStart('#') is { Length: > 0 } f ? f : null;
         public string Authority => parsed?.Authority;
         public string SchemeSpecificPart => text.Contains(':') ? System.Uri.UnescapeDataString(text[(text.IndexOf(':') + 1)..].Split('#')[0]) : text;
         public string LastPathSegment => PathSegments.LastOrDefault();
         public IList<string> PathSegments => Path?.Split('/', StringSplitOptions.RemoveEmptyEntries).ToList() ?? new List<string>();
-        public bool IsAbsolute => Scheme != null;
         public string GetQueryParameter(string key)
         {
             var q = parsed?.Query.TrimStart('?') ?? "";
@@ -48,7 +45,6 @@ namespace Android.Net
             }
             return null;
         }
-        public ICollection<string> QueryParameterNames => (parsed?.Query.TrimStart('?') ?? "").Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => System.Uri.UnescapeDataString(p.Split('=')[0])).ToList();
         public Builder BuildUpon() => new Builder(text);
         public override string ToString() => text;
         public override bool Equals(object obj) => obj is Uri u && u.text == text;
@@ -72,9 +68,7 @@ namespace Android.Net
             public Builder Scheme(string scheme) { this.scheme = scheme; return this; }
             public Builder Authority(string authority) { this.authority = authority; return this; }
             public Builder Path(string path) { this.path = path; return this; }
-            public Builder AppendPath(string newSegment) { path = path.TrimEnd('/') + "/" + Encode(newSegment); return this; }
             public Builder AppendEncodedPath(string newSegment) { path = path.TrimEnd('/') + "/" + newSegment; return this; }
-            public Builder AppendQueryParameter(string key, string value) { query.Add(Encode(key) + "=" + Encode(value)); return this; }
             public Builder Fragment(string fragment) { this.fragment = fragment; return this; }
             public Uri Build() => new Uri($"{scheme}://{authority}{path}" + (query.Count > 0 ? "?" + string.Join("&", query) : "") + (string.IsNullOrEmpty(fragment) ? "" : "#" + fragment));
         }
@@ -108,9 +102,6 @@ namespace Android
             public const int StateHovered = 16843623;
             public const int StatePressed = 16842919;
             public const int StateSelected = 16842913;
-            public const int StateChecked = 16842912;
-            public const int StateEnabled = 16842910;
-            public const int StateFocused = 16842908;
         }
         public sealed partial class String
         {
@@ -125,12 +116,7 @@ namespace Android
         }
         public sealed partial class Layout
         {
-            public const int SimpleListItem1 = 17367043;
             public const int SimpleListItem2 = 17367044;
-            public const int SimpleDropDownItem1Line = 17367050;
-            public const int SimpleSpinnerItem = 17367048;
-            public const int SimpleSpinnerDropDownItem = 17367049;
-            public const int SelectDialogItem = 17367057;
         }
     }
 
@@ -143,13 +129,7 @@ namespace Android
             public const string PostNotifications = "android.permission.POST_NOTIFICATIONS";
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
             public const string ReadMediaImages = "android.permission.READ_MEDIA_IMAGES";
-            public const string ReadMediaVideo = "android.permission.READ_MEDIA_VIDEO";
-            public const string ReadMediaVisualUserSelected = "android.permission.READ_MEDIA_VISUAL_USER_SELECTED";
-            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-            public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
-            public const string ReadContacts = "android.permission.READ_CONTACTS";
             public const string Camera = "android.permission.CAMERA";
-            public const string UseBiometric = "android.permission.USE_BIOMETRIC";
         }
     }
 }

@@ -50,11 +50,9 @@ namespace Android.OS
         public void PutIntArray(string key, int[] value) => map[key] = value;
         public void PutLongArray(string key, long[] value) => map[key] = value;
         public void PutByteArray(string key, byte[] value) => map[key] = value;
-        public void PutStringArrayList(string key, IList<string> value) => map[key] = value?.ToList();
         public void PutParcelable(string key, IParcelable value) => map[key] = value;
         public void PutBundle(string key, Bundle value) => map[key] = value;
         public void PutBinder(string key, IBinder value) => map[key] = value;
-        public void PutSerializable(string key, Java.Lang.Object value) => map[key] = value;
         public string GetString(string key) => Get<string>(key, null);
         public string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
@@ -65,10 +63,6 @@ namespace Android.OS
         public string[] GetStringArray(string key) => Get<string[]>(key, null);
         public int[] GetIntArray(string key) => Get<int[]>(key, null);
         public long[] GetLongArray(string key) => Get<long[]>(key, null);
-        public byte[] GetByteArray(string key) => Get<byte[]>(key, null);
-        public IList<string> GetStringArrayList(string key) => Get<List<string>>(key, null);
-        public Bundle GetBundle(string key) => Get<Bundle>(key, null);
-        public IBinder GetBinder(string key) => Get<IBinder>(key, null);
         public T GetParcelable<T>(string key) where T : class => Get<T>(key, null);
         public Java.Lang.Object GetParcelable(string key) => Get<Java.Lang.Object>(key, null);
         public Bundle WithString(string key, string value) { PutString(key, value); return this; }
@@ -81,32 +75,26 @@ namespace Android.OS
     /// <summary>A message queue run by one thread. The main one is run by the start's thread (DeviceHost.RunUntilIdle).</summary>
     public partial class Looper : Java.Lang.Object
     {
-        sealed class Message { public Action Action; public long Due; public long Seq; public object Token; }
+        sealed class Message { public Action Action; public long Due; public long Seq; }
         static long seq;
         readonly List<Message> queue = new();
         readonly object gate = new();
         internal System.Threading.Thread thread;
 
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => MainLooper.IsCurrentThread ? MainLooper : null;
         public static void Prepare() { }
         public bool IsCurrentThread => thread == System.Threading.Thread.CurrentThread;
         public Java.Lang.Thread Thread => new Java.Lang.Thread();
 
         internal static long Now => Environment.TickCount64;
 
-        internal void Enqueue(Action action, long delayMillis, object token = null)
+        internal void Enqueue(Action action, long delayMillis)
         {
             lock (gate)
             {
-                queue.Add(new Message { Action = action, Due = Now + Math.Max(0, delayMillis), Seq = Interlocked.Increment(ref seq), Token = token });
+                queue.Add(new Message { Action = action, Due = Now + Math.Max(0, delayMillis), Seq = Interlocked.Increment(ref seq) });
                 Monitor.PulseAll(gate);
             }
-        }
-
-        internal void Remove(Func<object, bool> match)
-        {
-            lock (gate) queue.RemoveAll(m => match(m.Token));
         }
 
         /// <summary>Takes the next message that is due, waiting up to timeout for one; null when none came.</summary>
@@ -132,11 +120,6 @@ namespace Android.OS
                 }
             }
         }
-
-        internal bool HasPending(long maxDelay)
-        {
-            lock (gate) return queue.Any(m => m.Due - Now <= maxDelay);
-        }
     }
 
     public partial class Handler : Java.Lang.Object
@@ -145,12 +128,10 @@ namespace Android.OS
         public Handler() : this(Looper.MainLooper) { }
         public Handler(Looper looper) { this.looper = looper ?? Looper.MainLooper; }
         public Looper Looper => looper;
-        public bool Post(Action action) { looper.Enqueue(action, 0, this); return true; }
-        public bool Post(Java.Lang.IRunnable runnable) { looper.Enqueue(runnable.Run, 0, runnable); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { looper.Enqueue(action, delayMillis, this); return true; }
-        public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis) { looper.Enqueue(runnable.Run, delayMillis, runnable); return true; }
-        public void RemoveCallbacks(Java.Lang.IRunnable runnable) => looper.Remove(t => t == runnable);
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => looper.Remove(t => t == this);
+        public bool Post(Action action) { looper.Enqueue(action, 0); return true; }
+        public bool Post(Java.Lang.IRunnable runnable) { looper.Enqueue(runnable.Run, 0); return true; }
+        public bool PostDelayed(Action action, long delayMillis) { looper.Enqueue(action, delayMillis); return true; }
+        public bool PostDelayed(Java.Lang.IRunnable runnable, long delayMillis) { looper.Enqueue(runnable.Run, delayMillis); return true; }
     }
 
     /// <summary>Posts continuations of async code that runs on the main thread back to the main queue.</summary>
@@ -168,12 +149,6 @@ namespace Android.OS
             }
         }
         public override SynchronizationContext CreateCopy() => this;
-    }
-
-    public static partial class SystemClock
-    {
-        public static long ElapsedRealtime() => Environment.TickCount64;
-        public static long UptimeMillis() => Environment.TickCount64;
     }
 
     public partial class CancellationSignal : Java.Lang.Object

@@ -1,5 +1,5 @@
 // Stand-in for Android.Views.InputMethods, Android.Views.Animations and Android.Content's content resolver
-// (Mono.Android): the soft keyboard (it only records whether it is shown), animations (they end at once),
+// (Mono.Android): the soft keyboard (it only records whether it is shown), animations (kept, never run),
 // and content queries, which read the rows the device holds in its data folder (none when absent).
 using System;
 using System.Collections.Generic;
@@ -24,8 +24,6 @@ namespace Android.Views.InputMethods
         public bool ShowSoftInput(View view, ShowFlags flags) { IsAcceptingText = true; return true; }
         public bool ShowSoftInput(View view, ShowSoftInputFlags flags) { IsAcceptingText = true; return true; }
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) { IsAcceptingText = false; return true; }
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) => IsAcceptingText = !IsAcceptingText;
-        public void RestartInput(View view) { }
     }
 
     public partial class EditorInfo : Java.Lang.Object
@@ -44,52 +42,18 @@ namespace Android.Views.Animations
 
     public interface IInterpolator : Android.Animation.ITimeInterpolator { }
 
-    /// <summary>An animation runs to its end at once: its transformation is applied at time 1 and its end event fires.</summary>
+    /// <summary>An animation's settings: the app starts none, so nothing runs it.</summary>
     public abstract partial class Animation : Java.Lang.Object
     {
         public long Duration { get; set; }
         public long StartOffset { get; set; }
-        public bool FillAfter { get; set; }
         public IInterpolator Interpolator { get; set; }
-        public void SetInterpolator(IInterpolator i) => Interpolator = i;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
-        public event EventHandler<AnimationStartEventArgs> AnimationStart;
-        public event EventHandler<AnimationRepeatEventArgs> AnimationRepeat;
-        IAnimationListener listener;
-        public void SetAnimationListener(IAnimationListener l) => listener = l;
         protected virtual void ApplyTransformation(float interpolatedTime, Transformation t) { }
         public virtual bool WillChangeBounds() => true;
         public virtual void Initialize(int width, int height, int parentWidth, int parentHeight) { }
         public void Cancel() { }
-        internal void RunOn(View view)
-        {
-            view.Animation = this;
-            listener?.OnAnimationStart(this);
-            AnimationStart?.Invoke(this, new AnimationStartEventArgs(this));
-            ApplyTransformation(1f, new Transformation());
-            listener?.OnAnimationEnd(this);
-            AnimationEnd?.Invoke(this, new AnimationEndEventArgs(this));
-        }
-        public interface IAnimationListener : IJavaObject { void OnAnimationStart(Animation animation); void OnAnimationEnd(Animation animation); void OnAnimationRepeat(Animation animation); }
         public partial class AnimationEndEventArgs : EventArgs { public AnimationEndEventArgs(Animation animation) { Animation = animation; } public Animation Animation { get; } }
-        public partial class AnimationStartEventArgs : EventArgs { public AnimationStartEventArgs(Animation animation) { Animation = animation; } public Animation Animation { get; } }
-        public partial class AnimationRepeatEventArgs : EventArgs { public AnimationRepeatEventArgs(Animation animation) { Animation = animation; } public Animation Animation { get; } }
-    }
-
-    public partial class AlphaAnimation : Animation { public AlphaAnimation(float fromAlpha, float toAlpha) { } }
-    public partial class TranslateAnimation : Animation { public TranslateAnimation(float fromXDelta, float toXDelta, float fromYDelta, float toYDelta) { } }
-    public partial class ScaleAnimation : Animation { public ScaleAnimation(float fromX, float toX, float fromY, float toY) { } }
-    public partial class RotateAnimation : Animation { public RotateAnimation(float fromDegrees, float toDegrees) { } }
-    public partial class AnimationSet : Animation { public AnimationSet(bool shareInterpolator) { } public void AddAnimation(Animation a) { } }
-    public partial class LinearInterpolator : Java.Lang.Object, IInterpolator { }
-    public partial class DecelerateInterpolator : Java.Lang.Object, IInterpolator { public DecelerateInterpolator() { } public DecelerateInterpolator(float factor) { } }
-    public partial class AccelerateInterpolator : Java.Lang.Object, IInterpolator { public AccelerateInterpolator() { } }
-    public partial class AccelerateDecelerateInterpolator : Java.Lang.Object, IInterpolator { }
-    public partial class OvershootInterpolator : Java.Lang.Object, IInterpolator { public OvershootInterpolator() { } public OvershootInterpolator(float tension) { } }
-    public static partial class AnimationUtils
-    {
-        public static Animation LoadAnimation(Android.Content.Context context, int id) => new AlphaAnimation(1, 1);
-        public static IInterpolator LoadInterpolator(Android.Content.Context context, int id) => new LinearInterpolator();
     }
 }
 
@@ -100,22 +64,10 @@ namespace Android.Content.PM
 
 namespace Android.Content
 {
-    public partial class ContentValues : Java.Lang.Object
-    {
-        internal readonly Dictionary<string, object> values = new();
-        public void Put(string key, string value) => values[key] = value;
-        public void Put(string key, int value) => values[key] = value;
-        public void Put(string key, long value) => values[key] = value;
-        public void Put(string key, bool value) => values[key] = value;
-        public void Put(string key, double value) => values[key] = value;
-        public object Get(string key) => values.TryGetValue(key, out var v) ? v : null;
-    }
-
     public static partial class ContentUris
     {
         public static Android.Net.Uri.Builder AppendId(Android.Net.Uri.Builder builder, long id) => builder.AppendEncodedPath(id.ToString());
         public static Android.Net.Uri WithAppendedId(Android.Net.Uri contentUri, long id) => Android.Net.Uri.Parse(contentUri.ToString().TrimEnd('/') + "/" + id);
-        public static long ParseId(Android.Net.Uri contentUri) => long.TryParse(contentUri.LastPathSegment, out var id) ? id : -1;
     }
 
     /// <summary>
@@ -126,7 +78,6 @@ namespace Android.Content
     {
         public const string SchemeContent = "content";
         public const string SchemeFile = "file";
-        public const string SchemeAndroidResource = "android.resource";
         internal static ContentResolver Device { get; } = new ContentResolver();
 
         internal static string Table(Android.Net.Uri uri)
@@ -150,9 +101,7 @@ namespace Android.Content
         public Stream OpenOutputStream(Android.Net.Uri uri) => File.Create(FilePath(uri) ?? throw new Java.IO.FileNotFoundException(uri.ToString()));
         public Stream OpenOutputStream(Android.Net.Uri uri, string mode) => mode.Contains('a') ? File.Open(FilePath(uri), FileMode.Append) : OpenOutputStream(uri);
         public Android.Content.Res.AssetFileDescriptor OpenAssetFileDescriptor(Android.Net.Uri uri, string mode) => new Android.Content.Res.AssetFileDescriptor(FilePath(uri));
-        public Android.OS.ParcelFileDescriptor OpenFileDescriptor(Android.Net.Uri uri, string mode) => new Android.OS.ParcelFileDescriptor(FilePath(uri));
         public string GetType(Android.Net.Uri uri) => DeviceHost.MimeType(FilePath(uri));
-        public void TakePersistableUriPermission(Android.Net.Uri uri, ActivityFlags modeFlags) { }
         public int Delete(Android.Net.Uri url, string where, string[] selectionArgs) { var p = FilePath(url); if (p != null && File.Exists(p)) { File.Delete(p); return 1; } return 0; }
     }
 }
@@ -164,18 +113,6 @@ namespace Android.Content.Res
         internal AssetFileDescriptor(string path) { FileDescriptor = new Java.IO.FileDescriptor(path); Length = path != null && File.Exists(path) ? new FileInfo(path).Length : -1; }
         public Java.IO.FileDescriptor FileDescriptor { get; }
         public long Length { get; }
-        public Java.IO.FileInputStream CreateInputStream() => new Java.IO.FileInputStream(FileDescriptor);
-        public void Close() { }
-    }
-}
-
-namespace Android.OS
-{
-    public partial class ParcelFileDescriptor : Java.Lang.Object
-    {
-        internal ParcelFileDescriptor(string path) { FileDescriptor = new Java.IO.FileDescriptor(path); StatSize = path != null && File.Exists(path) ? new FileInfo(path).Length : -1; }
-        public Java.IO.FileDescriptor FileDescriptor { get; }
-        public long StatSize { get; }
         public void Close() { }
     }
 }

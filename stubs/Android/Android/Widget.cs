@@ -32,7 +32,6 @@ namespace Android.Widget
     public partial class TextView : View
     {
         Java.Lang.ICharSequence text = new Java.Lang.String("");
-        readonly List<ITextWatcher> watchers = new();
 
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { ApplyAttributes(attrs); }
@@ -61,7 +60,6 @@ namespace Android.Widget
             {
                 var old = text?.ToString() ?? "";
                 var newText = value ?? new Java.Lang.String("");
-                foreach (var w in watchers.ToList()) w.BeforeTextChanged(text, 0, old.Length, newText.Length());
                 BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(text, 0, old.Length, newText.Length()));
                 text = IsEditableText ? new SpannableStringBuilder(newText) : newText;
                 AfterSetText(0, old.Length, text.Length());
@@ -77,11 +75,9 @@ namespace Android.Widget
         /// <summary>Tells the watchers of an edit that replaced `before` characters at `start` by `count` new ones.</summary>
         internal void AfterSetText(int start, int before, int count)
         {
-            foreach (var w in watchers.ToList()) w.OnTextChanged(text, start, before, count);
             TextChanged?.Invoke(this, new TextChangedEventArgs(text, start, before, count));
             if (text is IEditable e)
             {
-                foreach (var w in watchers.ToList()) w.AfterTextChanged(e);
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(e));
             }
             OnTextChanged(text, start, before, count);
@@ -91,49 +87,30 @@ namespace Android.Widget
 
         public string Hint { get => HintFormatted?.ToString(); set => HintFormatted = value == null ? null : new Java.Lang.String(value); }
         public Java.Lang.ICharSequence HintFormatted { get; set; }
-        public void SetHint(int resid) => Hint = Context.GetString(resid);
         public float TextSize { get; set; } = 14 * 2.625f;
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = TypedValue.ApplyDimension(unit, size, Resources.DisplayMetrics);
         public ColorStateList TextColors { get; private set; } = ColorStateList.ValueOf(Color.Black);
-        public int CurrentTextColor => TextColors.DefaultColor;
         public void SetTextColor(Color color) => TextColors = ColorStateList.ValueOf(color);
         public void SetTextColor(ColorStateList colors) => TextColors = colors;
-        public ColorStateList HintTextColors { get; private set; }
-        public void SetHintTextColor(Color color) => HintTextColors = ColorStateList.ValueOf(color);
-        public ColorStateList LinkTextColors { get; private set; }
-        public void SetLinkTextColor(Color color) => LinkTextColors = ColorStateList.ValueOf(color);
         public Typeface Typeface { get; set; }
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public void SetTypeface(Typeface tf) => Typeface = tf;
         public GravityFlags Gravity { get; set; }
         public int MaxLines { get; set; } = int.MaxValue;
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
-        public void SetMinLines(int minLines) { }
-        public void SetLines(int lines) => MaxLines = lines;
         public void SetSingleLine() => MaxLines = 1;
         public void SetSingleLine(bool singleLine) => MaxLines = singleLine ? 1 : int.MaxValue;
-        public void SetMaxWidth(int maxPixels) { }
-        public void SetMaxEms(int maxEms) { }
         public TextUtils.TruncateAt Ellipsize { get; set; }
         public float LineSpacingExtra { get; private set; }
         public float LineSpacingMultiplier { get; private set; } = 1;
         public void SetLineSpacing(float add, float mult) { LineSpacingExtra = add; LineSpacingMultiplier = mult; }
         public float LetterSpacing { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
-        public bool LinksClickable { get; set; } = true;
-        public Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
         public Paint Paint { get; } = new Paint();
         public Android.Text.Layout Layout => null;
-        public int LineCount => Text.Split('\n').Length;
-        public int LineHeight => (int)(TextSize * 1.2f);
         public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
         public void SetTextAppearance(int resId) { }
         public void SetTextAppearance(Context context, int resId) { }
-        public bool TextIsSelectable { get; set; }
-        public void SetTextIsSelectable(bool selectable) => TextIsSelectable = selectable;
-        public void SetHorizontallyScrolling(bool whether) { }
-        public bool IncludeFontPadding { get; set; } = true;
-        public void SetIncludeFontPadding(bool includepad) => IncludeFontPadding = includepad;
         public int CompoundDrawablePadding { get; set; }
         public ColorStateList CompoundDrawableTintList { get; set; }
         readonly Drawable[] compound = new Drawable[4];
@@ -142,9 +119,7 @@ namespace Android.Widget
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesRelativeWithIntrinsicBounds(Drawable start, Drawable top, Drawable end, Drawable bottom) => SetCompoundDrawables(start, top, end, bottom);
         public void SetCompoundDrawablesRelativeWithIntrinsicBounds(int start, int top, int end, int bottom) { }
-        public void SetCompoundDrawablesRelative(Drawable start, Drawable top, Drawable end, Drawable bottom) => SetCompoundDrawables(start, top, end, bottom);
         public Drawable[] GetCompoundDrawables() => (Drawable[])compound.Clone();
-        public Drawable[] GetCompoundDrawablesRelative() => GetCompoundDrawables();
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public ImeAction ImeOptions { get; set; }
         public Android.Text.Method.IKeyListener KeyListener { get; set; }
@@ -154,29 +129,21 @@ namespace Android.Widget
         internal IInputFilter[] Filters => filters;
         public int SelectionStart { get; internal set; }
         public int SelectionEnd { get; internal set; }
-        public bool HasSelection => SelectionStart != SelectionEnd;
         public string Error { get; set; }
-        public void SetError(string error, Drawable icon) => Error = error;
 
-        public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
-        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
-        IOnEditorActionListener editorActionListener;
-        public void SetOnEditorActionListener(IOnEditorActionListener l) => editorActionListener = l;
         /// <summary>What pressing the keyboard's action key does.</summary>
         public bool OnEditorAction(ImeAction actionCode)
         {
-            if (editorActionListener != null && editorActionListener.OnEditorAction(this, actionCode, null)) return true;
             if (EditorAction == null) return false;
             var e = new EditorActionEventArgs(true, actionCode, null);
             EditorAction(this, e);
             return e.Handled;
         }
 
-        public interface IOnEditorActionListener : IJavaObject { bool OnEditorAction(TextView v, ImeAction actionId, KeyEvent e); }
         public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
         public partial class EditorActionEventArgs : EventArgs
         {
@@ -202,7 +169,6 @@ namespace Android.Widget
         public void SetSelection(int index) { SelectionStart = SelectionEnd = Math.Clamp(index, 0, Length()); }
         public void SetSelection(int start, int stop) { SelectionStart = Math.Clamp(start, 0, Length()); SelectionEnd = Math.Clamp(stop, 0, Length()); }
         public void SelectAll() { SelectionStart = 0; SelectionEnd = Length(); }
-        public void ExtendSelection(int index) => SelectionEnd = index;
 
         /// <summary>Types text at the cursor as a keyboard would, replacing the selection; watchers see the edit.</summary>
         internal virtual void Type(string input)
@@ -228,17 +194,11 @@ namespace Android.Widget
         public int Threshold { get; set; } = 2;
         public bool IsPopupShowing { get; private set; }
         public bool IsPerformingCompletion { get; private set; }
-        public int ListSelection { get; set; }
-        public int DropDownHeight { get; set; }
-        public int DropDownWidth { get; set; }
-        public void SetDropDownBackgroundDrawable(Drawable d) { }
         public void ShowDropDown() => IsPopupShowing = true;
         public void DismissDropDown() => IsPopupShowing = false;
         public void SetText(string text, bool filter) => Text = text;
         public void SetText(Java.Lang.ICharSequence text, bool filter) => TextFormatted = text;
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-        AdapterView.IOnItemClickListener itemClickListener;
-        public void SetOnItemClickListener(AdapterView.IOnItemClickListener l) => itemClickListener = l;
         /// <summary>Picks a suggestion row: its text goes into the field and the item-click handlers run.</summary>
         internal void PickSuggestion(int position)
         {
@@ -248,7 +208,6 @@ namespace Android.Widget
             IsPerformingCompletion = false;
             IsPopupShowing = false;
             var row = Adapter.GetView(position, null, null);
-            itemClickListener?.OnItemClick(null, row, position, Adapter.GetItemId(position));
             ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, row, position, Adapter.GetItemId(position)));
         }
     }
@@ -264,7 +223,6 @@ namespace Android.Widget
     public abstract partial class CompoundButton : Button, ICheckable
     {
         bool isChecked;
-        IOnCheckedChangeListener listener;
         public CompoundButton(Context context) : base(context) { }
         public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { if (attrs is LayoutInflater.XmlAttributes a && a.Get("checked") == "true") isChecked = true; }
         public CompoundButton(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs) { }
@@ -276,17 +234,12 @@ namespace Android.Widget
             {
                 if (isChecked == value) return;
                 isChecked = value;
-                listener?.OnCheckedChanged(this, value);
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
             }
         }
         public virtual void Toggle() => Checked = !Checked;
         public override bool PerformClick() { if (!Enabled) return false; Toggle(); base.PerformClick(); return true; }
-        public ColorStateList ButtonTintList { get; set; }
-        public void SetButtonDrawable(Drawable drawable) { }
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) => listener = l;
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-        public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
         public partial class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; } public bool IsChecked { get; } }
     }
 
@@ -327,17 +280,9 @@ namespace Android.Widget
         public virtual void SetImageResource(int resId) { Source = resId == 0 ? null : ResourceTable.Name(resId); Drawable = resId == 0 ? null : Resources.GetDrawable(resId); }
         public virtual void SetImageDrawable(Drawable drawable) { Drawable = drawable; Source = drawable == null ? null : "drawable"; }
         public virtual void SetImageBitmap(Bitmap bm) { Drawable = bm == null ? null : new BitmapDrawable(bm); Source = bm == null ? null : $"bitmap {bm.Width}x{bm.Height}"; }
-        public virtual void SetImageURI(Android.Net.Uri uri) { Source = uri?.ToString(); }
         public ColorStateList ImageTintList { get; set; }
-        public ScaleType GetScaleType() => scaleType;
-        ScaleType scaleType = ScaleType.FitCenter;
-        public void SetScaleType(ScaleType scaleType) => this.scaleType = scaleType;
+        public void SetScaleType(ScaleType scaleType) { }
         public void SetAdjustViewBounds(bool adjustViewBounds) { }
-        public void SetColorFilter(Color color) { }
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
-        public void ClearColorFilter() { }
-        public int ImageAlpha { get; set; } = 255;
-        public void SetMaxHeight(int maxHeight) { }
 
         public sealed partial class ScaleType : Java.Lang.Object
         {
@@ -345,12 +290,7 @@ namespace Android.Widget
             ScaleType(string name) { this.name = name; }
             public static ScaleType Center { get; } = new("CENTER");
             public static ScaleType CenterCrop { get; } = new("CENTER_CROP");
-            public static ScaleType CenterInside { get; } = new("CENTER_INSIDE");
             public static ScaleType FitCenter { get; } = new("FIT_CENTER");
-            public static ScaleType FitEnd { get; } = new("FIT_END");
-            public static ScaleType FitStart { get; } = new("FIT_START");
-            public static ScaleType FitXy { get; } = new("FIT_XY");
-            public static ScaleType Matrix { get; } = new("MATRIX");
             public override string ToString() => name;
         }
     }
@@ -372,8 +312,6 @@ namespace Android.Widget
         public virtual int Max { get; set; } = 100;
         public virtual int Min { get; set; }
         public virtual bool Indeterminate { get; set; }
-        public ColorStateList ProgressTintList { get; set; }
-        public void SetProgress(int progress, bool animate) => Progress = progress;
     }
 
     public partial class SeekBar : ProgressBar
@@ -403,7 +341,6 @@ namespace Android.Widget
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
         protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public bool MeasureAllChildren { get; set; }
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.MatchParent, LayoutParams.MatchParent);
         public new partial class LayoutParams : MarginLayoutParams
@@ -423,13 +360,9 @@ namespace Android.Widget
         public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public bool FillViewport { get; set; }
-        public bool SmoothScrollingEnabled { get; set; } = true;
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
         public virtual void ScrollToDescendant(View child) { }
     }
-
-    public enum FocusSearchDirection { Up = 33, Down = 130, Left = 17, Right = 66 }
 
     public partial class HorizontalScrollView : FrameLayout
     {
@@ -437,7 +370,6 @@ namespace Android.Widget
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
     }
 
     public partial class LinearLayout : ViewGroup
@@ -448,12 +380,9 @@ namespace Android.Widget
         public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context, attrs) { }
         protected LinearLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public Orientation Orientation { get; set; }
-        public float WeightSum { get; set; }
         public ShowDividers ShowDividers { get; set; }
         public void SetGravity(GravityFlags gravity) { }
         public void SetDividerDrawable(Drawable divider) { }
-        public int DividerPadding { get; set; }
-        public bool BaselineAligned { get; set; }
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
         public new partial class LayoutParams : MarginLayoutParams
@@ -502,8 +431,6 @@ namespace Android.Widget
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
             public void AddRule(LayoutRules verb) => rules[verb] = -1;
             public void AddRule(LayoutRules verb, int subject) => rules[verb] = subject;
-            public void RemoveRule(LayoutRules verb) => rules.Remove(verb);
-            public int[] GetRules() => Enum.GetValues<LayoutRules>().Select(r => rules.TryGetValue(r, out var v) ? v : 0).ToArray();
         }
     }
 

@@ -49,7 +49,6 @@ namespace Android.Widget
         public virtual void RegisterDataSetObserver(DataSetObserver observer) => observers.Add(observer);
         public virtual void UnregisterDataSetObserver(DataSetObserver observer) => observers.Remove(observer);
         public virtual void NotifyDataSetChanged() { foreach (var o in observers.ToList()) o.OnChanged(); }
-        public virtual void NotifyDataSetInvalidated() { foreach (var o in observers.ToList()) o.OnInvalidated(); }
     }
 
     public abstract partial class BaseAdapter<T> : BaseAdapter
@@ -63,28 +62,23 @@ namespace Android.Widget
     {
         internal readonly List<object> items;
         readonly int resource, textViewResourceId;
-        int dropDownResource;
         public ArrayAdapter(Context context, int resource) : this(context, resource, 0, new List<object>()) { }
         public ArrayAdapter(Context context, int resource, int textViewResourceId) : this(context, resource, textViewResourceId, new List<object>()) { }
         public ArrayAdapter(Context context, int resource, System.Collections.IList objects) : this(context, resource, 0, objects) { }
         public ArrayAdapter(Context context, int resource, Java.Lang.Object[] objects) : this(context, resource, 0, objects) { }
         public ArrayAdapter(Context context, int resource, int textViewResourceId, System.Collections.IList objects)
-        { Context = context; this.resource = resource; this.textViewResourceId = textViewResourceId; items = objects.Cast<object>().ToList(); dropDownResource = resource; }
+        { Context = context; this.resource = resource; this.textViewResourceId = textViewResourceId; items = objects.Cast<object>().ToList(); }
         protected ArrayAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { items = new(); }
         public Context Context { get; }
         public override int Count => items.Count;
         public override Java.Lang.Object GetItem(int position) => items[position] as Java.Lang.Object ?? new Java.Lang.String(items[position]?.ToString());
         public override long GetItemId(int position) => position;
         public virtual void Add(Java.Lang.Object @object) { items.Add(@object); NotifyDataSetChanged(); }
-        public virtual void AddAll(System.Collections.ICollection collection) { items.AddRange(collection.Cast<object>()); NotifyDataSetChanged(); }
         public virtual void Clear() { items.Clear(); NotifyDataSetChanged(); }
         public virtual void Insert(Java.Lang.Object @object, int index) { items.Insert(index, @object); NotifyDataSetChanged(); }
         public virtual void Remove(Java.Lang.Object @object) { items.RemoveAll(i => Equals(i?.ToString(), @object?.ToString())); NotifyDataSetChanged(); }
-        public virtual int GetPosition(Java.Lang.Object item) => items.FindIndex(i => Equals(i?.ToString(), item?.ToString()));
-        public void SetDropDownViewResource(int resource) => dropDownResource = resource;
-        public void SetNotifyOnChange(bool notifyOnChange) { }
         public override View GetView(int position, View convertView, ViewGroup parent) => CreateView(position, convertView, parent, resource);
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent) => CreateView(position, convertView, parent, dropDownResource);
+        public override View GetDropDownView(int position, View convertView, ViewGroup parent) => CreateView(position, convertView, parent, resource);
         View CreateView(int position, View convertView, ViewGroup parent, int layout)
         {
             var view = convertView ?? (layout == Android.Resource.Layout.SimpleListItem2 ? TwoLineItem()
@@ -133,10 +127,8 @@ namespace Android.Widget
         protected ArrayAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public new T GetItem(int position) => (T)items[position];
         public void Add(T item) { items.Add(item); NotifyDataSetChanged(); }
-        public void AddAll(IEnumerable<T> collection) { items.AddRange(collection.Cast<object>()); NotifyDataSetChanged(); }
         public void Insert(T item, int index) { items.Insert(index, item); NotifyDataSetChanged(); }
         public void Remove(T item) { items.Remove(item); NotifyDataSetChanged(); }
-        public int GetPosition(T item) => items.IndexOf(item);
     }
 
     public abstract partial class Filter : Java.Lang.Object
@@ -174,30 +166,19 @@ namespace Android.Widget
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
-        IOnItemClickListener itemClickListener;
-        IOnItemSelectedListener itemSelectedListener;
-        public void SetOnItemClickListener(IOnItemClickListener l) => itemClickListener = l;
-        public void SetOnItemSelectedListener(IOnItemSelectedListener l) => itemSelectedListener = l;
-        public IOnItemClickListener OnItemClickListener { get => itemClickListener; set => itemClickListener = value; }
         public int SelectedItemPosition { get; private set; } = InvalidPosition;
-        public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 && RawAdapter != null && SelectedItemPosition < RawAdapter.Count ? RawAdapter.GetItem(SelectedItemPosition) : null;
-        public long SelectedItemId => SelectedItemPosition >= 0 && RawAdapter != null ? RawAdapter.GetItemId(SelectedItemPosition) : long.MinValue;
         public int Count => RawAdapter?.Count ?? 0;
-        public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
         public View EmptyView { get; set; }
         public virtual void SetSelection(int position)
         {
             if (position == SelectedItemPosition) return;
             SelectedItemPosition = position;
             var row = GetChildAt(position);
-            itemSelectedListener?.OnItemSelected(this, row, position, RawAdapter?.GetItemId(position) ?? 0);
             ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, row, position, RawAdapter?.GetItemId(position) ?? 0));
         }
         public bool PerformItemClick(View view, int position, long id)
         {
             bool handled = false;
-            if (itemClickListener != null) { itemClickListener.OnItemClick(this, view, position, id); handled = true; }
             if (ItemClick != null) { ItemClick(this, new ItemClickEventArgs(this, view, position, id)); handled = true; }
             return handled;
         }
@@ -228,8 +209,6 @@ namespace Android.Widget
             public override void OnInvalidated() => view.Rebuild();
         }
 
-        public interface IOnItemClickListener : IJavaObject { void OnItemClick(AdapterView parent, View view, int position, long id); }
-        public interface IOnItemSelectedListener : IJavaObject { void OnItemSelected(AdapterView parent, View view, int position, long id); void OnNothingSelected(AdapterView parent); }
         public partial class ItemClickEventArgs : EventArgs
         {
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
@@ -245,7 +224,6 @@ namespace Android.Widget
             public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
             public AdapterView Parent { get; } public View View { get; } public int Position { get; } public long Id { get; }
         }
-        public partial class NothingSelectedEventArgs : EventArgs { public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; } public AdapterView Parent { get; } }
     }
 
     public abstract partial class AdapterView<T> : AdapterView where T : class, IAdapter
@@ -277,16 +255,7 @@ namespace Android.Widget
         protected AbsListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected AbsListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public ChoiceMode ChoiceMode { get; set; }
-        readonly HashSet<int> checkedItems = new();
-        public void SetItemChecked(int position, bool value) { if (value) checkedItems.Add(position); else checkedItems.Remove(position); }
-        public bool IsItemChecked(int position) => checkedItems.Contains(position);
-        public int CheckedItemPosition => checkedItems.Count == 0 ? InvalidPosition : checkedItems.First();
         public void SmoothScrollToPosition(int position) { }
-        public bool FastScrollEnabled { get; set; }
-        public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => Count - 1;
-        public Android.Graphics.Drawables.Drawable Selector { get; set; }
-        public void SetSelector(int resID) { }
     }
 
     public partial class ListView : AbsListView
@@ -296,9 +265,6 @@ namespace Android.Widget
         public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public Android.Graphics.Drawables.Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public void AddHeaderView(View v) { }
-        public void AddFooterView(View v) { }
     }
 
     public partial class GridView : AbsListView
@@ -307,11 +273,7 @@ namespace Android.Widget
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public GridView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public int NumColumns { get; set; } = 1;
-        public void SetNumColumns(int numColumns) => NumColumns = numColumns;
         public StretchMode StretchMode { get; set; }
-        public int HorizontalSpacing { get; set; }
-        public int VerticalSpacing { get; set; }
     }
 
     public enum StretchMode { NoStretch = 0, StretchSpacing = 1, StretchColumnWidth = 2, StretchSpacingUniform = 3 }
