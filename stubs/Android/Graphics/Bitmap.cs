@@ -25,7 +25,6 @@ namespace Android.Graphics
 
         public int Width { get; }
         public int Height { get; }
-        public Config? GetConfig() => config;
 
         /// <summary>The encoded image this bitmap was decoded from, when it has that image's size (stand-in only).</summary>
         internal byte[]? Encoded { get; }
@@ -64,11 +63,8 @@ namespace Android.Graphics
             readonly string name;
             Config(string name) { this.name = name; }
 
-            public static Config Alpha8 { get; } = new("ALPHA_8");
             public static Config Rgb565 { get; } = new("RGB_565");
-            public static Config Argb4444 { get; } = new("ARGB_4444");
             public static Config Argb8888 { get; } = new("ARGB_8888");
-            public static Config RgbaF16 { get; } = new("RGBA_F16");
             public static Config Hardware { get; } = new("HARDWARE");
 
             public override string ToString() => name;
@@ -83,9 +79,6 @@ namespace Android.Graphics
 
             public static CompressFormat Jpeg { get; } = new("JPEG");
             public static CompressFormat Png { get; } = new("PNG");
-            public static CompressFormat Webp { get; } = new("WEBP");
-            public static CompressFormat WebpLossy { get; } = new("WEBP_LOSSY");
-            public static CompressFormat WebpLossless { get; } = new("WEBP_LOSSLESS");
 
             public override string ToString() => name;
         }

@@ -101,26 +101,18 @@ namespace Android.Graphics.Drawables
     {
         public GradientDrawable() { }
 
-        public GradientDrawable(Orientation? orientation, int[]? colors)
-        {
-            SetOrientation(orientation);
-            SetColors(colors);
-        }
-
         internal int[]? Colors { get; private set; }
         internal GradientType GradientType { get; private set; }
         internal ShapeType Shape { get; private set; }
         internal float CornerRadius { get; private set; }
         internal float GradientRadius { get; private set; } = 0.5f;
-        Orientation orientation = Orientation.TopBottom;
 
         public virtual void SetColors(int[]? colors) => Colors = (int[]?)colors?.Clone();
         public virtual void SetGradientType(GradientType gradient) => GradientType = gradient;
         public virtual void SetShape(ShapeType shape) => Shape = shape;
         public virtual void SetCornerRadius(float radius) => CornerRadius = radius;
         public virtual void SetGradientRadius(float gradientRadius) => GradientRadius = gradientRadius;
-        public virtual void SetOrientation(Orientation? orientation) => this.orientation = orientation ?? Orientation.TopBottom;
-        public virtual Orientation GetOrientation() => orientation;
+        public virtual void SetOrientation(Orientation? orientation) { }
 
         public override void Draw(Canvas canvas) { }
 
@@ -131,14 +123,7 @@ namespace Android.Graphics.Drawables
             readonly string name;
             Orientation(string name) { this.name = name; }
 
-            public static Orientation TopBottom { get; } = new("TOP_BOTTOM");
-            public static Orientation TrBl { get; } = new("TR_BL");
-            public static Orientation RightLeft { get; } = new("RIGHT_LEFT");
-            public static Orientation BrTl { get; } = new("BR_TL");
-            public static Orientation BottomTop { get; } = new("BOTTOM_TOP");
-            public static Orientation BlTr { get; } = new("BL_TR");
             public static Orientation LeftRight { get; } = new("LEFT_RIGHT");
-            public static Orientation TlBr { get; } = new("TL_BR");
 
             public override string ToString() => name;
         }
@@ -147,15 +132,13 @@ namespace Android.Graphics.Drawables
     [Register("android/graphics/drawable/ShapeDrawable", DoNotGenerateAcw = true)]
     public partial class ShapeDrawable : Drawable
     {
-        int intrinsicWidth = -1, intrinsicHeight = -1;
+        int intrinsicWidth = -1;
 
         public ShapeDrawable() { }
 
         public void SetIntrinsicWidth(int width) => intrinsicWidth = width;
-        public void SetIntrinsicHeight(int height) => intrinsicHeight = height;
 
         public override int IntrinsicWidth => intrinsicWidth;
-        public override int IntrinsicHeight => intrinsicHeight;
 
         public override void Draw(Canvas canvas) { }
     }

@@ -84,7 +84,6 @@ namespace Android.Graphics
 
         public TypefaceStyle Style { get; }
         public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
-        public bool IsItalic => (Style & TypefaceStyle.Italic) != 0;
 
         /// <summary>The family this typeface was made from (stand-in only).</summary>
         internal string FamilyName { get; }
@@ -117,7 +116,6 @@ namespace Android.Graphics
     [Register("android/graphics/Paint", DoNotGenerateAcw = true)]
     public partial class Paint : Java.Lang.Object
     {
-        Style style = Style.Fill;
         Typeface? typeface;
 
         public Paint() { }
@@ -133,8 +131,7 @@ namespace Android.Graphics
         public float StrokeWidth { get; set; }
         public float TextSize { get; set; } = 12f;
 
-        public Style GetStyle() => style;
-        public void SetStyle(Style? style) => this.style = style ?? Style.Fill;
+        public void SetStyle(Style? style) { }
 
         public Typeface? Typeface => typeface;
         public Typeface? SetTypeface(Typeface? typeface) => this.typeface = typeface;
@@ -176,7 +173,6 @@ namespace Android.Graphics
 
             public static Style Fill { get; } = new("FILL");
             public static Style Stroke { get; } = new("STROKE");
-            public static Style FillAndStroke { get; } = new("FILL_AND_STROKE");
 
             public override string ToString() => name;
         }
@@ -193,13 +189,6 @@ namespace Android.Graphics
             Mode(string name) { this.name = name; }
 
             public static Mode Clear { get; } = new("CLEAR");
-            public static Mode Src { get; } = new("SRC");
-            public static Mode Dst { get; } = new("DST");
-            public static Mode SrcOver { get; } = new("SRC_OVER");
-            public static Mode SrcIn { get; } = new("SRC_IN");
-            public static Mode SrcAtop { get; } = new("SRC_ATOP");
-            public static Mode Multiply { get; } = new("MULTIPLY");
-            public static Mode Screen { get; } = new("SCREEN");
 
             public override string ToString() => name;
         }

@@ -72,7 +72,6 @@ namespace Java.Lang
         internal Class(System.Type type) { Type = type; }
         internal System.Type Type { get; }
         public string Name => Type?.FullName;
-        public string SimpleName => Type?.Name;
         public static Class FromType(System.Type type) => new Class(type);
     }
 

@@ -38,11 +38,8 @@ namespace Java.Util
         public Locale(string language, string country) { culture = CultureInfo.GetCultureInfo(language + "-" + country); }
         Locale(CultureInfo c) { culture = c; }
         public static Locale Default => new Locale(CultureInfo.CurrentCulture);
-        public static Locale GetDefault() => Default;
         public string Language => culture.TwoLetterISOLanguageName;
-        public string Country => culture.Name.Contains('-') ? culture.Name.Split('-').Last() : "";
         public string DisplayName => culture.DisplayName;
-        public string ToLanguageTag() => culture.Name;
         public override string ToString() => culture.Name.Replace('-', '_');
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Android.Text (Mono.Android), the interfaces and constants: Spanned/Spannable/Editable,
-// the span flags, input types, text watchers and the event arguments Xamarin raises for them, Layout,
-// TextUtils (IndexOf, LastIndexOf, TruncateAt) and Android.Text.Util.MatchOptions.
+// the span flags, input types, text watchers and the event arguments Xamarin raises for them, Layout and
+// TextUtils (IndexOf, LastIndexOf, TruncateAt).
 using System;
 using System.Collections.Generic;
 using Android.Runtime;
@@ -208,24 +208,9 @@ namespace Android.Text
             public static TruncateAt Start { get; } = new("START");
             public static TruncateAt Middle { get; } = new("MIDDLE");
             public static TruncateAt End { get; } = new("END");
-            public static TruncateAt Marquee { get; } = new("MARQUEE");
 
             public string Name() => name;
             public override string ToString() => name;
         }
-    }
-}
-
-namespace Android.Text.Util
-{
-    /// <summary>Linkify's kinds of links a text view may find by itself.</summary>
-    [Flags]
-    public enum MatchOptions
-    {
-        WebUrls = 0x01,
-        EmailAddresses = 0x02,
-        PhoneNumbers = 0x04,
-        MapAddresses = 0x08,
-        All = 0x0F,
     }
 }
