@@ -314,68 +314,58 @@ namespace Android.Text
         }
     }
 
-    /// <summary>Fixed text whose spans can be set and removed.</summary>
-    [Register("android/text/SpannableString", DoNotGenerateAcw = true)]
-    public partial class SpannableString : Java.Lang.Object, ISpannable, ISpanned, ICharSequence
+    /// <summary>Fixed text with the spans it was made with: what SpannableString and SpannedString share.</summary>
+    public abstract partial class SpannableStringInternal : Java.Lang.Object, ISpanned, ICharSequence
     {
         readonly string text;
-        readonly SpanTable spans;
+        private protected readonly SpanTable spans;
 
-        public SpannableString(string? source) : this(source == null ? null : new Java.Lang.String(source)) { }
-
-        public SpannableString(ICharSequence? source) : this(source, 0, source?.Length() ?? 0) { }
-
-        SpannableString(ICharSequence? source, int start, int end)
+        private protected SpannableStringInternal(string operation, ICharSequence? source, int start, int end)
         {
             string s = source?.ToString() ?? "";
-            SpannableStringBuilder.CheckRange("SpannableString", start, end, s.Length);
+            SpannableStringBuilder.CheckRange(operation, start, end, s.Length);
             text = s.Substring(start, end - start);
             spans = new SpanTable(this);
             spans.Add(SpanTable.Slice(source, start, end), 0);
         }
 
-        /// <summary>Attaches sliced spans as they are, paragraph or not (stand-in only).</summary>
-        internal void AddSpans(List<(Java.Lang.Object What, int Start, int End, SpanTypes Flags)> slice) => spans.Add(slice, 0);
-
         public char CharAt(int i) => i >= 0 && i < text.Length ? text[i] : throw new StringIndexOutOfBoundsException($"index {i}, length {text.Length}");
         public int Length() => text.Length;
         public override string ToString() => text;
-        public ICharSequence SubSequenceFormatted(int start, int end) => new SpannableString(this, start, end);
+        public abstract ICharSequence SubSequenceFormatted(int start, int end);
         public Java.Lang.Object[] GetSpans(int queryStart, int queryEnd, Class? kind) => spans.Get(queryStart, queryEnd, kind);
         public int GetSpanStart(Java.Lang.Object? what) => spans.StartOf(what);
         public int GetSpanEnd(Java.Lang.Object? what) => spans.EndOf(what);
         public SpanTypes GetSpanFlags(Java.Lang.Object? what) => spans.FlagsOf(what);
         public int NextSpanTransition(int start, int limit, Class? kind) => spans.NextTransition(start, limit, kind);
+    }
+
+    /// <summary>Fixed text whose spans can be set and removed.</summary>
+    [Register("android/text/SpannableString", DoNotGenerateAcw = true)]
+    public partial class SpannableString : SpannableStringInternal, ISpannable
+    {
+        public SpannableString(string? source) : this(source == null ? null : new Java.Lang.String(source)) { }
+
+        public SpannableString(ICharSequence? source) : this(source, 0, source?.Length() ?? 0) { }
+
+        SpannableString(ICharSequence? source, int start, int end) : base("SpannableString", source, start, end) { }
+
+        /// <summary>Attaches sliced spans as they are, paragraph or not (stand-in only).</summary>
+        internal void AddSpans(List<(Java.Lang.Object What, int Start, int End, SpanTypes Flags)> slice) => spans.Add(slice, 0);
+
+        public override ICharSequence SubSequenceFormatted(int start, int end) => new SpannableString(this, start, end);
         public void SetSpan(Java.Lang.Object? what, int start, int end, SpanTypes flags) => spans.Set(what, start, end, flags);
         public void RemoveSpan(Java.Lang.Object? what) => spans.Remove(what);
     }
 
     /// <summary>Fixed text with fixed spans.</summary>
     [Register("android/text/SpannedString", DoNotGenerateAcw = true)]
-    public sealed partial class SpannedString : Java.Lang.Object, ISpanned, ICharSequence
+    public sealed partial class SpannedString : SpannableStringInternal
     {
-        readonly string text;
-        readonly SpanTable spans;
-
         public SpannedString(ICharSequence? source) : this(source, 0, source?.Length() ?? 0) { }
 
-        SpannedString(ICharSequence? source, int start, int end)
-        {
-            string s = source?.ToString() ?? "";
-            SpannableStringBuilder.CheckRange("SpannedString", start, end, s.Length);
-            text = s.Substring(start, end - start);
-            spans = new SpanTable(this);
-            spans.Add(SpanTable.Slice(source, start, end), 0);
-        }
+        SpannedString(ICharSequence? source, int start, int end) : base("SpannedString", source, start, end) { }
 
-        public char CharAt(int i) => i >= 0 && i < text.Length ? text[i] : throw new StringIndexOutOfBoundsException($"index {i}, length {text.Length}");
-        public int Length() => text.Length;
-        public override string ToString() => text;
-        public ICharSequence SubSequenceFormatted(int start, int end) => new SpannedString(this, start, end);
-        public Java.Lang.Object[] GetSpans(int queryStart, int queryEnd, Class? kind) => spans.Get(queryStart, queryEnd, kind);
-        public int GetSpanStart(Java.Lang.Object? what) => spans.StartOf(what);
-        public int GetSpanEnd(Java.Lang.Object? what) => spans.EndOf(what);
-        public SpanTypes GetSpanFlags(Java.Lang.Object? what) => spans.FlagsOf(what);
-        public int NextSpanTransition(int start, int limit, Class? kind) => spans.NextTransition(start, limit, kind);
+        public override ICharSequence SubSequenceFormatted(int start, int end) => new SpannedString(this, start, end);
     }
 }
