@@ -126,7 +126,6 @@ namespace Android.Widget
         IInputFilter[] filters = System.Array.Empty<IInputFilter>();
         public void SetFilters(IInputFilter[] filters) => this.filters = filters ?? System.Array.Empty<IInputFilter>();
         public IInputFilter[] GetFilters() => filters;
-        internal IInputFilter[] Filters => filters;
         public int SelectionStart { get; internal set; }
         public int SelectionEnd { get; internal set; }
         public string Error { get; set; }
@@ -176,7 +175,7 @@ namespace Android.Widget
             var editable = EditableText ?? new SpannableStringBuilder(Text);
             int start = Math.Min(SelectionStart, SelectionEnd), end = Math.Max(SelectionStart, SelectionEnd);
             Java.Lang.ICharSequence insert = new Java.Lang.String(input);
-            foreach (var f in Filters) insert = f.FilterFormatted(insert, 0, insert.Length(), editable as ISpanned, start, end) ?? insert;
+            foreach (var f in GetFilters()) insert = f.FilterFormatted(insert, 0, insert.Length(), editable as ISpanned, start, end) ?? insert;
             editable.Replace(start, end, insert);
             SelectionStart = SelectionEnd = start + insert.Length();
             AfterSetText(start, end - start, insert.Length());
