@@ -142,11 +142,11 @@ public static partial class Tools
     public static T SetPositiveButton<T>(this T builder, int textId) where T : AlertDialogBuilder => (T)builder.SetPositiveButton(textId, (EventHandler<DialogClickEventArgs>)null);
     public static T SetNegativeButton<T>(this T builder, int textId) where T : AlertDialogBuilder => (T)builder.SetNegativeButton(textId, (EventHandler<DialogClickEventArgs>)null);
 
+    public static T SetNeutralButton<T>(this T builder, int textId) where T : AlertDialogBuilder => (T)builder.SetNeutralButton(textId, (EventHandler<DialogClickEventArgs>)null);
+
     /// <summary>
     /// An alert with a positive action and optional negative and neutral buttons.
     /// </summary>
-    public static T SetNeutralButton<T>(this T builder, int textId) where T : AlertDialogBuilder => (T)builder.SetNeutralButton(textId, (EventHandler<DialogClickEventArgs>)null);
-
     public static void ShowDialog(string positive, string negative, string message, string title, Action onPositive, string neutral = null, Action onNeutral = null)
     {
         RunOnUiThread(() =>

@@ -49,10 +49,10 @@ namespace Android.Graphics
             var packed = new MemoryStream();
             for (int pos = 8; pos + 8 <= d.Length;)
             {
-                int length = BE32(d, pos);
+                int length = ImageFiles.BE32(d, pos);
                 string chunk = System.Text.Encoding.ASCII.GetString(d, pos + 4, 4);
                 if (pos + 12 + length > d.Length) break;
-                if (chunk == "IHDR") (w, h, depth, type, interlace) = (BE32(d, pos + 8), BE32(d, pos + 12), d[pos + 16], d[pos + 17], d[pos + 20]);
+                if (chunk == "IHDR") (w, h, depth, type, interlace) = (ImageFiles.BE32(d, pos + 8), ImageFiles.BE32(d, pos + 12), d[pos + 16], d[pos + 17], d[pos + 20]);
                 else if (chunk == "PLTE") palette = d.AsSpan(pos + 8, length).ToArray();
                 else if (chunk == "IDAT") packed.Write(d, pos + 8, length);
                 pos += 12 + length;
@@ -95,8 +95,6 @@ namespace Android.Graphics
             }
             return rgb;
         }
-
-        static int BE32(byte[] d, int o) => d[o] << 24 | d[o + 1] << 16 | d[o + 2] << 8 | d[o + 3];
     }
 }
 

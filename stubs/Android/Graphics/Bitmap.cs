@@ -269,7 +269,7 @@ namespace Android.Graphics
             return true;
         }
 
-        static int BE32(ReadOnlySpan<byte> d, int at) => d[at] << 24 | d[at + 1] << 16 | d[at + 2] << 8 | d[at + 3];
+        internal static int BE32(ReadOnlySpan<byte> d, int at) => d[at] << 24 | d[at + 1] << 16 | d[at + 2] << 8 | d[at + 3];
         static int LE32(ReadOnlySpan<byte> d, int at) => d[at] | d[at + 1] << 8 | d[at + 2] << 16 | d[at + 3] << 24;
 
         static void PutBE32(byte[] b, int at, int value)

@@ -78,7 +78,7 @@ namespace Android.App
                 window = (from, Math.Min(rv.Holders.Count - 1, from + count - 1));
                 content.Append($" (rows {window.Value.first}-{window.Value.last} of {rv.Holders.Count})");
             }
-            else if (v is RecyclerView rv0) content.Append(" (no rows)");
+            else if (v is RecyclerView) content.Append(" (no rows)");
             if (v is AdapterView av) content.Append($" ({av.Count} rows)");
 
             if (content.Length == 0 && v is not RecyclerView && v is not AdapterView)
