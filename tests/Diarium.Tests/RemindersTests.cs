@@ -201,12 +201,16 @@ public class RemindersTests
         Assert.Equal(["Four years ago", "Eight years ago"], Views(id).Rows(Android.Resource.Id.Background).Select(r => Text(r, Resource.Id.TextView).TrimEnd('\u200B')));
 
         // The job refreshes the widgets: with a lock set they only count the entries.
-        device.Run(() => Settings.LoginMethod = LoginMethod.Pin);
+        device.Run(() => { SecureStorage.Set("UnlockPassword", "2468"); Settings.LoginMethod = LoginMethod.Pin; });
         RunJob();
         Assert.Equal(Resource.Layout.WidgetBase, Views(id).LayoutId);
         Assert.Equal("2 entries. Open the app to see them.", Text(Views(id), Android.Resource.Id.Text2));
         Assert.DoesNotContain("years ago", DeviceHost.DescribeWidgets());
+        // Its tap asks for the PIN first, then shows the list.
         device.Run(() => DeviceHost.TapWidget(id, "android:background"));
+        Assert.IsType<LoginActivity>(device.Top);
+        device.Run(() => DeviceHost.Type("password_box", "2468", true));
+        device.Run(() => DeviceHost.Tap("unlock_button"));
         Assert.IsType<EntryListActivity>(device.Top);
     }
 }

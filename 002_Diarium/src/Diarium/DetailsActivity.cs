@@ -76,6 +76,8 @@ sealed class DetailsActivity : AppCompatActivity, RecyclerViewClickListener2
     protected override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
+        if (LoginActivity.ShowInstead(this))
+            return;
         EdgeToEdge.Enable(this);
         SetContentView(Resource.Layout.activity_details);
 

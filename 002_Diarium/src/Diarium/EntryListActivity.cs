@@ -39,6 +39,8 @@ sealed class EntryListActivity : AppCompatActivity
     protected override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
+        if (LoginActivity.ShowInstead(this))
+            return;
         EdgeToEdge.Enable(this);
         SetContentView(Resource.Layout.activity_entry_list);
 

@@ -9,12 +9,23 @@ namespace Diarium;
 /// <summary>
 /// The lock screen: the password or PIN is checked against the one saved in the secure storage, or a
 /// fingerprint unlocks (with no fingerprint hardware the password field is the way in). Unlocking
-/// opens the main screen with the launch's action and extras; with no lock set it opens it at once.
+/// opens the screen that was asked for (ShowInstead), else the main screen with the launch's action
+/// and extras; with no lock set it opens it at once.
 /// </summary>
 [Activity(Theme = "@style/MyTheme", NoHistory = true, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.Keyboard | ConfigChanges.ScreenSize)]
 public sealed class LoginActivity : AppCompatActivity
 {
     TextInputEditText passwordBox;
+
+    /// <summary>When the lock screen is due, shows it in place of the activity, which finishes; unlocking opens the intent that opened the activity.</summary>
+    public static bool ShowInstead(Activity activity)
+    {
+        if (!MainApplication.ShowLogin(activity))
+            return false;
+        activity.StartActivity(new Intent(activity, typeof(LoginActivity)).PutExtra(Intent.ExtraIntent, activity.Intent));
+        activity.Finish();
+        return true;
+    }
 
     protected override void OnCreate(Bundle savedInstanceState)
     {
@@ -74,7 +85,7 @@ public sealed class LoginActivity : AppCompatActivity
     void Unlock()
     {
         MainApplication.Unlocked = true;
-        StartActivity(new Intent(this, typeof(MainActivity)).SetAction(Intent.Action).PutExtras(Intent));
+        StartActivity(Intent.GetParcelableExtra(Intent.ExtraIntent) as Intent ?? new Intent(this, typeof(MainActivity)).SetAction(Intent.Action).PutExtras(Intent));
         Finish();
     }
 }

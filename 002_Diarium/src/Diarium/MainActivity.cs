@@ -40,6 +40,8 @@ public sealed class MainActivity : AppCompatActivity
     protected override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
+        if (LoginActivity.ShowInstead(this))
+            return;
         Helper.UpdateTheme();
         SetContentView(Resource.Layout.activity_main);
         drawer = FindViewById<DrawerLayout>(Resource.Id.drawer_layout);

@@ -122,6 +122,7 @@ namespace Android.Content
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraTitle = "android.intent.extra.TITLE";
+        public const string ExtraIntent = "android.intent.extra.INTENT";
 
         Bundle extras;
         readonly List<string> categories = new();

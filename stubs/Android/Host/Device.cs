@@ -141,7 +141,7 @@ namespace Android.App
             }
             if (type == null)
             {
-                if (intent.Action == Intent.ActionChooser && intent.GetParcelableExtra("android.intent.extra.INTENT") is Intent target) intent = target;
+                if (intent.Action == Intent.ActionChooser && intent.GetParcelableExtra(Intent.ExtraIntent) is Intent target) intent = target;
                 Say("→ other app: " + intent);
                 if (onResult != null) Post(() => onResult(Result.Canceled, null));
                 return;
@@ -178,7 +178,7 @@ namespace Android.App
             if (top != null && top.state == "resumed") { top.PerformPause(); Application?.Dispatch(c => c.OnActivityPaused(top)); }
             stack.Add(activity);
             Create(activity, null);
-            Resume(activity);
+            if (!activity.IsFinishing) Resume(activity);
             if (top != null)
             {
                 Stop(top);
@@ -189,6 +189,8 @@ namespace Android.App
         static void Create(Activity a, Bundle state)
         {
             a.PerformCreate(state);
+            // An activity that finishes in OnCreate is neither started nor resumed, as on Android.
+            if (a.IsFinishing) return;
             a.PerformStart();
             Application?.Dispatch(c => c.OnActivityStarted(a));
         }
