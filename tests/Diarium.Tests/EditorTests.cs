@@ -178,7 +178,9 @@ public class EditorTests
         Assert.Contains("\"work\"", DeviceHost.DescribeScreen());
 
         Open(device, date);
-        Assert.Equal(["work", "Ann", "Sleep", Localized.L("AddTags")], Chips("tag_list"));
+        Assert.Equal(["work", "Ann", "Sleep: 4", Localized.L("AddTags")], Chips("tag_list"));
+        device.Run(() => DeviceHost.PickRow("tag_list", 2));
+        Assert.IsType<AddTrackerDialog>(((DetailsActivity)device.Top).SupportFragmentManager.FindFragmentByTag("tracker"));
         var stars = ((LinearLayout)DeviceHost.FindView("rating_stars")).Walk().OfType<ImageView>().Select(x => x.Source);
         Assert.Equal(4, stars.Count(x => x == "round_star_rate_24"));
     }

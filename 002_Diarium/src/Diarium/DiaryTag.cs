@@ -90,7 +90,7 @@ namespace Diarium
         /// </summary>
         public string RelationValueFormatted => TypeEnum == DiaryTagType.TrackNumber ? decimal.Parse(TrackingValue ?? "0", CultureInfo.InvariantCulture).ToString("#,0.####################", Tools.CurrentCulture) : TrackingValue;
 
-        public bool IsTrackingTag => TypeEnum == DiaryTagType.TrackBool || TypeEnum == DiaryTagType.TrackNumber;
+        public bool IsTrackingTag => TypeEnum is DiaryTagType.TrackBool or DiaryTagType.TrackNumber or DiaryTagType.TrackText or DiaryTagType.Rating or DiaryTagType.Emoji;
 
         /// <summary>
         /// A missing colour becomes fully transparent white.

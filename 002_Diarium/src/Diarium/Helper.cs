@@ -15,7 +15,7 @@ namespace Diarium;
 /// </summary>
 static partial class Helper
 {
-    public const string DefaultNotificationChannelId = "default_notification_channel";
+    public const string DefaultNotificationChannelId = "my_notification_channel";
     public const string OnThisDayNotificationChannelId = "onthisday_notification_channel";
     public const string SyncNotificationChannelId = "sync_notification_channel";
 

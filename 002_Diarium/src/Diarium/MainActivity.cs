@@ -3,6 +3,7 @@ using AndroidX.Activity.Result;
 using AndroidX.Activity.Result.Contract;
 using Google.Android.Material.FloatingActionButton;
 using Google.Android.Material.Navigation;
+using Google.Android.Material.Snackbar;
 using MeltaRo;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using TaskStackBuilder = Android.App.TaskStackBuilder;
@@ -63,6 +64,9 @@ public sealed class MainActivity : AppCompatActivity
             if (Settings.StartupCount == 0)
                 Tools.ShowAllowStateLoss(new OnboardingDialog(), SupportFragmentManager, "onboarding");
             Settings.StartupCount++;
+            // The periodic job notes each run; a day without one means the system keeps it from running.
+            if (Settings.ShowBlockedBackgroundTaskWarning && DateTimeOffset.UtcNow - Settings.LastBackgroundTaskExecution > TimeSpan.FromDays(1))
+                Snackbar.Make(drawer, Resource.String.background_tasks_blocked, Snackbar.LengthLong).Show();
             HandleAction(Intent);
         }
     }

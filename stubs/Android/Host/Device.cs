@@ -563,6 +563,8 @@ namespace Android.App
         public static List<PostedNotification> Notifications { get; } = new();
         internal static void Notify(int id, string tag, Notification n)
         {
+            // Android 8 and later drop a notification posted on a channel that was never created.
+            if (!Channels.ContainsKey(n.ChannelId ?? "")) { Say($"Notification #{id} dropped: no channel {n.ChannelId}"); return; }
             lock (Notifications)
             {
                 Notifications.RemoveAll(x => x.Id == id && x.Tag == tag);
