@@ -388,6 +388,24 @@ public sealed class FeedsTests : IDisposable
     }
 
     [Fact]
+    public void MovingAPastEntryToAnotherPlaceGivesItThatPlacesWeather()
+    {
+        store.Add("weather", "days", new { lat = 52.52, lon = 13.4, date = Day.ToString("yyyy-MM-dd"), max = 24.3, min = 13.1, condition = "Clear" });
+        store.Add("weather", "days", new { lat = 48.14, lon = 11.58, date = Day.ToString("yyyy-MM-dd"), max = 30, min = 20, condition = "Rain" });
+        device.Run(() => Settings.WeatherUnits = "si");
+        BuyPro();
+        var entry = Open(Saved(Day.AddHours(20), BerlinLat, BerlinLon).DiaryEntryId, _ => Events().Count > 0);
+        Assert.Equal(["☀️ 24 °C / 13 °C"], Events());
+
+        // As the place search sets it: Munich.
+        device.Run(() => entry.SetLocation(48.137, 11.575));
+        Until(() => Events().Contains("🌧️ 30 °C / 20 °C"));
+        Assert.Equal(["🌧️ 30 °C / 20 °C"], Events());
+        device.Run(DeviceHost.Back);
+        Assert.Equal("🌧️ 30 °C / 20 °C", DatabaseHelper.GetEntry(entry.DiaryEntryId).Events.Single(x => x.Type == EventType.Weather).Content);
+    }
+
+    [Fact]
     public void SunriseSunsetAndMoonPhaseForBerlin()
     {
         string zone = Environment.GetEnvironmentVariable("TZ");

@@ -368,6 +368,9 @@ namespace Diarium
 
             Latitude = latitude;
             Longitude = longitude;
+            // The weather was that of the old place; the editor loads the new place's (LoadPlaceData).
+            Events.RemoveAll(x => x.Type == EventType.Weather);
+            AllEvents.RemoveRange(AllEvents.Where(x => x.Type == EventType.Weather));
             PendingChanges = true;
             RaisePropertyChanged(nameof(Latitude));
             RaisePropertyChanged(nameof(Longitude));
