@@ -3,7 +3,7 @@
 // the task folders, and a folder's tasks with the $filter the app sends (status eq '...' and
 // completedDateTime/dateTime ge/lt '...', times at the user's place). Data: "todo": {"folders": [{"id": "f1",
 // "name": "Tasks"}], "tasks": [{"folder": "f1", "id": "t1", "subject": "...", "status": "completed",
-// "completed": "2026-06-21T18:00:00"}]}.
+// "completed": "2026-06-21T18:00:00"}]}. A refresh token in OneDrive's "revoked" is refused (invalid_grant).
 using System.Globalization;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -17,7 +17,7 @@ static class MicrosoftGraph
         app.MapPost("/login.microsoftonline.com/common/oauth2/v2.0/token", async (HttpRequest request) =>
         {
             var form = await request.ReadFormAsync();
-            if (string.IsNullOrEmpty(form["code"]) && string.IsNullOrEmpty(form["refresh_token"]))
+            if (string.IsNullOrEmpty(form["code"]) && string.IsNullOrEmpty(form["refresh_token"]) || store.Revoked("onedrive", form["refresh_token"]))
                 return Http.Json(new JsonObject { ["error"] = "invalid_grant", ["error_description"] = "AADSTS70000: The provided value for the 'code' parameter is not valid." }, 400);
 
             return Http.Json(new JsonObject

@@ -5,7 +5,7 @@
 // api.onedrive.com/rup/ID, takes the bytes in Content-Range pieces) and downloaded, fileSystemInfo set (PATCH),
 // items deleted with what they hold. The sign-in's token endpoint is MicrosoftGraph.cs's. Items are kept in memory
 // while the services run. Data: "onedrive": {"user": [{"mail": "...", "userPrincipalName": "..."}], "revoked":
-// [{"token": "..."}]}: an access token in revoked is refused (401).
+// [{"token": "..."}]}: an access token in revoked is refused (401), a refresh token by the token endpoint.
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 

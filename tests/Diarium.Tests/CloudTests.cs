@@ -166,8 +166,8 @@ public sealed class CloudTests : IDisposable
         ForgetLogins();
     }
 
-    /// <summary>The access token of the stored login.</summary>
-    static string Token(string credentials) => System.Text.Json.Nodes.JsonNode.Parse(SecureStorage.Get(credentials))["access_token"].ToString();
+    /// <summary>The access token (or another token) of the stored login.</summary>
+    static string Token(string credentials, string field = "access_token") => System.Text.Json.Nodes.JsonNode.Parse(SecureStorage.Get(credentials))[field].ToString();
 
     [Fact]
     public void GoogleDriveSyncsBetweenTwoDevices()
@@ -206,6 +206,33 @@ public sealed class CloudTests : IDisposable
         Sync(2);
         NoDialog();
         Assert.NotEqual(refused, Token("GoogleDrive"));
+    }
+
+    [Fact]
+    public void OneDriveRenewsAnAccessTokenTheServiceRefuses()
+    {
+        FirstSync(1);
+        string refused = Token("OneDrive");
+        store.Add("onedrive", "revoked", new { token = refused });
+        Sync(1);
+        NoDialog();
+        Assert.NotEqual(refused, Token("OneDrive"));
+    }
+
+    [Fact]
+    public void OneDriveAsksToSignInAgainWhenItsRefreshIsRefusedToo()
+    {
+        FirstSync(1);
+        store.Add("onedrive", "revoked", new { token = Token("OneDrive") });
+        store.Add("onedrive", "revoked", new { token = Token("OneDrive", "refresh_token") });
+        Sync(1);
+        Assert.Equal("message: " + Localized.L("SyncLoginExpired"), Message());
+        Assert.Null(SecureStorage.Get("OneDrive"));
+        Answer("positive");
+        int said = DeviceHost.Log.Count;
+        Sync(1);
+        Assert.NotNull(SignInPage(said));
+        NoDialog();
     }
 
     [Fact]

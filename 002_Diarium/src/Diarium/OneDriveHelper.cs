@@ -5,6 +5,7 @@ using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
 using System.Threading;
 using MeltaRo;
+using Xamarin.Auth;
 using Xamarin.Essentials;
 
 namespace Diarium;
@@ -270,8 +271,11 @@ sealed class OneDriveHelper : CloudStorageHelper
 		return await response.Content.ReadFromJsonAsync(typeInfo, CancelToken).ConfigureAwait(false);
 	}
 
-	/// <summary>An authorized Graph request; an error answer throws SyncException&lt;GraphError&gt;.</summary>
-	async Task<HttpResponseMessage> Send(HttpMethod method, string url, HttpContent content)
+	/// <summary>
+	/// An authorized Graph request; an error answer throws SyncException&lt;GraphError&gt;. A refused access
+	/// token is refreshed and the request sent once more; refused again, it throws AuthException.
+	/// </summary>
+	async Task<HttpResponseMessage> Send(HttpMethod method, string url, HttpContent content, bool retried = false)
 	{
 		await RefreshTokenIfNeeded().ConfigureAwait(false);
 
@@ -282,8 +286,17 @@ sealed class OneDriveHelper : CloudStorageHelper
 		if (response.IsSuccessStatusCode)
 			return response;
 
+		if (response.StatusCode == HttpStatusCode.Unauthorized && !retried && content is null)
+		{
+			response.Dispose();
+			login.expires_on = DateTime.MinValue;
+			return await Send(method, url, null, retried: true).ConfigureAwait(false);
+		}
+
 		using (response)
 		{
+			if (response.StatusCode == HttpStatusCode.Unauthorized && retried)
+				throw new AuthException(await response.Content.ReadAsStringAsync(CancelToken).ConfigureAwait(false));
 			if (response.StatusCode == HttpStatusCode.InsufficientStorage)
 				throw new HttpRequestException("Insufficient storage", null, HttpStatusCode.InsufficientStorage);
 			throw await SyncException<GraphError>.FromResponse(response, CloudJsonContext.Default.GraphError, CancelToken).ConfigureAwait(false);
