@@ -1,6 +1,7 @@
 // Stand-in only: the start. It plays the Android system for the app: creates the app's Application, sends
 // the launcher intent to its MainLauncher activity, runs the main thread, and after each command read from
-// standard input prints what is new (toasts, notifications, intents for other apps) and the screen.
+// standard input prints what is new (toasts, clipboard clips, notifications, intents for other apps) and the
+// screen.
 // Usage: Device [--data FOLDER] [--no-launch] [--quiet]; commands: see README.md or type "help".
 using System;
 using System.Collections.Generic;
@@ -15,11 +16,12 @@ static class Program
     const string Help = @"commands (one a line):
   start ACTIVITY [key=value ...]    start an activity by class name with string extras (key:int=1, key:long=1, key:bool=true)
   tap ID | longtap ID               tap / long-tap the view with that id name
-  type ID TEXT | set ID TEXT        type text at the cursor / replace the field's text (\n types a new line)
+  type ID TEXT | set ID TEXT        type text at the cursor / replace the field's text (\n types a new line); ID field:N: text field N
   enter ID                          press the keyboard's action key in a field
   check ID | uncheck ID             set a switch or check box
   row ID N | longrow ID N           tap / long-tap row N of a list (or suggestion N of a field)
   row ID N K | longrow ID N K       tap / long-tap cell K of row N (a calendar week's day K)
+  touch ID N                        touch the centre of child N of a view (ID dialog: the dialog's own view)
   scroll ID N                       scroll a list by N rows (negative: up)
   menu ID|TITLE                     pick a menu item (popup, toolbar or options menu)
   button positive|negative|neutral|TEXT   press a button of the dialog on top
@@ -108,6 +110,7 @@ static class Program
             case "row" or "longrow" when Arg(2).Contains(' '): DeviceHost.PickInRow(Arg(1), int.Parse(Arg(2).Split(' ')[0]), int.Parse(Arg(2).Split(' ')[1]), words[0] == "longrow"); break;
             case "row": DeviceHost.PickRow(Arg(1), int.Parse(Arg(2))); break;
             case "longrow": DeviceHost.PickRow(Arg(1), int.Parse(Arg(2)), true); break;
+            case "touch": DeviceHost.Touch(Arg(1), int.Parse(Arg(2))); break;
             case "scroll": DeviceHost.Scroll(Arg(1), int.Parse(Arg(2))); break;
             case "menu": DeviceHost.MenuItem(Rest(1)); break;
             case "button": DeviceHost.DialogButton(Rest(1)); break;

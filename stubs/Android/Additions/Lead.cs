@@ -33,10 +33,11 @@ namespace Android.Service.Notification
 
 namespace Android.Content
 {
-    /// <summary>The device's clipboard: it keeps the last clip.</summary>
+    /// <summary>The device's clipboard: it keeps the last clip, and the device prints a new one.</summary>
     public partial class ClipboardManager : Java.Lang.Object
     {
-        public ClipData PrimaryClip { get; set; }
+        ClipData clip;
+        public ClipData PrimaryClip { get => clip; set { clip = value; Android.App.DeviceHost.Say("Clipboard: " + value); } }
         public bool HasPrimaryClip => PrimaryClip != null;
     }
 

@@ -60,7 +60,8 @@ namespace Android.Content.Res
         public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
         public bool GetBoolean(int id) => ResourceTable.Value("bool", id) == "true";
         public Drawable GetDrawable(int id) => GetDrawable(id, null);
-        public Drawable GetDrawable(int id, Theme theme) => new ColorDrawable(Color.Transparent);
+        /// <summary>An image resource is a bitmap of its file's size; anything else draws nothing.</summary>
+        public Drawable GetDrawable(int id, Theme theme) => ResourceTable.Kind(id) is "drawable" or "mipmap" ? new BitmapDrawable(BitmapFactory.DecodeResource(this, id)) : new ColorDrawable(Color.Transparent);
         public int GetIdentifier(string name, string defType, string defPackage) => ResourceTable.Identifier(name, defType);
 
         public partial class NotFoundException : Java.Lang.RuntimeException

@@ -282,6 +282,10 @@ namespace Android.Widget
         public ColorStateList ImageTintList { get; set; }
         public void SetScaleType(ScaleType scaleType) { }
         public void SetAdjustViewBounds(bool adjustViewBounds) { }
+        /// <summary>As big as its drawable, with the padding.</summary>
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) => SetMeasuredDimension(
+            ResolveSize(Math.Max(Drawable?.IntrinsicWidth ?? 0, 0) + PaddingLeft + PaddingRight, widthMeasureSpec),
+            ResolveSize(Math.Max(Drawable?.IntrinsicHeight ?? 0, 0) + PaddingTop + PaddingBottom, heightMeasureSpec));
 
         public sealed partial class ScaleType : Java.Lang.Object
         {
@@ -382,6 +386,18 @@ namespace Android.Widget
         public ShowDividers ShowDividers { get; set; }
         public void SetGravity(GravityFlags gravity) { }
         public void SetDividerDrawable(Drawable divider) { }
+        /// <summary>A horizontal layout puts its children side by side, each as wide and high as it measures with no limit.</summary>
+        protected override void OnLayout(bool changed, int left, int top, int right, int bottom)
+        {
+            if (Orientation != Orientation.Horizontal) return;
+            int x = PaddingLeft, unlimited = MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
+            foreach (var c in Children.Where(c => c.Visibility != ViewStates.Gone))
+            {
+                c.Measure(unlimited, unlimited);
+                c.Layout(x, PaddingTop, x + c.MeasuredWidth, PaddingTop + c.MeasuredHeight);
+                x += c.MeasuredWidth;
+            }
+        }
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
         public new partial class LayoutParams : MarginLayoutParams

@@ -31,7 +31,7 @@ namespace Android.App
         public static long VersionCode { get; set; } = 1;
         public static long InstallTime { get; set; } = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
-        /// <summary>What the device printed since it was last asked: toasts, notifications, intents for other apps, crashes.</summary>
+        /// <summary>What the device printed since it was last asked: toasts, clipboard clips, notifications, intents for other apps, crashes.</summary>
         public static List<string> Log { get; } = new();
         public static event Action<string> Logged;
         internal static void Say(string line) { lock (Log) Log.Add(line); Logged?.Invoke(line); }

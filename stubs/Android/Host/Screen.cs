@@ -1,6 +1,7 @@
 // Stand-in only (no Android counterpart): what the device shows, as text, and the finger that acts on it.
 // The screen is the top activity's views as an indented tree (id names, texts, checked states, list rows),
-// then any dialog and popup menu on top. A view is found by its id name; a list row by its index.
+// then any dialog and popup menu on top. A view is found by its id name (a text field without one as field:N);
+// a list row by its index.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -56,6 +57,7 @@ namespace Android.App
             var indent = new string(' ', depth * 2);
             var content = new StringBuilder();
             if (v.Id > 0 && ResourceTable.Name(v.Id) is { } name) content.Append(" #" + name);
+            else if (v is EditText) content.Append(" #field:" + Fields(v.RootView).IndexOf(v));
             switch (v)
             {
                 case CompoundButton c: content.Append(c.Checked ? " [x]" : " [ ]"); if (c.Text.Length > 0) content.Append(" \"" + c.Text + "\""); break;
@@ -119,9 +121,13 @@ namespace Android.App
             if (TopActivity?.ContentView is { } c) yield return c;
         }
 
-        /// <summary>The visible view with that id name (first in the top window).</summary>
+        /// <summary>The shown text fields of a window, in screen order.</summary>
+        static List<View> Fields(View root) => root.Walk().Where(x => x is EditText && x.IsShown).ToList();
+
+        /// <summary>The visible view with that id name (first in the top window); field:N is the top window's text field N.</summary>
         public static View FindView(string idName)
         {
+            if (idName.StartsWith("field:")) return Roots().Select(Fields).FirstOrDefault()?.ElementAtOrDefault(int.Parse(idName[6..]));
             foreach (var root in Roots())
                 foreach (var v in root.Walk())
                     if (v.Id > 0 && ResourceTable.Name(v.Id) == idName && v.IsShown) return v;
@@ -176,6 +182,20 @@ namespace Android.App
                 case ViewGroup g when g.GetChildAt(row) is { } cell: if (!(longTap ? cell.PerformLongClick() : cell.PerformClick())) throw new InvalidOperationException("Cell " + row + " does not react"); break;
                 default: throw new InvalidOperationException("#" + idName + " is not a list");
             }
+        }
+
+        /// <summary>
+        /// A finger's down and up at the centre of child n of a view (dialog: the top dialog's own view), given to
+        /// the view's touch listener; the view lays its children out first.
+        /// </summary>
+        public static void Touch(string idName, int child)
+        {
+            var v = idName == "dialog" ? dialogs.LastOrDefault()?.contentView ?? throw new InvalidOperationException("No dialog view") : Need(idName);
+            v.Layout(v.Left, v.Top, v.Right, v.Bottom);
+            var c = (v as ViewGroup)?.GetChildAt(child) ?? throw new InvalidOperationException("No child " + child);
+            float x = (c.Left + c.Right) / 2f, y = (c.Top + c.Bottom) / 2f;
+            v.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x, y, 0));
+            v.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, x, y, 0));
         }
 
         /// <summary>Scrolls a list by a number of rows (negative: up); its scroll listeners run.</summary>
