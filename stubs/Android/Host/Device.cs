@@ -237,14 +237,24 @@ namespace Android.App
             var saved = new Bundle();
             Stop(a);
             a.PerformSaveInstanceState(saved);
-            foreach (var d in dialogs.Where(d => d.Context == a).ToList()) d.Dismiss();
+            // The fragment manager keeps its dialog fragments: each is made anew with its arguments and saved state and
+            // shown in the new activity, as Android does; plain dialogs go.
+            var kept = (a as FragmentActivity)?.Fragments?.fragments.OfType<DialogFragment>().Where(f => f.IsAdded && f.containerId == 0)
+                .Select(f => { var state = new Bundle(); f.OnSaveInstanceState(state); return (f, state); }).ToList();
             ForFragments(a, f => Teardown(f));
+            foreach (var d in dialogs.Where(d => d.Context == a).ToList()) d.Dismiss();
             a.PerformDestroy();
             Application?.Dispatch(c => c.OnActivityDestroyed(a));
             var fresh = (Activity)Activator.CreateInstance(a.GetType(), true);
             fresh.Intent = a.Intent; fresh.caller = a.caller; fresh.onResult = a.onResult;
             stack[index] = fresh;
             Create(fresh, saved);
+            foreach (var (f, state) in kept ?? new())
+            {
+                var again = (Fragment)Activator.CreateInstance(f.GetType(), true);
+                again.Arguments = f.Arguments;
+                AddFragment(((FragmentActivity)fresh).SupportFragmentManager, 0, again, f.Tag, state);
+            }
             if (wasResumed) Resume(fresh); else Stop(fresh);
         });
 
@@ -298,38 +308,38 @@ namespace Android.App
 
         internal static void RunPendingFragmentTransactions(FragmentManager m) => RunUntilIdle(0, 0, 1000);
 
-        static void AddFragment(FragmentManager m, int container, Fragment f, string tag)
+        static void AddFragment(FragmentManager m, int container, Fragment f, string tag, Bundle state = null)
         {
             f.activity = m.activity; f.manager = m; f.containerId = container; f.Tag = tag ?? f.Tag; f.IsRemoving = false;
             if (!m.fragments.Contains(f)) m.fragments.Add(f);
             f.state = "created";
             f.OnAttach(m.activity);
-            f.OnCreate(null);
+            f.OnCreate(state);
             var inflater = LayoutInflater.From(m.activity);
             if (f is DialogFragment df && df.ShowsDialog && container == 0)
             {
-                df.Dialog = df.OnCreateDialog(null);
-                var view = df.OnCreateView(inflater, null, null);
-                if (view != null) { df.View = view; df.Dialog.SetContentView(view); df.OnViewCreated(view, null); }
+                df.Dialog = df.OnCreateDialog(state);
+                var view = df.OnCreateView(inflater, null, state);
+                if (view != null) { df.View = view; df.Dialog.SetContentView(view); df.OnViewCreated(view, state); }
                 df.SetupDialog(df.Dialog, 0);
                 df.Dialog.SetCancelable(df.Cancelable);
                 df.Dialog.SetOnDismissListener(df);
                 df.Dialog.SetOnCancelListener(df);
-                df.OnActivityCreated(null);
+                df.OnActivityCreated(state);
                 f.OnStart();
                 df.Dialog.Show();
             }
             else
             {
                 var parent = container == 0 ? null : m.Container(container);
-                f.View = f.OnCreateView(inflater, parent, null);
+                f.View = f.OnCreateView(inflater, parent, state);
                 if (f.View != null)
                 {
                     f.View.AttachTo(m.activity);
                     parent?.AddView(f.View);
-                    f.OnViewCreated(f.View, null);
+                    f.OnViewCreated(f.View, state);
                 }
-                f.OnActivityCreated(null);
+                f.OnActivityCreated(state);
                 f.OnStart();
             }
             f.state = "started";
