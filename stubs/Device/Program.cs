@@ -1,7 +1,7 @@
 // Stand-in only: the start. It plays the Android system for the app: creates the app's Application, sends
 // the launcher intent to its MainLauncher activity, runs the main thread, and after each command read from
 // standard input prints what is new (toasts, notifications, intents for other apps) and the screen.
-// Usage: Device [--data FOLDER] [--no-launch] [--quiet]; commands: see README.md or type "help".
+// Usage: Device [--data FOLDER] [--no-launch] [--quiet] [--installed PACKAGE[,PACKAGE...]]; commands: see README.md or type "help".
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,7 +49,8 @@ static class Program
             if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--no-launch") launch = false;
             else if (args[i] == "--quiet") quiet = true;
-            else if (args[i] is "--help" or "-h") { Console.WriteLine("Device [--data FOLDER] [--no-launch] [--quiet]\n" + Help); return 0; }
+            else if (args[i] == "--installed") DeviceHost.InstalledApps.UnionWith(args[++i].Split(','));
+            else if (args[i] is "--help" or "-h") { Console.WriteLine("Device [--data FOLDER] [--no-launch] [--quiet] [--installed PACKAGE[,PACKAGE...]]\n" + Help); return 0; }
         }
         DeviceHost.DataDirectory = Path.GetFullPath(data);
         Directory.CreateDirectory(DeviceHost.DataDirectory);

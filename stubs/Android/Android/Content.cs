@@ -194,6 +194,7 @@ namespace Android.Content
             if (Action != null) parts.Add("act=" + Action);
             if (Data != null) parts.Add("dat=" + Data);
             if (Type != null) parts.Add("typ=" + Type);
+            if (Package != null) parts.Add("pkg=" + Package);
             if (Component != null) parts.Add("cmp=" + Component.ClassName);
             if (extras != null && !extras.IsEmpty) parts.Add("extras=" + extras);
             return "Intent { " + string.Join(" ", parts) + " }";

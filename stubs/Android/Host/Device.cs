@@ -464,10 +464,15 @@ namespace Android.App
             : AppTypes<BroadcastReceiver>().Where(r => r.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action)));
 
         internal static IList<ResolveInfo> QueryReceivers(Intent intent) =>
-            ReceiverTypes(intent).Select(t => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = t.FullName, PackageName = PackageName } }).ToList();
+            ReceiverTypes(intent).Select(t => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = t.FullName, PackageName = PackageName } })
+                .Concat(InstalledApps.Contains(intent.Package) ? [new ResolveInfo { ActivityInfo = new ActivityInfo { PackageName = intent.Package } }] : []).ToList();
 
-        /// <summary>Delivers a broadcast: the manifest receivers it names or whose filter matches, then the registered ones.</summary>
-        internal static void SendBroadcast(Context context, Intent intent) => Post(() => Deliver(intent));
+        /// <summary>Delivers a broadcast: the manifest receivers it names or whose filter matches, then the registered ones (one for another installed app is printed).</summary>
+        internal static void SendBroadcast(Context context, Intent intent)
+        {
+            if (InstalledApps.Contains(intent.Package)) Say("→ other app: broadcast " + intent);
+            Post(() => Deliver(intent));
+        }
 
         public static void Deliver(Intent intent)
         {

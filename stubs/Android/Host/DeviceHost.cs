@@ -1,6 +1,7 @@
 // Stand-in only (no Android counterpart): the state of the stand-in device that the start (stubs/Device)
-// and the tests set and read: where the device keeps the app's data and resources.
+// and the tests set and read: where the device keeps the app's data and resources, and the other apps it has.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Android.App
@@ -17,6 +18,9 @@ namespace Android.App
         }
 
         public static string PackageName { get; set; } = "zenvafen.Diarium";
+
+        /// <summary>The packages of the other apps installed on the device: they receive the broadcasts sent to them (the device prints them).</summary>
+        public static HashSet<string> InstalledApps { get; } = new();
 
         /// <summary>The folder that holds the app's Resources (layout, values, xml, menu ...); by default beside the program.</summary>
         public static string ResourceDirectory { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
