@@ -92,7 +92,7 @@ namespace AndroidX.Biometric
 
 namespace AndroidX.ExifInterface.Media
 {
-    /// <summary>Reads the orientation tag of a JPEG file's EXIF block (and its GPS position, Additions/Issue6.cs); other files, and other tags, give the default.</summary>
+    /// <summary>Reads the orientation tag of a JPEG file's EXIF block (and its GPS position, Additions/MediaPlaces.cs); other files, and other tags, give the default.</summary>
     public partial class ExifInterface : Java.Lang.Object
     {
         public const string TagOrientation = "Orientation";

@@ -1,7 +1,7 @@
 // Stand-in for Android.Graphics.Bitmap and BitmapFactory (Mono.Android). No pixels are held or drawn: a
 // bitmap is its size and config. Decoding reads the size from the PNG, JPEG, GIF, WebP or BMP header and
 // keeps the encoded bytes; Compress writes those bytes back when the size is unchanged, else a blank
-// (transparent) PNG of the bitmap's size; as JPEG it encodes the pixels (Additions/Issue6.cs).
+// (transparent) PNG of the bitmap's size; as JPEG it encodes the pixels (Additions/MediaPlaces.cs).
 using System;
 using System.IO;
 using System.IO.Compression;

@@ -1,5 +1,5 @@
 // Stand-in for Android.Locations' Geocoder and Address (Mono.Android). Lookups answer from the places the device
-// knows (Additions/Issue6.cs); listeners hear the list on a worker thread.
+// knows (Additions/MediaPlaces.cs); listeners hear the list on a worker thread.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-// Stand-in for the launcher's and the browser's side of opening the app (issue 4): LaunchShortcut starts a
+// Stand-in for the launcher's and the browser's side of opening the app: LaunchShortcut starts a
 // static app shortcut as a launcher does when it is tapped (the shortcuts file the launcher activity's
 // "android.app.shortcuts" meta-data names, Resources/xml/NAME.xml: the shortcut's intent with its action and
 // target class); OpenLink sends a VIEW intent for a link, which the activity whose intent filter takes it opens.
