@@ -365,8 +365,8 @@ public class SettingsTests
         device.Run(() => signIn = UnifiedAuth.AuthenticateAsync("https://auth.example/authorize", "zenvafen.diarium://strava_callback", cancel.Token));
         Assert.IsType<AuthorizationManagementActivity>(device.Top);
         cancel.Cancel();
-        Until(() => signIn.IsCompleted);
+        // The task ends at once; the sign-in screen closes when the main thread next runs.
+        Until(() => signIn.IsCompleted && device.Top is MainActivity);
         Assert.IsType<SyncUserCancelException>(signIn.Exception!.InnerException);
-        Assert.IsType<MainActivity>(device.Top);
     }
 }
