@@ -166,6 +166,18 @@ public sealed class CloudTests : IDisposable
         ForgetLogins();
     }
 
+    /// <summary>The sync said the login expired and removed it; the next sync opens the sign-in page.</summary>
+    static void AsksToSignInAgain(int cloud, string credentials)
+    {
+        Assert.Equal("message: " + Localized.L("SyncLoginExpired"), Message());
+        Assert.Null(SecureStorage.Get(credentials));
+        Answer("positive");
+        int said = DeviceHost.Log.Count;
+        Sync(cloud);
+        Assert.NotNull(SignInPage(said));
+        NoDialog();
+    }
+
     /// <summary>The access token (or another token) of the stored login.</summary>
     static string Token(string credentials, string field = "access_token") => System.Text.Json.Nodes.JsonNode.Parse(SecureStorage.Get(credentials))[field].ToString();
 
@@ -197,26 +209,17 @@ public sealed class CloudTests : IDisposable
         RoundTrip(5, "anna@icloud.com", "iCloud");
     }
 
-    [Fact]
-    public void GoogleDriveRenewsAnAccessTokenTheServiceRefuses()
+    [Theory]
+    [InlineData(2, "googledrive", "GoogleDrive")]
+    [InlineData(1, "onedrive", "OneDrive")]
+    public void GoogleDriveAndOneDriveRenewAnAccessTokenTheServiceRefuses(int cloud, string service, string credentials)
     {
-        FirstSync(2);
-        string refused = Token("GoogleDrive");
-        store.Add("googledrive", "revoked", new { token = refused });
-        Sync(2);
+        FirstSync(cloud);
+        string refused = Token(credentials);
+        store.Add(service, "revoked", new { token = refused });
+        Sync(cloud);
         NoDialog();
-        Assert.NotEqual(refused, Token("GoogleDrive"));
-    }
-
-    [Fact]
-    public void OneDriveRenewsAnAccessTokenTheServiceRefuses()
-    {
-        FirstSync(1);
-        string refused = Token("OneDrive");
-        store.Add("onedrive", "revoked", new { token = refused });
-        Sync(1);
-        NoDialog();
-        Assert.NotEqual(refused, Token("OneDrive"));
+        Assert.NotEqual(refused, Token(credentials));
     }
 
     [Fact]
@@ -226,13 +229,7 @@ public sealed class CloudTests : IDisposable
         store.Add("onedrive", "revoked", new { token = Token("OneDrive") });
         store.Add("onedrive", "revoked", new { token = Token("OneDrive", "refresh_token") });
         Sync(1);
-        Assert.Equal("message: " + Localized.L("SyncLoginExpired"), Message());
-        Assert.Null(SecureStorage.Get("OneDrive"));
-        Answer("positive");
-        int said = DeviceHost.Log.Count;
-        Sync(1);
-        Assert.NotNull(SignInPage(said));
-        NoDialog();
+        AsksToSignInAgain(1, "OneDrive");
     }
 
     [Fact]
@@ -248,13 +245,7 @@ public sealed class CloudTests : IDisposable
         FirstSync(5);
         store.Add("icloud", "revoked", new { token = SecureStorage.Get("iCloud") });
         Sync(5);
-        Assert.Equal("message: " + Localized.L("SyncLoginExpired"), Message());
-        Assert.Null(SecureStorage.Get("iCloud"));
-        Answer("positive");
-        said = DeviceHost.Log.Count;
-        Sync(5);
-        Assert.NotNull(SignInPage(said));
-        NoDialog();
+        AsksToSignInAgain(5, "iCloud");
     }
 
     [Fact]
