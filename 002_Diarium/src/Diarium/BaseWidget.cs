@@ -55,12 +55,24 @@ abstract class BaseWidget : AppWidgetProvider
 
 	public override async void OnUpdate(Context? context, AppWidgetManager? appWidgetManager, int[]? appWidgetIds)
 	{
-		// Each id is built separately and awaited in turn, so one update loads the entries once
-		// per placed widget.
-		foreach (var id in appWidgetIds!)
+		var pendingResult = GoAsync();
+		try
 		{
-			RemoteViews views = await BuildRemoteViews(context!);
-			appWidgetManager!.UpdateAppWidget(id, views);
+			// Each id is built separately and awaited in turn, so one update loads the entries once
+			// per placed widget.
+			foreach (var id in appWidgetIds!)
+			{
+				RemoteViews views = await BuildRemoteViews(context!);
+				appWidgetManager!.UpdateAppWidget(id, views);
+			}
+		}
+		catch (System.Exception ex)
+		{
+			ex.LogException(nameof(BaseWidget));
+		}
+		finally
+		{
+			pendingResult?.Finish();
 		}
 	}
 

@@ -216,6 +216,8 @@ namespace Android.Content
         protected BroadcastReceiver() { }
         protected BroadcastReceiver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract void OnReceive(Context context, Intent intent);
+        public PendingResult GoAsync() => new();
+        public partial class PendingResult : Java.Lang.Object { public void Finish() { } }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
