@@ -163,9 +163,9 @@ internal sealed class CalendarDayHolder : ViewHolder
 
 	public void OnViewRecycled()
 	{
-		// Setting count to -1 ensures that no pending load matches, because generations are always
-		// at least 1.
-		count = -1;
+		// Advancing count ensures that no pending load matches, because generations only ever
+		// increase.
+		++count;
 		for (var i = 0; i < 7; i++)
 		{
 			days[i].previewImg.SetImageBitmap(null);
