@@ -216,7 +216,8 @@ sealed class ExportDialog : BottomSheetDialogFragment, RecyclerViewClickListener
 		else
 		{
 			string path = Tools.CreateTempFile(filenameWithExtension, null);
-			await ExportToUrl(new FileStream(path, System.IO.FileMode.Create));
+			using (var fileStream = new FileStream(path, System.IO.FileMode.Create))
+				await ExportToUrl(fileStream);
 			Tools.ShareFile(MyFileProvider.GetUriForPath(path), null);
 			DismissAllowingStateLoss();
 		}
