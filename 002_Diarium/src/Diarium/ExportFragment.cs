@@ -22,6 +22,7 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
     private MaterialAutoCompleteTextView? formatBox;
     private ActivityResultLauncher? createFileLauncher;
     private RecyclerView? tagList;
+    private System.Collections.Specialized.NotifyCollectionChangedEventHandler? filterTagsChanged;
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle? savedInstanceState) {
         View view = inflater.Inflate(Resource.Layout.frag_export, container, false)!;
@@ -83,9 +84,10 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
         // The list stays hidden until the tag filter checkbox is checked.
         tagList.Visibility = Android.Views.ViewStates.Gone;
 
-        options.FilterTags.CollectionChanged += (_, e) => {
+        filterTagsChanged = (_, e) => {
             Tools.HandleCollectionChange(e, tagList);
         };
+        options.FilterTags.CollectionChanged += filterTagsChanged;
 
         view.FindViewById<Android.Widget.CheckBox>(Resource.Id.tag_box)!.CheckedChange += (_, e) => {
             options.FilterByTags = e.IsChecked;
@@ -141,6 +143,7 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
     public override void OnDestroyView() {
         // The adapter is detached when the view is destroyed so the RecyclerView lets go of it.
         tagList!.SetAdapter(null);
+        options.FilterTags.CollectionChanged -= filterTagsChanged;
         base.OnDestroyView();
     }
 
@@ -165,7 +168,9 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
             string filePath = Tools.CreateTempFile(outFileName);
             // The share path writes to a temp file first and shares it through the file provider
             // only after the export has finished.
-            await ExportToUrl(new FileStream(filePath, FileMode.Create));
+            using (var fileStream = new FileStream(filePath, FileMode.Create)) {
+                await ExportToUrl(fileStream);
+            }
 
             Tools.ShareFile(MyFileProvider.GetUriForPath(filePath));
         }
