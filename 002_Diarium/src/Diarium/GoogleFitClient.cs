@@ -71,7 +71,7 @@ internal sealed class GoogleFitClient : FeedClient
                         credentials!,
                         GoogleJsonContext.Default.GoogleSessions).ConfigureAwait(false);
 
-                    foreach (var session in data.session)
+                    foreach (var session in data.session ?? [])
                     {
                         var end = DateTimeOffset.FromUnixTimeMilliseconds(session.endTimeMillis).ToLocalTime().DateTime;
                         // Only sessions ending on the entry's local date become events, so a
@@ -80,7 +80,7 @@ internal sealed class GoogleFitClient : FeedClient
 
                         var start = DateTimeOffset.FromUnixTimeMilliseconds(session.startTimeMillis).ToLocalTime().DateTime;
                         var content = $"{Localized.L("Sleep")}: {start.ToShortTimeStringFixed()} - {end.ToShortTimeStringFixed()}";
-                        events.Add(new DiaryEvent(EventType.GoogleFit) { Content = content });
+                        lock (events) events.Add(new DiaryEvent(EventType.GoogleFit) { Content = content });
                     }
                 }) : Task.CompletedTask,
 
@@ -111,7 +111,7 @@ internal sealed class GoogleFitClient : FeedClient
                      // A null or zero count adds no event.
                      if (steps > 0)
                      {
-                         events.Add(new DiaryEvent(EventType.GoogleFit) { Content = string.Format(Localized.L("Steps"), steps.Value.ToString("N0")) });
+                         lock (events) events.Add(new DiaryEvent(EventType.GoogleFit) { Content = string.Format(Localized.L("Steps"), steps.Value.ToString("N0")) });
                      }
                  }) : Task.CompletedTask
                 ).ConfigureAwait(false);
