@@ -51,7 +51,7 @@ sealed class GoogleLocationSearch : ILocationSearchSession
 
 		// The secondary text may be absent, so it is read with ?. and the suggestion then has no
 		// second line.
-		return autocompleteResponse!.suggestions.Select(x => x.placePrediction.structuredFormat).Select(x => new AutocompleteSuggestion(x.mainText.text, x.secondaryText?.text)).ToList();
+		return (autocompleteResponse!.suggestions ?? new List<GooglePlacesSuggestion>()).Select(x => x.placePrediction.structuredFormat).Select(x => new AutocompleteSuggestion(x.mainText.text, x.secondaryText?.text)).ToList();
 	}
 
 	public async Task<SearchContext> SuggestionClicked(int position) {
