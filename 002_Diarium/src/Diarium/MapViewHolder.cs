@@ -31,8 +31,8 @@ internal sealed class MapViewHolder : MediaListViewHolder, IOnMapReadyCallback
 	}
 
 	/// <summary>
-	/// Decodes the path and works out its bounds. The first call per holder creates the map; later
-	/// binds reuse it.
+	/// Decodes the path and works out its bounds. The first call per holder, or after Clear, creates
+	/// the map; later binds reuse it.
 	/// </summary>
 	public void LoadPath(string imageUri)
 	{
@@ -82,16 +82,17 @@ internal sealed class MapViewHolder : MediaListViewHolder, IOnMapReadyCallback
 		googleMap!.AddPolyline(polyline);
 		// The camera move is posted because NewLatLngBounds needs the view to be laid out first.
 		mapView.Post(() => googleMap
-			.MoveCamera(CameraUpdateFactory.NewLatLngBounds(bounds!, DpToPxRounded(4))));
+			?.MoveCamera(CameraUpdateFactory.NewLatLngBounds(bounds!, DpToPxRounded(4))));
 	}
 
 	/// <summary>
-	/// Removes the drawn route and destroys the map view. googleMap is kept, so a later LoadPath
-	/// goes straight to LoadPolyline.
+	/// Removes the drawn route and destroys the map view. googleMap is dropped, so a later LoadPath
+	/// creates the map again.
 	/// </summary>
 	public void Clear()
 	{
 		googleMap?.Clear();
 		mapView.OnDestroy();
+		googleMap = null;
 	}
 }
