@@ -88,8 +88,8 @@ namespace Diarium
       presentEntries = null; // stop getting gridview from using it too later
       Task.Run(() =>
       {
-        // Queries one week: the third row if it holds today, otherwise the first row.
-        presentEntries = dateTimes[14] <= DateTime.Today && dateTimes[20] >= DateTime.Today ? DatabaseHelper.GetDaysWithEntries(dateTimes[14], dateTimes[20]) : DatabaseHelper.GetDaysWithEntries(dateTimes[0], dateTimes[6]);
+        // Queries every day shown in the grid, first cell to last.
+        presentEntries = DatabaseHelper.GetDaysWithEntries(dateTimes[0], dateTimes[dateTimes.Count - 1]);
         // If another adapter took over meanwhile, the result is discarded.
         if (monthViewCalendar.Adapter == this) // stop updating when it changed
         {
