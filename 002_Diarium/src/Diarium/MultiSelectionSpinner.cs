@@ -46,11 +46,12 @@ namespace Diarium
         /// </summary>
         public override bool PerformClick()
         {
-            new AlertDialog.Builder(Context)
+            AlertDialog dialog = new AlertDialog.Builder(Context)
                 .SetTitle(Resource.String.SelectDrives)
                 .SetMultiChoiceItems(_items, mSelection, (sender, args) => { mSelection[args.Which] = args.IsChecked; })
                 .SetNegativeButton(Resource.String.Cancel, (sender, args) => { mSelectionAtStart.CopyTo(mSelection, 0); })
                 .SetPositiveButton(Resource.String.OK, (sender, args) => { mSelection.CopyTo(mSelectionAtStart, 0); Text = GetSelectedItemsAsString(); }).Show();
+            dialog.CancelEvent += (sender, args) => { mSelectionAtStart.CopyTo(mSelection, 0); };
 
             return true;
         }
