@@ -38,7 +38,7 @@ namespace Diarium
 
 				// Spans already within the text are left as they are, and their recorded start is
 				// kept for a later call.
-				if (spannableLength >= existingSpanEnd)
+				if (spannableLength > existingSpanEnd)
 					continue;
 
 				spannable.SetSpan(span, span.startBeforeCollapse, existingSpanEnd, SpanTypes.Paragraph);
