@@ -25,7 +25,7 @@ namespace Diarium
 				return;
 
 			// collapsed = the char(s) removed don't include the end of the paragraph
-			int endOfTextToKeepIndex = TextUtils.LastIndexOf(s!, '\n', start + before);
+			int endOfTextToKeepIndex = TextUtils.IndexOf(s!, '\n', start + before);
 
 			if (endOfTextToKeepIndex == -1)
 				endOfTextToKeepIndex = s!.Length();
