@@ -24,9 +24,9 @@ namespace Diarium
             {
                 // This combines a surrogate pair at i into one code point, so supplementary-plane
                 // letters (above 0xFFFF) are tested as themselves rather than as halves.
-                // Char.ConvertToUtf32 throws ArgumentException if position i holds a surrogate
-                // that is not part of a valid pair.
-                int c = Char.ConvertToUtf32(s, i);
+                // A surrogate that is not part of a valid pair is classified by its raw char value,
+                // as in the StringBuilder overload.
+                int c = Char.IsSurrogatePair(s, i) ? Char.ConvertToUtf32(s, i) : s[i];
                 // The LTR test runs first, but the first strong code point decides the result
                 // either way. Scanning stops here, so later characters never change the answer.
                 if (IsStrongLtr(c))
