@@ -52,7 +52,7 @@ namespace Diarium
                 // The entry's event list is changed only on the UI thread; the venue name is
                 // preferred over the shout, and newlines are flattened so the text stays on one
                 // line.
-                Tools.RunOnUiThread(() => { foreach (SwarmCheckin checkin in checkins) { entry.AllEvents.Add(new DiaryEvent() { Type = EventType.Swarm, Content = (checkin.venue?.name ?? checkin.shout).Replace('\n', ' '), Link = "https://swarmapp.com/checkin/" + checkin.id }); } });
+                Tools.RunOnUiThread(() => { foreach (SwarmCheckin checkin in checkins) { entry.AllEvents.Add(new DiaryEvent() { Type = EventType.Swarm, Content = (checkin.venue?.name ?? checkin.shout ?? string.Empty).Replace('\n', ' '), Link = "https://swarmapp.com/checkin/" + checkin.id }); } });
             }
             catch { }
         }
