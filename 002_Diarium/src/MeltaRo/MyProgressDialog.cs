@@ -41,6 +41,8 @@ internal sealed class MyProgressDialog : DialogFragment
         // will close.
         if (Instance == null)
             DismissAllowingStateLoss();
+        else
+            Instance = this;
     }
 
     public override Android.App.Dialog OnCreateDialog(Android.OS.Bundle savedInstanceState)
