@@ -57,6 +57,14 @@ namespace Xamarin.Google.Android.Play.Core.Tasks {
 			JNIEnv.DeleteLocalRef (local_ref);
 		}
 
+		protected override void Dispose (bool disposing)
+		{
+			if (this.class_ref != IntPtr.Zero)
+				JNIEnv.DeleteGlobalRef (this.class_ref);
+			this.class_ref = IntPtr.Zero;
+			base.Dispose (disposing);
+		}
+
 		static Delegate? cb_onComplete_Lcom_google_android_play_core_tasks_Task_;
 #pragma warning disable 0169
 		static Delegate GetOnComplete_Lcom_google_android_play_core_tasks_Task_Handler ()
