@@ -55,6 +55,14 @@ namespace Xamarin.Google.Android.Play.Core.Tasks {
 			JNIEnv.DeleteLocalRef (local_ref);
 		}
 
+		protected override void Dispose (bool disposing)
+		{
+			if (this.class_ref != IntPtr.Zero)
+				JNIEnv.DeleteGlobalRef (this.class_ref);
+			this.class_ref = IntPtr.Zero;
+			base.Dispose (disposing);
+		}
+
 		static Delegate? cb_onSuccess_Ljava_lang_Object_;
 #pragma warning disable 0169
 		static Delegate GetOnSuccess_Ljava_lang_Object_Handler ()
