@@ -63,6 +63,14 @@ internal class IAnalyticsListenerInvoker : global::Java.Lang.Object, IAnalyticsL
 		JNIEnv.DeleteLocalRef (__c);
 	}
 
+	protected override void Dispose (bool disposing)
+	{
+		if (this.class_ref != IntPtr.Zero)
+			JNIEnv.DeleteGlobalRef (this.class_ref);
+		this.class_ref = IntPtr.Zero;
+		base.Dispose (disposing);
+	}
+
 	static readonly Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/microsoft/appcenter/analytics/channel/AnalyticsListener", typeof (IAnalyticsListenerInvoker));
 
 	static Delegate cb_onBeforeSending_Lcom_microsoft_appcenter_ingestion_models_Log_;
