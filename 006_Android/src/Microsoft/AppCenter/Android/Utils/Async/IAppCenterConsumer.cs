@@ -83,6 +83,14 @@ namespace Microsoft.AppCenter.Android.Utils.Async
 			global::Android.Runtime.JNIEnv.DeleteLocalRef(local_ref);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (class_ref != IntPtr.Zero)
+				global::Android.Runtime.JNIEnv.DeleteGlobalRef(class_ref);
+			class_ref = IntPtr.Zero;
+			base.Dispose(disposing);
+		}
+
 		static global::System.Delegate GetAccept_Ljava_lang_Object_Handler()
 		{
 			if (cb_accept_Ljava_lang_Object_ == null)
