@@ -72,6 +72,14 @@ namespace Microsoft.AppCenter.Crashes.Android {
 			JNIEnv.DeleteLocalRef (local_ref);
 		}
 
+		protected override void Dispose (bool disposing)
+		{
+			if (this.class_ref != IntPtr.Zero)
+				JNIEnv.DeleteGlobalRef (this.class_ref);
+			this.class_ref = IntPtr.Zero;
+			base.Dispose (disposing);
+		}
+
 		/// <summary>
 		/// Marshalling delegate, created on first request and reused afterwards.
 		/// </summary>

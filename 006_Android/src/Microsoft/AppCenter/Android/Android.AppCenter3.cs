@@ -77,6 +77,14 @@ namespace Microsoft.AppCenter.Android
             global::Android.Runtime.JNIEnv.DeleteLocalRef(lr);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (class_ref != IntPtr.Zero)
+                global::Android.Runtime.JNIEnv.DeleteGlobalRef(class_ref);
+            class_ref = IntPtr.Zero;
+            base.Dispose(disposing);
+        }
+
         static Delegate? cb_post_Ljava_lang_Runnable_Ljava_lang_Runnable_;
 #pragma warning disable 0169
         /// <summary>

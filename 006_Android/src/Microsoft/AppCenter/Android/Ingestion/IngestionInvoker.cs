@@ -65,6 +65,14 @@ namespace Microsoft.AppCenter.Android.Ingestion {
 			JNIEnv.DeleteLocalRef (s);
 		}
 
+		protected override void Dispose (bool disposing)
+		{
+			if (this.class_ref != IntPtr.Zero)
+				JNIEnv.DeleteGlobalRef (this.class_ref);
+			this.class_ref = IntPtr.Zero;
+			base.Dispose (disposing);
+		}
+
 		static Delegate cb_isEnabled;
 #pragma warning disable 0169
 		/// <summary>

@@ -77,6 +77,14 @@ namespace Microsoft.AppCenter.Android.Ingestion.Models
 										JNIEnv.DeleteLocalRef (local_ref);
 		}
 
+		protected override void Dispose (bool disposing)
+		{
+			if (this.class_ref != IntPtr.Zero)
+				JNIEnv.DeleteGlobalRef (this.class_ref);
+			this.class_ref = IntPtr.Zero;
+			base.Dispose (disposing);
+		}
+
 		/// <summary>
 		/// Callback delegates are created on first request and cached in static fields, so each
 		/// handler builds its delegate at most once per process in normal use. The null check is

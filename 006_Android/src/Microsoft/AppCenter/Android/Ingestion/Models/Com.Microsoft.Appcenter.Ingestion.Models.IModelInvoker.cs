@@ -58,6 +58,14 @@ namespace Microsoft.AppCenter.Android.Ingestion.Models
 										JNIEnv.DeleteLocalRef (local_ref);
 		}
 
+		protected override void Dispose (bool disposing)
+		{
+			if (this.class_ref != IntPtr.Zero)
+				JNIEnv.DeleteGlobalRef (this.class_ref);
+			this.class_ref = IntPtr.Zero;
+			base.Dispose (disposing);
+		}
+
 		static Delegate? cb_read_Lorg_json_JSONObject_;
 #pragma warning disable 0169
 		static Delegate GetRead_Lorg_json_JSONObject_Handler ()

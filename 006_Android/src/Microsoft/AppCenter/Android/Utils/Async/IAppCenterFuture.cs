@@ -103,6 +103,14 @@ namespace Microsoft.AppCenter.Android.Utils.Async
 			global::Android.Runtime.JNIEnv.DeleteLocalRef(local_ref);
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (class_ref != IntPtr.Zero)
+				global::Android.Runtime.JNIEnv.DeleteGlobalRef(class_ref);
+			class_ref = IntPtr.Zero;
+			base.Dispose(disposing);
+		}
+
 		static global::System.Delegate GetIsDoneHandler()
 		{
 			if (cb_isDone == null)
