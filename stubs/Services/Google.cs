@@ -36,8 +36,9 @@ static class Google
                     ["startTimeMillis"] = x.Time("start").ToUnixTimeMilliseconds().ToString(),
                     ["endTimeMillis"] = x.Time("end").ToUnixTimeMilliseconds().ToString(),
                     ["activityType"] = 72,
-                });
-            return Http.Json(new JsonObject { ["session"] = new JsonArray(sessions.ToArray()) });
+                }).ToArray();
+            // As the real service answers, an empty list is left out: a day without sleep is {}.
+            return Http.Json(sessions.Length > 0 ? new JsonObject { ["session"] = new JsonArray(sessions) } : new JsonObject());
         });
 
         app.MapPost(Fitness + "/dataset:aggregate", async (HttpRequest request) =>

@@ -81,17 +81,16 @@ static class Places
         app.MapPost("/places.googleapis.com/v1/places:autocomplete", async (HttpRequest request) =>
         {
             var body = await JsonNode.ParseAsync(request.Body);
-            return Http.Json(new JsonObject
+            var suggestions = Found(store, "places.googleapis.com", body?["input"]?.ToString(), (p, id) => new JsonObject
             {
-                ["suggestions"] = Found(store, "places.googleapis.com", body?["input"]?.ToString(), (p, id) => new JsonObject
+                ["placePrediction"] = new JsonObject
                 {
-                    ["placePrediction"] = new JsonObject
-                    {
-                        ["placeId"] = id.ToString(),
-                        ["structuredFormat"] = new JsonObject { ["mainText"] = new JsonObject { ["text"] = p.Str("name") }, ["secondaryText"] = new JsonObject { ["text"] = p.Str("address") } },
-                    },
-                }),
+                    ["placeId"] = id.ToString(),
+                    ["structuredFormat"] = new JsonObject { ["mainText"] = new JsonObject { ["text"] = p.Str("name") }, ["secondaryText"] = new JsonObject { ["text"] = p.Str("address") } },
+                },
             });
+            // As the real service answers, an empty list is left out: nothing found is {}.
+            return Http.Json(suggestions.Count > 0 ? new JsonObject { ["suggestions"] = suggestions } : new JsonObject());
         });
 
         app.MapGet("/places.googleapis.com/v1/places/{id}", (string id) => ById(store, id) is { } p

@@ -207,6 +207,9 @@ public sealed class FeedsTests : IDisposable
 
         Open(Day, _ => Events().Count == 2);
         Assert.Equal(["7,500 steps", $"Sleep: {Day.AddHours(-1).ToShortTimeStringFixed()} - {Day.AddHours(6.5).ToShortTimeStringFixed()}"], Events().Order());
+        // A day without sleep still shows its steps; the service's answer then has no session list.
+        Open(OtherDay, _ => Events().Count == 1);
+        Assert.Equal(["999 steps"], Events());
     }
 
     [Fact]

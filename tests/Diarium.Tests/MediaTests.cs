@@ -270,6 +270,15 @@ public class MediaTests
             device.Run(() => DeviceHost.Type("location_box", "  ", false));
             Assert.False(((AutoCompleteTextView)DeviceHost.FindView("location_box")).IsPopupShowing);
             Assert.Equal(asked, Asked().Length);
+
+            // A text that matches nothing suggests nothing, also with Google, whose answer then has no list.
+            device.Run(() => DeviceHost.PickRow("location_provider", 4));
+            int toasts = DeviceHost.Log.Count(l => l.StartsWith("Toast"));
+            device.Run(() => DeviceHost.Type("location_box", "nowhere", false));
+            Until(() => Asked().Length == asked + 1);
+            DeviceHost.RunUntilIdle(500);
+            Assert.False(((AutoCompleteTextView)DeviceHost.FindView("location_box")).IsPopupShowing);
+            Assert.Equal(toasts, DeviceHost.Log.Count(l => l.StartsWith("Toast")));
         }
         finally
         {
