@@ -9,7 +9,7 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.Media3.Common;
 using AndroidX.Media3.ExoPlayer;
-using AndroidX.Media3.Ui;
+using AndroidX.Media3.UI;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.ViewPager2.Widget;
 using Bumptech.Glide;

@@ -26,7 +26,7 @@ using AndroidX.Core.Content.PM;
 using AndroidX.Core.Content;
 using AndroidX.Preference;
 using Google.Android.Material.Button;
-using Google.Android.Material.ChipGroup;
+using Google.Android.Material.Chip;
 using Google.Android.Material.TextView;
 using Google.Android.Material.TextField;
 using Google.Android.Material.SwitchMaterial;

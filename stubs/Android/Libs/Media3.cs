@@ -1,8 +1,8 @@
 // Stand-in for Xamarin.AndroidX.Media3 (Common, ExoPlayer, Transformer, Effect, UI): a player and a player
 // view that keep what they are given and play nothing, and a video transformer that writes its output (a
 // copy of the input: nothing is re-encoded) and reports to its listeners on the main thread. The app also
-// imports the namespaces AndroidX.Media3.Exoplayer, AndroidX.Media3.Ui, AndroidX.Media3.Common.Util and
-// AndroidX.Media3.Effect; they exist here with one internal type each, so they add no names.
+// imports the namespaces AndroidX.Media3.Common.Util and AndroidX.Media3.Effect; they exist here with one
+// internal type each, so they add no names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,12 +86,6 @@ namespace AndroidX.Media3.ExoPlayer
     }
 }
 
-namespace AndroidX.Media3.Exoplayer
-{
-    // The app imports this spelling (the binding's is AndroidX.Media3.ExoPlayer); this type only makes the namespace exist.
-    sealed class ExoplayerSpellingNamespace { }
-}
-
 namespace AndroidX.Media3.UI
 {
     [Register("androidx/media3/ui/PlayerView", DoNotGenerateAcw = true)]
@@ -124,12 +118,6 @@ namespace AndroidX.Media3.UI
             public int Visibility { get; }
         }
     }
-}
-
-namespace AndroidX.Media3.Ui
-{
-    // The app imports this spelling (the binding's is AndroidX.Media3.UI); this type only makes the namespace exist.
-    sealed class UiSpellingNamespace { }
 }
 
 namespace AndroidX.Media3.Effect

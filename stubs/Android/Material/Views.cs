@@ -500,9 +500,6 @@ namespace Google.Android.Material.ImageView
     }
 }
 
-// A namespace the app imports but takes nothing from (its chip types live in Google.Android.Material.Chip).
-namespace Google.Android.Material.ChipGroup { internal static class NamespacePlaceholder { } }
-
 namespace Android.App
 {
     public static partial class DeviceHost
