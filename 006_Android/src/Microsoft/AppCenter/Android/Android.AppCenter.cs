@@ -10,7 +10,7 @@ namespace Microsoft.AppCenter.Android
         /// runtime builds it from a raw JNI handle plus an ownership flag that says whether this
         /// wrapper must release that handle.
         /// </summary>
-        public AbstractAppCenterServiceInvoker(nint q, global::Android.Runtime.JniHandleOwnership r) : base(q, r)
+        public AbstractAppCenterServiceInvoker(nint p0, global::Android.Runtime.JniHandleOwnership p1) : base(p0, p1)
         {
         }
 

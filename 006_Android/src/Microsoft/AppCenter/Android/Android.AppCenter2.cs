@@ -56,7 +56,7 @@ namespace Microsoft.AppCenter.Android
         /// The runtime uses this to wrap an existing Java object. The ownership flag decides
         /// whether the wrapper takes over the JNI reference or leaves it to the caller.
         /// </summary>
-        protected AppCenter(nint q, global::Android.Runtime.JniHandleOwnership r) : base(q, r)
+        protected AppCenter(nint p0, global::Android.Runtime.JniHandleOwnership p1) : base(p0, p1)
         {
         }
 
@@ -151,34 +151,34 @@ namespace Microsoft.AppCenter.Android
         
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='configure' and count(parameter)=1 and parameter[1][@type='android.app.Application']]"
         [global::Android.Runtime.Register("configure", "(Landroid/app/Application;)V", "")]
-        public static unsafe void Configure(global::Android.App.Application q)
+        public static unsafe void Configure(global::Android.App.Application p0)
         {
             try
             {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
                 // A null application is sent to Java as a null reference rather than rejected
                 // here.
-                __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)q).Handle);
+                __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
                 _members.StaticMethods.InvokeVoidMethod("configure.(Landroid/app/Application;)V", __args);
             }
             finally
             {
-                // This keeps the managed peer of q reachable until Java has returned, so its
+                // This keeps the managed peer of p0 reachable until Java has returned, so its
                 // handle cannot be collected mid-call.
-                global::System.GC.KeepAlive(q);
+                global::System.GC.KeepAlive(p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='configure' and count(parameter)=2 and parameter[1][@type='android.app.Application'] and parameter[2][@type='java.lang.String']]"
         [global::Android.Runtime.Register("configure", "(Landroid/app/Application;Ljava/lang/String;)V", "")]
-        public static unsafe void Configure(global::Android.App.Application q, string r)
+        public static unsafe void Configure(global::Android.App.Application p0, string p1)
         {
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[2];
-            __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object) q).Handle);
+            __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
             // A new local reference is created for the string. It is made before the try block, so
             // a failure here leaves nothing to delete.
-            var native_r = global::Android.Runtime.JNIEnv.NewString (r);
-            __args [1] = new global::Java.Interop.JniArgumentValue (native_r);
+            var native_p1 = global::Android.Runtime.JNIEnv.NewString (p1);
+            __args [1] = new global::Java.Interop.JniArgumentValue (native_p1);
             try
             {
                 _members.StaticMethods.InvokeVoidMethod("configure.(Landroid/app/Application;Ljava/lang/String;)V", __args);
@@ -187,8 +187,8 @@ namespace Microsoft.AppCenter.Android
             {
                 // Deleting the local reference right away stops repeated calls from filling the
                 // JNI local reference table, even when the Java call throws.
-                global::Android.Runtime.JNIEnv.DeleteLocalRef(native_r);
-                global::System.GC.KeepAlive(q);
+                global::Android.Runtime.JNIEnv.DeleteLocalRef(native_p1);
+                global::System.GC.KeepAlive(p0);
             }
         }
 
@@ -229,238 +229,238 @@ namespace Microsoft.AppCenter.Android
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setChannel' and count(parameter)=1 and parameter[1][@type='com.microsoft.appcenter.channel.Channel']]"
         [global::Android.Runtime.Register("setChannel", "(Lcom/microsoft/appcenter/channel/Channel;)V", "GetSetChannel_Lcom_microsoft_appcenter_channel_Channel_Handler")]
-        public virtual unsafe void SetChannel(global::Microsoft.AppCenter.Android.Channel.IChannel? q)
+        public virtual unsafe void SetChannel(global::Microsoft.AppCenter.Android.Channel.IChannel? p0)
         {
             try
             {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
-                __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)q).Handle);
+                __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
                 // A virtual invoke lets a managed override that calls base reach the Java
                 // implementation without looping back into managed code.
                 _members.InstanceMethods.InvokeVirtualVoidMethod("setChannel.(Lcom/microsoft/appcenter/channel/Channel;)V", this, __args);
             }
             finally
             {
-                global::System.GC.KeepAlive(q);
+                global::System.GC.KeepAlive(p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setCountryCode' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
         [global::Android.Runtime.Register("setCountryCode", "(Ljava/lang/String;)V", "")]
-        public static unsafe void SetCountryCode(string q)
+        public static unsafe void SetCountryCode(string p0)
         {
             // The string becomes a JNI local reference, which the finally block releases whether
             // or not Java throws.
-            var native_q = global::Android.Runtime.JNIEnv.NewString (q);
+            var native_p0 = global::Android.Runtime.JNIEnv.NewString (p0);
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-            __args [0] = new global::Java.Interop.JniArgumentValue (native_q);
+            __args [0] = new global::Java.Interop.JniArgumentValue (native_p0);
             try {
                 _members.StaticMethods.InvokeVoidMethod ("setCountryCode.(Ljava/lang/String;)V", __args);
             }
             finally {
-                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_q);
+                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setEnabled' and count(parameter)=1 and parameter[1][@type='boolean']]"
         [global::Android.Runtime.Register("setEnabled", "(Z)Lcom/microsoft/appcenter/utils/async/AppCenterFuture;", "")]
-        public static unsafe global::Microsoft.AppCenter.Android.Utils.Async.IAppCenterFuture SetEnabled(bool q)
+        public static unsafe global::Microsoft.AppCenter.Android.Utils.Async.IAppCenterFuture SetEnabled(bool p0)
         {
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
-            __args[0] = new global::Java.Interop.JniArgumentValue(q);
+            __args[0] = new global::Java.Interop.JniArgumentValue(p0);
             // The returned future wraps a local reference whose ownership passes to the wrapper.
             return global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Utils.Async.IAppCenterFuture>(_members.StaticMethods.InvokeObjectMethod("setEnabled.(Z)Lcom/microsoft/appcenter/utils/async/AppCenterFuture;", __args).Handle, global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setLogUrl' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
         [global::Android.Runtime.Register("setLogUrl", "(Ljava/lang/String;)V", "")]
-        public static unsafe void SetLogUrl(string q)
+        public static unsafe void SetLogUrl(string p0)
         {
-            var native_q = global::Android.Runtime.JNIEnv.NewString (q);
+            var native_p0 = global::Android.Runtime.JNIEnv.NewString (p0);
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-            __args [0] = new global::Java.Interop.JniArgumentValue (native_q);
+            __args [0] = new global::Java.Interop.JniArgumentValue (native_p0);
             try {
                 _members.StaticMethods.InvokeVoidMethod ("setLogUrl.(Ljava/lang/String;)V", __args);
             }
             finally {
-                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_q);
+                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setLogger' and count(parameter)=1 and parameter[1][@type='java.util.logging.Logger']]"
         [global::Android.Runtime.Register("setLogger", "(Ljava/util/logging/Logger;)V", "")]
-        public static unsafe void SetLogger(global::Java.Util.Logging.Logger q)
+        public static unsafe void SetLogger(global::Java.Util.Logging.Logger p0)
         {
             try
             {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
-                __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)q).Handle);
+                __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
                 _members.StaticMethods.InvokeVoidMethod("setLogger.(Ljava/util/logging/Logger;)V", __args);
             }
             finally
             {
-                global::System.GC.KeepAlive(q);
+                global::System.GC.KeepAlive(p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setMaxStorageSize' and count(parameter)=1 and parameter[1][@type='long']]"
         [global::Android.Runtime.Register("setMaxStorageSize", "(J)Lcom/microsoft/appcenter/utils/async/AppCenterFuture;", "")]
-        public static unsafe global::Microsoft.AppCenter.Android.Utils.Async.IAppCenterFuture SetMaxStorageSize(long q)
+        public static unsafe global::Microsoft.AppCenter.Android.Utils.Async.IAppCenterFuture SetMaxStorageSize(long p0)
         {
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
             // The value is sent as a Java long (J), so the full 64-bit range reaches Java
             // unchanged.
-            __args[0] = new global::Java.Interop.JniArgumentValue(q);
+            __args[0] = new global::Java.Interop.JniArgumentValue(p0);
             return global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Utils.Async.IAppCenterFuture>(_members.StaticMethods.InvokeObjectMethod("setMaxStorageSize.(J)Lcom/microsoft/appcenter/utils/async/AppCenterFuture;", __args).Handle, global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setUserId' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
         [global::Android.Runtime.Register("setUserId", "(Ljava/lang/String;)V", "")]
-        public static unsafe void SetUserId(string q)
+        public static unsafe void SetUserId(string p0)
         {
-            var native_q = global::Android.Runtime.JNIEnv.NewString (q);
+            var native_p0 = global::Android.Runtime.JNIEnv.NewString (p0);
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
-            __args [0] = new global::Java.Interop.JniArgumentValue (native_q);
+            __args [0] = new global::Java.Interop.JniArgumentValue (native_p0);
             try {
                 _members.StaticMethods.InvokeVoidMethod ("setUserId.(Ljava/lang/String;)V", __args);
             }
             finally {
-                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_q);
+                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='setWrapperSdk' and count(parameter)=1 and parameter[1][@type='com.microsoft.appcenter.ingestion.models.WrapperSdk']]"
         [global::Android.Runtime.Register("setWrapperSdk", "(Lcom/microsoft/appcenter/ingestion/models/WrapperSdk;)V", "")]
-        public static unsafe void SetWrapperSdk(global::Microsoft.AppCenter.Android.Ingestion.Models.WrapperSdk? q)
+        public static unsafe void SetWrapperSdk(global::Microsoft.AppCenter.Android.Ingestion.Models.WrapperSdk? p0)
         {
             try
             {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
                 // WrapperSdk is already a Java object wrapper, so its Handle is read without a
                 // cast. Null is sent as a null reference.
-                __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : q.Handle);
+                __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : p0.Handle);
                 _members.StaticMethods.InvokeVoidMethod("setWrapperSdk.(Lcom/microsoft/appcenter/ingestion/models/WrapperSdk;)V", __args);
             }
             finally
             {
-                global::System.GC.KeepAlive(q);
+                global::System.GC.KeepAlive(p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='start' and count(parameter)=2 and parameter[1][@type='android.app.Application'] and parameter[2][@type='java.lang.Class[]']]"
         [global::Android.Runtime.Register("start", "(Landroid/app/Application;[Ljava/lang/Class;)V", "")]
-        public static unsafe void Start(global::Android.App.Application? q, params global::Java.Lang.Class[]? r)
+        public static unsafe void Start(global::Android.App.Application? p0, params global::Java.Lang.Class[]? p1)
         {
             // There are three steps in order: fill the arguments, invoke, then release and copy
             // back in finally, so a throwing Java call still frees the array.
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[2];
-            __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)q).Handle);
-            // NewArray creates a Java array holding the class handles from r. Calling with no
+            __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            // NewArray creates a Java array holding the class handles from p1. Calling with no
             // classes passes an empty params array, not null.
-            var native_r = global::Android.Runtime.JNIEnv.NewArray(r);
-            __args[1] = new global::Java.Interop.JniArgumentValue(native_r);
+            var native_p1 = global::Android.Runtime.JNIEnv.NewArray(p1);
+            __args[1] = new global::Java.Interop.JniArgumentValue(native_p1);
             try
             {
                 _members.StaticMethods.InvokeVoidMethod("start.(Landroid/app/Application;[Ljava/lang/Class;)V", __args);
             }
             finally
             {
-                // With a null r there is no managed array to copy back into, so this step is
+                // With a null p1 there is no managed array to copy back into, so this step is
                 // skipped.
-                if (r != null)
+                if (p1 != null)
                 {
                     // Copy-back runs before the delete, because the Java array must still be valid
                     // while it is read.
-                    global::Android.Runtime.JNIEnv.CopyArray(native_r, r);
-                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_r);
+                    global::Android.Runtime.JNIEnv.CopyArray(native_p1, p1);
+                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_p1);
                 }
 
-                global::System.GC.KeepAlive(q);
-                // This keeps r and its elements reachable until copy-back has finished.
-                global::System.GC.KeepAlive(r);
+                global::System.GC.KeepAlive(p0);
+                // This keeps p1 and its elements reachable until copy-back has finished.
+                global::System.GC.KeepAlive(p1);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='start' and count(parameter)=3 and parameter[1][@type='android.app.Application'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='java.lang.Class[]']]"
         [global::Android.Runtime.Register("start", "(Landroid/app/Application;Ljava/lang/String;[Ljava/lang/Class;)V", "")]
-        public static unsafe void Start(global::Android.App.Application q, string r, params global::Java.Lang.Class[] s)
+        public static unsafe void Start(global::Android.App.Application p0, string p1, params global::Java.Lang.Class[] p2)
         {
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[3];
-            __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)q).Handle);
+            __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
             // The string reference is released unconditionally in finally. The array is released
-            // only when s is non-null.
-            var native_r = global::Android.Runtime.JNIEnv.NewString (r);
-            __args [1] = new global::Java.Interop.JniArgumentValue (native_r);
-            var native_s = global::Android.Runtime.JNIEnv.NewArray(s);
-            __args[2] = new global::Java.Interop.JniArgumentValue(native_s);
+            // only when p2 is non-null.
+            var native_p1 = global::Android.Runtime.JNIEnv.NewString (p1);
+            __args [1] = new global::Java.Interop.JniArgumentValue (native_p1);
+            var native_p2 = global::Android.Runtime.JNIEnv.NewArray(p2);
+            __args[2] = new global::Java.Interop.JniArgumentValue(native_p2);
             try
             {
                 _members.StaticMethods.InvokeVoidMethod("start.(Landroid/app/Application;Ljava/lang/String;[Ljava/lang/Class;)V", __args);
             }
             finally
             {
-                // Only the Java copy is deleted here. r is a managed string and needs no
+                // Only the Java copy is deleted here. p1 is a managed string and needs no
                 // KeepAlive.
-                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_r);
-                if (s != null)
+                global::Android.Runtime.JNIEnv.DeleteLocalRef (native_p1);
+                if (p2 != null)
                 {
-                    global::Android.Runtime.JNIEnv.CopyArray(native_s, s);
-                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_s);
+                    global::Android.Runtime.JNIEnv.CopyArray(native_p2, p2);
+                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_p2);
                 }
 
-                global::System.GC.KeepAlive(q);
-                global::System.GC.KeepAlive(s);
+                global::System.GC.KeepAlive(p0);
+                global::System.GC.KeepAlive(p2);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='start' and count(parameter)=1 and parameter[1][@type='java.lang.Class[]']]"
         [global::Android.Runtime.Register("start", "([Ljava/lang/Class;)V", "")]
-        public static unsafe void Start(params global::Java.Lang.Class[]? q)
+        public static unsafe void Start(params global::Java.Lang.Class[]? p0)
         {
             // The array is created before the try block, so a failure inside NewArray leaves no
             // reference behind to delete.
-            var native_q = global::Android.Runtime.JNIEnv.NewArray(q);
+            var native_p0 = global::Android.Runtime.JNIEnv.NewArray(p0);
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[1];
-            __args[0] = new global::Java.Interop.JniArgumentValue(native_q);
+            __args[0] = new global::Java.Interop.JniArgumentValue(native_p0);
             try
             {
                 _members.StaticMethods.InvokeVoidMethod("start.([Ljava/lang/Class;)V", __args);
             }
             finally
             {
-                if (q != null)
+                if (p0 != null)
                 {
-                    global::Android.Runtime.JNIEnv.CopyArray(native_q, q);
-                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_q);
+                    global::Android.Runtime.JNIEnv.CopyArray(native_p0, p0);
+                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_p0);
                 }
 
-                global::System.GC.KeepAlive(q);
+                global::System.GC.KeepAlive(p0);
             }
         }
 
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/class[@name='AppCenter']/method[@name='startFromLibrary' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='java.lang.Class[]']]"
         [global::Android.Runtime.Register("startFromLibrary", "(Landroid/content/Context;[Ljava/lang/Class;)V", "")]
-        public static unsafe void StartFromLibrary(global::Android.Content.Context q, params global::Java.Lang.Class[]? r)
+        public static unsafe void StartFromLibrary(global::Android.Content.Context p0, params global::Java.Lang.Class[]? p1)
         {
             global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[2];
             // This takes any Context, not only an Application. Null is sent as a null reference.
-            __args[0] = new global::Java.Interop.JniArgumentValue((q == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)q).Handle);
-            var native_r = global::Android.Runtime.JNIEnv.NewArray(r);
-            __args[1] = new global::Java.Interop.JniArgumentValue(native_r);
+            __args[0] = new global::Java.Interop.JniArgumentValue((p0 == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            var native_p1 = global::Android.Runtime.JNIEnv.NewArray(p1);
+            __args[1] = new global::Java.Interop.JniArgumentValue(native_p1);
             try
             {
                 _members.StaticMethods.InvokeVoidMethod("startFromLibrary.(Landroid/content/Context;[Ljava/lang/Class;)V", __args);
             }
             finally
             {
-                if (r != null)
+                if (p1 != null)
                 {
-                    global::Android.Runtime.JNIEnv.CopyArray(native_r, r);
-                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_r);
+                    global::Android.Runtime.JNIEnv.CopyArray(native_p1, p1);
+                    global::Android.Runtime.JNIEnv.DeleteLocalRef(native_p1);
                 }
 
-                global::System.GC.KeepAlive(q);
-                global::System.GC.KeepAlive(r);
+                global::System.GC.KeepAlive(p0);
+                global::System.GC.KeepAlive(p1);
             }
         }
 

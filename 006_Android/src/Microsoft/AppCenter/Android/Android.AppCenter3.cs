@@ -51,23 +51,23 @@ namespace Microsoft.AppCenter.Android
             }
         }
 
-        public static global::Microsoft.AppCenter.Android.Utils.IAppCenterHandler GetObject(nint q, global::Android.Runtime.JniHandleOwnership r) => global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Utils.IAppCenterHandler>(q, r);
+        public static global::Microsoft.AppCenter.Android.Utils.IAppCenterHandler GetObject(nint p0, global::Android.Runtime.JniHandleOwnership p1) => global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Utils.IAppCenterHandler>(p0, p1);
 
         /// <summary>
         /// This runs before the base constructor, so a handle of the wrong type throws before the
         /// wrapper takes ownership of it.
         /// </summary>
-        static nint Validate(nint q)
+        static nint Validate(nint p0)
         {
-            if (!global::Android.Runtime.JNIEnv.IsInstanceOf(q, java_class_ref))
-                throw new global::System.InvalidCastException($"Unable to convert instance of type '{(global::Android.Runtime.JNIEnv.GetClassNameFromInstance(q))}' to type 'com.microsoft.appcenter.AppCenterHandler'.");
-            return q;
+            if (!global::Android.Runtime.JNIEnv.IsInstanceOf(p0, java_class_ref))
+                throw new global::System.InvalidCastException($"Unable to convert instance of type '{(global::Android.Runtime.JNIEnv.GetClassNameFromInstance(p0))}' to type 'com.microsoft.appcenter.AppCenterHandler'.");
+            return p0;
         }
 
         /// <summary>
         /// The Java type is checked first, then the object's class reference is captured.
         /// </summary>
-        public IAppCenterHandlerInvoker(nint q, global::Android.Runtime.JniHandleOwnership r) : base(Validate(q), r)
+        public IAppCenterHandlerInvoker(nint p0, global::Android.Runtime.JniHandleOwnership p1) : base(Validate(p0), p1)
         {
             // GetObjectClass returns a local reference, valid only in the current JNI frame.
             var lr = global::Android.Runtime.JNIEnv.GetObjectClass(Handle);
@@ -116,14 +116,14 @@ namespace Microsoft.AppCenter.Android
         /// </summary>
         IntPtr id_post_Ljava_lang_Runnable_Ljava_lang_Runnable_;
         // Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter']/interface[@name='AppCenterHandler']/method[@name='post' and count(parameter)=2 and parameter[1][@type='java.lang.Runnable'] and parameter[2][@type='java.lang.Runnable']]"
-        public unsafe void Post(global::Java.Lang.IRunnable q, global::Java.Lang.IRunnable r)
+        public unsafe void Post(global::Java.Lang.IRunnable p0, global::Java.Lang.IRunnable p1)
         {
             if (id_post_Ljava_lang_Runnable_Ljava_lang_Runnable_ == IntPtr.Zero)
                 id_post_Ljava_lang_Runnable_Ljava_lang_Runnable_ = global::Android.Runtime.JNIEnv.GetMethodID(class_ref, "post", "(Ljava/lang/Runnable;Ljava/lang/Runnable;)V");
             global::Android.Runtime.JValue* __args = stackalloc global::Android.Runtime.JValue [2];
             // Null runnables are sent to Java as null references, for both arguments.
-            __args [0] = new global::Android.Runtime.JValue ((q == null) ? IntPtr.Zero : ((global::Java.Lang.Object) q).Handle);
-            __args [1] = new global::Android.Runtime.JValue ((r == null) ? IntPtr.Zero : ((global::Java.Lang.Object) r).Handle);
+            __args [0] = new global::Android.Runtime.JValue ((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
+            __args [1] = new global::Android.Runtime.JValue ((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
             global::Android.Runtime.JNIEnv.CallVoidMethod (Handle, id_post_Ljava_lang_Runnable_Ljava_lang_Runnable_, __args);
         }
 

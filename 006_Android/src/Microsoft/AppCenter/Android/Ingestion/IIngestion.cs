@@ -17,11 +17,11 @@ namespace Microsoft.AppCenter.Android.Ingestion {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter.ingestion']/interface[@name='Ingestion']/method[@name='sendAsync']"
 		[Register ("sendAsync", "(Ljava/lang/String;Ljava/util/UUID;Lcom/microsoft/appcenter/ingestion/models/LogContainer;Lcom/microsoft/appcenter/http/ServiceCallback;)Lcom/microsoft/appcenter/http/ServiceCall;", "GetSendAsync_Ljava_lang_String_Ljava_util_UUID_Lcom_microsoft_appcenter_ingestion_models_LogContainer_Lcom_microsoft_appcenter_http_ServiceCallback_Handler:Microsoft.AppCenter.Android.Ingestion.IIngestionInvoker, 006_Android")]
-		global::Microsoft.AppCenter.Android.Http.IServiceCall SendAsync (string q, global::Java.Util.UUID r, global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer s, global::Microsoft.AppCenter.Android.Http.IServiceCallback t);
+		global::Microsoft.AppCenter.Android.Http.IServiceCall SendAsync (string p0, global::Java.Util.UUID p1, global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer p2, global::Microsoft.AppCenter.Android.Http.IServiceCallback p3);
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.microsoft.appcenter.ingestion']/interface[@name='Ingestion']/method[@name='setLogUrl']"
 		[Register ("setLogUrl", "(Ljava/lang/String;)V", "GetSetLogUrl_Ljava_lang_String_Handler:Microsoft.AppCenter.Android.Ingestion.IIngestionInvoker, 006_Android")]
-		void SetLogUrl (string q);
+		void SetLogUrl (string p0);
 
 	}
 }

@@ -40,29 +40,29 @@ namespace Microsoft.AppCenter.Android.Ingestion {
 			get { return _members.ManagedPeerType; }
 		}
 
-		public static global::Microsoft.AppCenter.Android.Ingestion.IIngestion GetObject (IntPtr q, global::Android.Runtime.JniHandleOwnership r)
+		public static global::Microsoft.AppCenter.Android.Ingestion.IIngestion GetObject (IntPtr p0, global::Android.Runtime.JniHandleOwnership p1)
 		{
-			return global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Ingestion.IIngestion> (q, r);
+			return global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Ingestion.IIngestion> (p0, p1);
 		}
 
 		/// <summary>
 		/// Runs before the base constructor so a handle to a non-implementing object fails with
 		/// InvalidCastException before any wrapper exists.
 		/// </summary>
-		static IntPtr Validate (IntPtr q)
+		static IntPtr Validate (IntPtr p0)
 		{
-			if (!JNIEnv.IsInstanceOf (q, java_class_ref))
-				throw new InvalidCastException (@"Unable to convert instance of type '" + JNIEnv.GetClassNameFromInstance (q) + @"' to type 'com.microsoft.appcenter.ingestion.Ingestion'.");
-			return q;
+			if (!JNIEnv.IsInstanceOf (p0, java_class_ref))
+				throw new InvalidCastException (@"Unable to convert instance of type '" + JNIEnv.GetClassNameFromInstance (p0) + @"' to type 'com.microsoft.appcenter.ingestion.Ingestion'.");
+			return p0;
 		}
 
-		public IIngestionInvoker (IntPtr q, global::Android.Runtime.JniHandleOwnership r) : base (Validate (q), r)
+		public IIngestionInvoker (IntPtr p0, global::Android.Runtime.JniHandleOwnership p1) : base (Validate (p0), p1)
 		{
 			// GetObjectClass returns a local reference, which is invalid once the current JNI
 			// frame ends; it is promoted to a global reference and the local one is freed at once.
-			IntPtr s = JNIEnv.GetObjectClass (Handle);
-			class_ref = JNIEnv.NewGlobalRef (s);
-			JNIEnv.DeleteLocalRef (s);
+			IntPtr local_ref = JNIEnv.GetObjectClass (Handle);
+			class_ref = JNIEnv.NewGlobalRef (local_ref);
+			JNIEnv.DeleteLocalRef (local_ref);
 		}
 
 		protected override void Dispose (bool disposing)
@@ -142,38 +142,38 @@ namespace Microsoft.AppCenter.Android.Ingestion {
 		/// Every argument is borrowed from the Java caller, so none are wrapped with ownership
 		/// transfer.
 		/// </summary>
-		static IntPtr n_SendAsync_Ljava_lang_String_Ljava_util_UUID_Lcom_microsoft_appcenter_ingestion_models_LogContainer_Lcom_microsoft_appcenter_http_ServiceCallback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_q, IntPtr native_r, IntPtr native_s, IntPtr native_t)
+		static IntPtr n_SendAsync_Ljava_lang_String_Ljava_util_UUID_Lcom_microsoft_appcenter_ingestion_models_LogContainer_Lcom_microsoft_appcenter_http_ServiceCallback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1, IntPtr native_p2, IntPtr native_p3)
 		{
 			global::Microsoft.AppCenter.Android.Ingestion.IIngestion __this = global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Ingestion.IIngestion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
-			string q = JNIEnv.GetString (native_q, JniHandleOwnership.DoNotTransfer);
-			global::Java.Util.UUID r = global::Java.Lang.Object.GetObject<global::Java.Util.UUID> (native_r, JniHandleOwnership.DoNotTransfer);
-			global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer s = global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer> (native_s, JniHandleOwnership.DoNotTransfer);
-			global::Microsoft.AppCenter.Android.Http.IServiceCallback t = global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Http.IServiceCallback> (native_t, JniHandleOwnership.DoNotTransfer);
-			global::Microsoft.AppCenter.Android.Http.IServiceCall __ret = __this.SendAsync (q, r, s, t);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Java.Util.UUID p1 = global::Java.Lang.Object.GetObject<global::Java.Util.UUID> (native_p1, JniHandleOwnership.DoNotTransfer);
+			global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer p2 = global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer> (native_p2, JniHandleOwnership.DoNotTransfer);
+			global::Microsoft.AppCenter.Android.Http.IServiceCallback p3 = global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Http.IServiceCallback> (native_p3, JniHandleOwnership.DoNotTransfer);
+			global::Microsoft.AppCenter.Android.Http.IServiceCall __ret = __this.SendAsync (p0, p1, p2, p3);
 			// A new local reference is handed back to Java, which then owns it.
 			return JNIEnv.ToLocalJniHandle (__ret);
 		}
 #pragma warning restore 0169
 
 		IntPtr id_sendAsync_Ljava_lang_String_Ljava_util_UUID_Lcom_microsoft_appcenter_ingestion_models_LogContainer_Lcom_microsoft_appcenter_http_ServiceCallback_;
-		public unsafe global::Microsoft.AppCenter.Android.Http.IServiceCall SendAsync (string q, global::Java.Util.UUID r, global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer s, global::Microsoft.AppCenter.Android.Http.IServiceCallback t)
+		public unsafe global::Microsoft.AppCenter.Android.Http.IServiceCall SendAsync (string p0, global::Java.Util.UUID p1, global::Microsoft.AppCenter.Android.Ingestion.Models.LogContainer p2, global::Microsoft.AppCenter.Android.Http.IServiceCallback p3)
 		{
 			// The signature must match the Java method exactly, or the lookup fails.
 			if (id_sendAsync_Ljava_lang_String_Ljava_util_UUID_Lcom_microsoft_appcenter_ingestion_models_LogContainer_Lcom_microsoft_appcenter_http_ServiceCallback_ == IntPtr.Zero)
 				id_sendAsync_Ljava_lang_String_Ljava_util_UUID_Lcom_microsoft_appcenter_ingestion_models_LogContainer_Lcom_microsoft_appcenter_http_ServiceCallback_ = JNIEnv.GetMethodID (class_ref, "sendAsync", "(Ljava/lang/String;Ljava/util/UUID;Lcom/microsoft/appcenter/ingestion/models/LogContainer;Lcom/microsoft/appcenter/http/ServiceCallback;)Lcom/microsoft/appcenter/http/ServiceCall;");
 			// A local reference is created for the string. It must outlive the call and is deleted
 			// only after the call returns.
-			IntPtr native_q = JNIEnv.NewString (q);
+			IntPtr native_p0 = JNIEnv.NewString (p0);
 			JValue* __args = stackalloc JValue [4];
-			__args [0] = new JValue (native_q);
+			__args [0] = new JValue (native_p0);
 			// A null managed argument is passed as a zero handle, which Java sees as null.
-			__args [1] = new JValue ((object) r == null ? IntPtr.Zero : ((global::Java.Lang.Object) r).Handle);
-			__args [2] = new JValue (s == null ? IntPtr.Zero : ((global::Java.Lang.Object) s).Handle);
-			__args [3] = new JValue (t == null ? IntPtr.Zero : ((global::Java.Lang.Object) t).Handle);
+			__args [1] = new JValue ((object) p1 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
+			__args [2] = new JValue (p2 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p2).Handle);
+			__args [3] = new JValue (p3 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p3).Handle);
 			// TransferLocalRef lets the returned wrapper take ownership of the call's local result
 			// reference, so it is not deleted here.
 			global::Microsoft.AppCenter.Android.Http.IServiceCall __ret = global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Http.IServiceCall> (JNIEnv.CallObjectMethod  (Handle, id_sendAsync_Ljava_lang_String_Ljava_util_UUID_Lcom_microsoft_appcenter_ingestion_models_LogContainer_Lcom_microsoft_appcenter_http_ServiceCallback_, __args), JniHandleOwnership.TransferLocalRef);
-			JNIEnv.DeleteLocalRef (native_q);
+			JNIEnv.DeleteLocalRef (native_p0);
 			return __ret;
 		}
 
@@ -186,26 +186,26 @@ namespace Microsoft.AppCenter.Android.Ingestion {
 			return cb_setLogUrl_Ljava_lang_String_;
 		}
 
-		static void n_SetLogUrl_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_q)
+		static void n_SetLogUrl_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			global::Microsoft.AppCenter.Android.Ingestion.IIngestion __this = global::Java.Lang.Object.GetObject<global::Microsoft.AppCenter.Android.Ingestion.IIngestion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer);
-			string q = JNIEnv.GetString (native_q, JniHandleOwnership.DoNotTransfer);
-			__this.SetLogUrl (q);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetLogUrl (p0);
 		}
 #pragma warning restore 0169
 
 		IntPtr id_setLogUrl_Ljava_lang_String_;
-		public unsafe void SetLogUrl (string q)
+		public unsafe void SetLogUrl (string p0)
 		{
 			if (id_setLogUrl_Ljava_lang_String_ == IntPtr.Zero)
 				id_setLogUrl_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "setLogUrl", "(Ljava/lang/String;)V");
 			// This has the same lifetime rule as in SendAsync. The string reference is freed only
 			// after the Java call has used it.
-			IntPtr native_q = JNIEnv.NewString (q);
+			IntPtr native_p0 = JNIEnv.NewString (p0);
 			JValue* __args = stackalloc JValue [1];
-			__args [0] = new JValue (native_q);
+			__args [0] = new JValue (native_p0);
 			JNIEnv.CallVoidMethod  (Handle, id_setLogUrl_Ljava_lang_String_, __args);
-			JNIEnv.DeleteLocalRef (native_q);
+			JNIEnv.DeleteLocalRef (native_p0);
 		}
 
 		static Delegate cb_close;
