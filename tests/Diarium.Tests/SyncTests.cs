@@ -150,7 +150,7 @@ public class SyncTests
         Assert.Equal("title: " + Localized.L("cloud_sync"), DeviceHost.Dialogs[^1].Describe().First());
         Answer("positive"); // the cloud provider's own encryption
         Assert.True(Toasted("SyncUploaded"));
-        Assert.Contains("Notification #3333: " + Localized.L("cloud_sync") + ": " + Localized.L("UploadingMedia") + " 1/1", DeviceHost.Log);
+        Assert.Contains($"Notification #{JobSchedulerService.NotificationSyncId}: " + Localized.L("cloud_sync") + ": " + Localized.L("UploadingMedia") + " 1/1", DeviceHost.Log);
         Assert.DoesNotContain(DeviceHost.Notifications, n => n.Id == JobSchedulerService.NotificationSyncId);
 
         using (var journal = new GZipStream(new MemoryStream(server.Read("Diarium_v5_database")), CompressionMode.Decompress))
@@ -193,7 +193,7 @@ public class SyncTests
         DeviceHost.Log.Clear();
         DeviceHost.Run(() => DeviceHost.FireJob(123));
         RunUntil(() => DeviceHost.Log.Contains("Job 123 finished"));
-        Assert.Contains("Notification #3333: " + Localized.L("cloud_sync") + ": " + Localized.L("UploadingDatabase"), DeviceHost.Log);
+        Assert.Contains($"Notification #{JobSchedulerService.NotificationSyncId}: " + Localized.L("cloud_sync") + ": " + Localized.L("UploadingDatabase"), DeviceHost.Log);
         Assert.DoesNotContain(DeviceHost.Notifications, n => n.Id == JobSchedulerService.NotificationSyncId);
 
         // A changes both; the second is a conflict, settled for the cloud's version.

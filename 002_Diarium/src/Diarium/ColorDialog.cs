@@ -24,8 +24,7 @@ sealed class ColorDialog : AndroidX.Fragment.App.DialogFragment
 
 	public static ColorDialog NewInstance(string mode, string color)
 	{
-		var d = new ColorDialog() { Arguments = new Bundle(2).WithString(MODE_KEY, mode).WithString(SELECTED_COLOR_KEY, color) };
-		return d;
+		return new ColorDialog() { Arguments = new Bundle(2).WithString(MODE_KEY, mode).WithString(SELECTED_COLOR_KEY, color) };
 	}
 
 	public override Dialog OnCreateDialog(Bundle savedInstanceState)

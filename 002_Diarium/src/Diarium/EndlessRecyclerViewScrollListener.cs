@@ -55,7 +55,7 @@ namespace Diarium
         public void CheckScroll (RecyclerView view, TimelineListAdapter tla)
         {
             int firstVisibleItem = layoutManager.FindFirstVisibleItemPosition ();
-            if (firstVisibleItem == -1) {
+            if (firstVisibleItem == RecyclerView.NoPosition) {
                 return; // no visible items
             }
             // check for month header

@@ -181,7 +181,7 @@ namespace Diarium
 		{
 			// The cursor is placed at the end of the loaded text.
 			editor.FromHtml(ReplaceParagraphsWithLinebreaks(html), false);
-			((EditText)editor).SetSelection(editor.Text.Length);
+			editor.SetSelection(editor.Text.Length);
 		}
 
 		/// <summary>

@@ -37,7 +37,7 @@ sealed class NewTrackerDialog : DialogFragment
 			.SetPositiveButton(Resource.String.create, (_, _) =>
 			{
 				// Index 0 becomes a Rating tracker; any other index becomes Emoji.
-				var tagType = (DiaryTagType)((int)typeBox.Tag == 0 ? DiaryTagType.Rating : DiaryTagType.Emoji);
+				var tagType = (int)typeBox.Tag == 0 ? DiaryTagType.Rating : DiaryTagType.Emoji;
 				DatabaseHelper.AddTrackableTag(valueField!.Text!, tagType);
 			})!.Create()!;
 

@@ -24,7 +24,7 @@ namespace MeltaRo
             // The cast yields null if the title view is missing or not a TextView, and then the
             // title is left as it is.
             base.OnBindViewHolder(holder);
-            (holder.FindViewById((int)Android.Resource.Id.Title) as TextView)?.SetSingleLine(false);
+            (holder.FindViewById(Android.Resource.Id.Title) as TextView)?.SetSingleLine(false);
         }
     }
 }

@@ -89,8 +89,7 @@ namespace MeltaRo
 
 			// The tag is checked here; a wrong key or altered bytes throw instead of returning
 			// text.
-			var clearData = cipher.DoFinal(encryptedData, initializationVectorLen, encryptedData.Length - initializationVectorLen);
-			return clearData;
+			return cipher.DoFinal(encryptedData, initializationVectorLen, encryptedData.Length - initializationVectorLen);
 		}
 	}
 }

@@ -476,7 +476,7 @@ namespace AndroidX.Preference
             v.Visibility = string.IsNullOrEmpty(value) || value == summary ? ViewStates.Gone : ViewStates.Visible;
         }
 
-        internal const int ValueViewId = 16908309;
+        internal const int ValueViewId = Android.Resource.Id.Text2;
         internal override View CreateWidget(Context context) => new TextView(context) { Id = ValueViewId };
     }
 
