@@ -10,7 +10,7 @@ using static Diarium.Tests.SyncTests;
 namespace Diarium.Tests;
 
 /// <summary>
-/// J44 cloud sync with Google Drive, Dropbox, OneDrive and iCloud: devices (data folders) that pick the cloud in the
+/// Cloud sync with Google Drive, Dropbox, OneDrive and iCloud: devices (data folders) that pick the cloud in the
 /// database settings, sign in on its page (the redirect delivered to the app's interceptor) and sync with
 /// stubs/Services, started here and reached through DIARIUM_REDIRECT.
 /// </summary>

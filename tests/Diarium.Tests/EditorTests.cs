@@ -11,8 +11,8 @@ using Xunit;
 namespace Diarium.Tests;
 
 /// <summary>
-/// J3 writing and editing an entry, J4 quick actions on a list row, J8 tags and people, J9 trackers,
-/// J10 rating, J11 templates, J28 shortcuts and the diarium://view link; and the rich-text rules they rest on.
+/// Writing and editing an entry, quick actions on a list row, tags and people, trackers,
+/// rating, templates, shortcuts and the diarium://view link; and the rich-text rules they rest on.
 /// </summary>
 public class EditorTests
 {

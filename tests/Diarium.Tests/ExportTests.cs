@@ -10,7 +10,7 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Diarium.Tests;
 
-/// <summary>J21 export, J22 database backup / restore / reset, J23 import from other journal apps.</summary>
+/// <summary>Export, database backup / restore / reset, import from other journal apps.</summary>
 public class ExportTests
 {
     static readonly DateTime March3 = new(2025, 3, 3, 9, 0, 0), March10 = new(2025, 3, 10, 20, 15, 0), March18 = new(2025, 3, 18, 7, 30, 0), March27 = new(2025, 3, 27, 22, 0, 0);

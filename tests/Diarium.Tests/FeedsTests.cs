@@ -11,7 +11,7 @@ using Xunit;
 namespace Diarium.Tests;
 
 /// <summary>
-/// J17-J20 and J29-J41: the day's events and media from outside services (stubs/Services, started here on a free
+/// The day's events and media from outside services (stubs/Services, started here on a free
 /// port and reached through DIARIUM_REDIRECT), from the device, and computed for the entry's place.
 /// </summary>
 public sealed class FeedsTests : IDisposable
@@ -114,7 +114,7 @@ public sealed class FeedsTests : IDisposable
         return entry;
     }
 
-    // ---------- J29 the feed framework
+    // ---------- the feed framework
 
     [Fact]
     public void WithoutProConnectingShowsTheProPromptAndTheSwitchStaysOff()
@@ -149,7 +149,7 @@ public sealed class FeedsTests : IDisposable
         Assert.False(On("Strava"));
     }
 
-    // ---------- J30-J39 the services
+    // ---------- the services
 
     [Fact]
     public void LastfmShowsTheDaysScrobblesAndRefusesAnUnknownUser()
@@ -327,7 +327,7 @@ public sealed class FeedsTests : IDisposable
         Assert.Equal("https://www.daysoftheyear.com/days/mac-cheese/", entry.AllEvents.Single().Link);
     }
 
-    // ---------- J40, J41 links and the Working Hours app
+    // ---------- links and the Working Hours app
 
     [Fact]
     public void GoogleTimelineLinksToTheDay()
@@ -357,7 +357,7 @@ public sealed class FeedsTests : IDisposable
         Assert.Equal(["7:45 h worked"], Events());
     }
 
-    // ---------- J17, J18 weather, sun and moon
+    // ---------- weather, sun and moon
 
     [Fact]
     public void WeatherShowsTheDaysTemperaturesInTheChosenUnitsWithPro()
@@ -456,7 +456,7 @@ public sealed class FeedsTests : IDisposable
         }
     }
 
-    // ---------- J19, J20 the device's calendar and camera roll
+    // ---------- the device's calendar and camera roll
 
     [Fact]
     public void CalendarEventsOfTheDayShowExceptThoseOfHiddenCalendars()

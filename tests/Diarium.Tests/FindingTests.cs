@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Diarium.Tests;
 
-/// <summary>J6 calendar, J7 search and filters, J8 tag overview and tag detail, J24 statistics, J25 on this day.</summary>
+/// <summary>Calendar, search and filters, tag overview and tag detail, statistics, on this day.</summary>
 public class FindingTests
 {
     static TestDevice With(params (DateTime Date, string Text, string Tag)[] entries)

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Diarium.Tests;
 
-/// <summary>J12 attachments and the viewer, J13 audio, J14 gallery, J15 map, J16 geotags and place search.</summary>
+/// <summary>Attachments and the viewer, audio, gallery, map, geotags and place search.</summary>
 public class MediaTests
 {
     static readonly DateTime Day = new(2025, 5, 4, 10, 0, 0);

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Diarium.Tests;
 
-/// <summary>J25 on-this-day notification, J26 daily reminder and the periodic job, J27 widgets.</summary>
+/// <summary>On-this-day notification, daily reminder and the periodic job, widgets.</summary>
 public class RemindersTests
 {
     static readonly DateTime Today = DateTime.Today;

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Diarium.Tests;
 
-/// <summary>J2 app lock, J47 settings, J48 fonts, J46 Pro, J50 about, J51 telemetry, J52 sign-in and secrets.</summary>
+/// <summary>App lock, settings, fonts, Pro, about, telemetry, sign-in and secrets.</summary>
 public class SettingsTests
 {
     /// <summary>A device past the onboarding, on the main screen.</summary>
@@ -74,7 +74,7 @@ public class SettingsTests
         }
     }
 
-    // ---- J2 app lock ----
+    // ---- app lock ----
 
     [Fact]
     public void APasswordSetInTheSettingsLocksTheNextStart()
@@ -127,7 +127,7 @@ public class SettingsTests
         Assert.IsType<MainActivity>(device.Top);
     }
 
-    // ---- J47 settings ----
+    // ---- settings ----
 
     [Fact]
     public void SettingsChosenOnThePagesAreSavedAndHoldAfterARestart()
@@ -168,7 +168,7 @@ public class SettingsTests
         Assert.Contains("\"Red\"", DeviceHost.DescribeScreen());
     }
 
-    // ---- J48 fonts and J46 Pro ----
+    // ---- fonts and Pro ----
 
     [Fact]
     public void FontSizeAndFontAreProOnlyAndAChosenFontIsAppliedAtEveryStart()
@@ -293,7 +293,7 @@ public class SettingsTests
         finally { GoogleBillingHelper.ShowGumroadOption = false; }
     }
 
-    // ---- J50 about, J51 telemetry ----
+    // ---- about, telemetry ----
 
     [Fact]
     public void BothAboutScreensOpenTheirLinksReviewShareAndMail()
@@ -329,7 +329,7 @@ public class SettingsTests
         Assert.Equal(32, properties["token"]!.GetValue<string>().Length);
     }
 
-    // ---- J52 sign-in and secrets ----
+    // ---- sign-in and secrets ----
 
     [Fact]
     public void SecretsAreKeptEncryptedAcrossARestartUntilRemoved()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Diarium.Tests;
 
-/// <summary>J1 launch and routing, J49 first-run onboarding.</summary>
+/// <summary>Launch and routing, first-run onboarding.</summary>
 public class StartTests
 {
     static DialogFragment Onboarding(Activity main) => (main as FragmentActivity)?.SupportFragmentManager.FindFragmentByTag("onboarding") as DialogFragment;

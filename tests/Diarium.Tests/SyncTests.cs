@@ -11,7 +11,7 @@ using Xunit;
 namespace Diarium.Tests;
 
 /// <summary>
-/// J44 cloud sync with WebDAV, J45 end-to-end encryption: devices (data folders) that sync with a
+/// Cloud sync with WebDAV, end-to-end encryption: devices (data folders) that sync with a
 /// local apache2 WebDAV server, chosen and logged in through the database settings.
 /// </summary>
 public class SyncTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Diarium.Tests;
 
-/// <summary>J5 timeline: entries grouped by month, newest first; a tap opens the entry.</summary>
+/// <summary>Timeline: entries grouped by month, newest first; a tap opens the entry.</summary>
 public class TimelineTests
 {
     static readonly DateTime March3 = new(2025, 3, 3, 9, 0, 0), March20 = new(2025, 3, 20, 21, 30, 0), April2 = new(2025, 4, 2, 8, 15, 0);
