@@ -22,7 +22,6 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
     private MaterialAutoCompleteTextView? formatBox;
     private ActivityResultLauncher? createFileLauncher;
     private RecyclerView? tagList;
-    private System.Collections.Specialized.NotifyCollectionChangedEventHandler? filterTagsChanged;
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle? savedInstanceState) {
         View view = inflater.Inflate(Resource.Layout.frag_export, container, false)!;
@@ -84,10 +83,7 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
         // The list stays hidden until the tag filter checkbox is checked.
         tagList.Visibility = Android.Views.ViewStates.Gone;
 
-        filterTagsChanged = (_, e) => {
-            Tools.HandleCollectionChange(e, tagList);
-        };
-        options.FilterTags.CollectionChanged += filterTagsChanged;
+        options.FilterTags.CollectionChanged += FilterTagsOnCollectionChanged;
 
         view.FindViewById<Android.Widget.CheckBox>(Resource.Id.tag_box)!.CheckedChange += (_, e) => {
             options.FilterByTags = e.IsChecked;
@@ -143,9 +139,11 @@ internal sealed class ExportFragment : Fragment, IDialogInterfaceOnClickListener
     public override void OnDestroyView() {
         // The adapter is detached when the view is destroyed so the RecyclerView lets go of it.
         tagList!.SetAdapter(null);
-        options.FilterTags.CollectionChanged -= filterTagsChanged;
+        options.FilterTags.CollectionChanged -= FilterTagsOnCollectionChanged;
         base.OnDestroyView();
     }
+
+    void FilterTagsOnCollectionChanged(object? sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => Tools.HandleCollectionChange(e, tagList);
 
 #pragma warning disable VSTHRD100 // Avoid async void methods
     public async void OnClick(Android.Content.IDialogInterface? dialog, int which) {
