@@ -190,8 +190,12 @@ public class SettingsTests
 
             Do(device, "row android:list 2", "item 3");
             Assert.Equal(13d, Settings.FontSize);
+            Typeface atChange = null; // what the screen has when the font preference tells of the change
+            device.Run(() => ((SettingsActivity)DeviceHost.TopActivity).SupportFragmentManager.Fragments.OfType<PreferenceFragmentCompat>()
+                .Select(f => f.FindPreference("fontFamily")).First(p => p != null).PreferenceChange += (_, _) => atChange = Tools.CurrentTypeface);
             Do(device, "row android:list 3", "item 10");
             Assert.Equal("Lato", Settings.FontFamily);
+            Assert.Same(Tools.CurrentTypeface, atChange);
             Assert.True(File.Exists(Path.Combine(device.DataDirectory, "providers/com.google.android.gms.fonts/name=Lato&weight=400.ttf")));
             Assert.NotEqual(Typeface.Default, Tools.CurrentTypeface);
             Assert.Same(Tools.CurrentTypeface, Typeface.Create("sans-serif", TypefaceStyle.Normal));

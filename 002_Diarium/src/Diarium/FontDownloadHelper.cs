@@ -96,9 +96,6 @@ static class FontDownloadHelper
 
             if (Settings.FontFamily is string name && Fonts.TryGetValue(name, out (int resource, int regular, int medium) font))
             {
-                // A chosen font only goes on the async path, so the block argument matters only on
-                // the reset path.
-                block = false;
                 // The serif-monospace entry is filled with what the system resolves for that name
                 // before the custom fonts arrive.
                 SetTypeface(Typeface.Create("serif-monospace", TypefaceStyle.Normal), "serif-monospace");
