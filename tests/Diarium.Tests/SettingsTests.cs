@@ -47,7 +47,9 @@ public class SettingsTests
         }
     }
 
-    static ListPreference List(string key) => (ListPreference)((SettingsActivity)DeviceHost.TopActivity).SupportFragmentManager.Fragments
+    static ListPreference List(string key) => (ListPreference)Find(key);
+
+    static Preference Find(string key) => ((SettingsActivity)DeviceHost.TopActivity).SupportFragmentManager.Fragments
         .OfType<PreferenceFragmentCompat>().Select(f => f.FindPreference(key)).First(p => p != null);
 
     /// <summary>
@@ -191,8 +193,7 @@ public class SettingsTests
             Do(device, "row android:list 2", "item 3");
             Assert.Equal(13d, Settings.FontSize);
             Typeface atChange = null; // what the screen has when the font preference tells of the change
-            device.Run(() => ((SettingsActivity)DeviceHost.TopActivity).SupportFragmentManager.Fragments.OfType<PreferenceFragmentCompat>()
-                .Select(f => f.FindPreference("fontFamily")).First(p => p != null).PreferenceChange += (_, _) => atChange = Tools.CurrentTypeface);
+            device.Run(() => Find("fontFamily").PreferenceChange += (_, _) => atChange = Tools.CurrentTypeface);
             Do(device, "row android:list 3", "item 10");
             Assert.Equal("Lato", Settings.FontFamily);
             Assert.Same(Tools.CurrentTypeface, atChange);
